@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker; Section and StageSwapper use its position as where the next section starts.
+/// </summary>
+public class Pivot : MonoBehaviour{}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marker component for the buy button.
+/// </summary>
+public class UISpecialButtonBuy : MonoBehaviour {
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class UVShifter : MonoBehaviour 
+{
+	/// <summary>
+	/// Needs a UITexture on the same game object, fetched once in Awake.
+	/// </summary>
+	UITexture _uiTexture;
+	public float speed = 8;
+	
+	void Awake () 
+	{
+		_uiTexture = GetComponent<UITexture>();
+	}
+	
+	void LateUpdate ()
+	{
+		Rect rr = _uiTexture.uvRect;
+		// The offset is in UV units per second. At speed 8 and 60 fps it moves about 0.133 per
+		// frame.
+		rr.x += speed * Time.smoothDeltaTime;
+		_uiTexture.uvRect = rr;
+	}
+}
