@@ -212,7 +212,7 @@ public class AdMgr : MonoBehaviour
 	{
 		switch (incetivizedWatchType)
 		{
-		case IncentivizedAdType.ENERGY:
+		case IncentivizedAdType.BatteryRefill:
 			GlobalVars.Instance.AddBars(Const.EnergyMaxBars - GlobalVars.Instance.EnergyBarsCount);
 			break;
 		default:

@@ -87,7 +87,7 @@ public class BOTNotifications : MonoBehaviour
 			return;
 
 		// Champion index must be valid in ChampionNames.
-		string msg = Const.Const.ChampionNames[(int)uData.champion] + "'s " + uData.upgradePart + " upgrade has been delivered. Come back and stay ahead of the game!";
+		string msg = Const.ChampionNames[(int)uData.champion] + "'s " + uData.upgradePart + " upgrade has been delivered. Come back and stay ahead of the game!";
 		// Empty action, badge count 1.
 		NotificationMgr.ScheduleLocalNotification(msg, waitSecs, GetDeliveryId(uData), "", 1);
 	}
@@ -97,7 +97,7 @@ public class BOTNotifications : MonoBehaviour
 		if (waitSecs == 0) // For debug purposes
 			return;
 
-		string msg = Const.Const.ChampionNames[(int)tbData.champion] + " has been delivered. Come back, play and win this battle!";
+		string msg = Const.ChampionNames[(int)tbData.champion] + " has been delivered. Come back, play and win this battle!";
 		NotificationMgr.ScheduleLocalNotification(msg, waitSecs, GetDeliveryId(tbData), "", 1);
 	}
 

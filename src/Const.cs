@@ -436,7 +436,9 @@ public class Const : MonoBehaviour
 		Process_Flamer,
 		Process_Radioactive,
 		Process_Water,
-		Process_Laser
+		Process_Laser,
+		Burger,
+		HotDog
 	}
 	
 	public enum TextBoxType
@@ -473,7 +475,9 @@ public class Const : MonoBehaviour
 		ToyStoreStats_Defense,
 		ToyStoreStats_Attack,
 		ToyStoreStats_Speed,
-		ToyStoreStats_Weapon
+		ToyStoreStats_Weapon,
+		UpgradeLevel,
+		UpgradeCurrency
 	}
 	
 	public enum DialogStyle { AutoDetect = 0, Single, Double, Triple, LevelUp }
@@ -530,6 +534,8 @@ public class Const : MonoBehaviour
 		FightDuo = 12,		// free fight duo no unlocks
 		FightQuad = 70		// free fight quad unlocks Orion 
 	}
+
+	public enum RoundId { R00_Round1 = 0, R01_Round2, R02_Round3, R03_Round4, R04_Round5, R05_Round6 }
 	
 	public static int RoundsToWaitBeforeNextBuyPopup = 2;
 	/// <summary>

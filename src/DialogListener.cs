@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Const;
+using static Const;
 
 /// <summary>
 /// Routes the OK button of the tutorial and event dialogs to the screen or action that matches the
@@ -101,7 +101,7 @@ public class DialogListener : MonoBehaviour
                     case Const.DialogType.DXX_FreeSamurai:
                        DialogController.Instance.HideAll();
                         // At round 6 this dialog only hides itself and opens nothing.
-                        if (GlobalVars.Instance.ReachedRoundId == Const.RoundId.R05_Round6)
+                        if (GlobalVars.Instance.ReachedRoundId == (int)Const.RoundId.R05_Round6)
                         {
                             //You cant play event again, next will be premium events. 
                         }

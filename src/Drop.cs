@@ -1,5 +1,5 @@
 using UnityEngine;
-using Const;
+using static Const;
 
 /// <summary>
 /// Collectible dropped in battle; tapping it pays a reward, shows floating text and removes it.

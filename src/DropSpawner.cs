@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Const;
+using static Const;
 
 /// <summary>
 /// Spawns drops at the enemy, tracks the live ones and picks up the drop under a tap each frame.
@@ -125,7 +125,7 @@ public class DropSpawner : MonoBehaviour
 			}
 			// Before round 4, mouse taps that hit no drop are passed on for the over-tapping
 			// check.
-			if( bTap && GlobalVars.Instance && GlobalVars.Instance.RoundId < RoundId.R03_Round4)
+			if( bTap && GlobalVars.Instance && GlobalVars.Instance.RoundId < (int)RoundId.R03_Round4)
 			{
 				HudListener.Instance.CheckOverTapping();
 			}

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Const;
+using static Const;
 
 /// <summary>
 /// Shows the player's own Facebook picture once the Facebook user info is ready.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Const;
+using static Const;
 
 /// <summary>
 /// Loads one user's picture from the friends URL list, or a country flag for fake users.

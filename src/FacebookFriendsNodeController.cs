@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Const;
+using static Const;
 
 /// <summary>
 /// Lays out the friend face nodes and plays their move animation when pressed.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Const;
+using static Const;
 
 /// <summary>
 /// Empty listener with no behaviour.

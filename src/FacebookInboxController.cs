@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Const;
+using static Const;
 
 /// <summary>
 /// Fills the inbox with one tab per pending energy request, up to maxFriendsNum, and accepts the

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Const;
+using static Const;
 
 /// <summary>
 /// Fighter projectiles; aims at the opponent's target bone when one exists.

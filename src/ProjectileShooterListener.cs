@@ -1,5 +1,5 @@
 using UnityEngine;
-using Const;
+using static Const;
 
 /// <summary>
 /// Receives shoot events and passes them to the shooter whose side matches.

@@ -9,10 +9,10 @@ public class RunnerCollider : MonoBehaviour
         if (MGRunner.Instance.Player.Attacking)
         {
             // Each smashed wall multiplies the time scale, up to RunnerMaxTimeScale.
-            Time.timeScale *= Const.Const.RunnerFasterMultiplier;
-            if (Time.timeScale > Const.Const.RunnerMaxTimeScale)
+            Time.timeScale *= Const.RunnerFasterMultiplier;
+            if (Time.timeScale > Const.RunnerMaxTimeScale)
             {
-                Time.timeScale = Const.Const.RunnerMaxTimeScale;
+                Time.timeScale = Const.RunnerMaxTimeScale;
             }
 
             MGRunner.Instance.CameraShake();

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Const;
+using static Const;
 
 // places this component in an object to mask it based 
 //on given screen type (see ScreenMgr)

@@ -1,0 +1,73 @@
+// Stand-in for Unity's Input with Touch, TouchPhase and KeyCode (UnityEngine): the device state that Engine sets.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Input
+	{
+		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+		internal static HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>();
+		internal static HashSet<int> mouse = new HashSet<int>(), mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
+		internal static Vector3 mousePos;
+		internal static Touch[] touchList = new Touch[0];
+
+		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
+		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
+		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
+		public static bool GetButtonUp(string buttonName) { return buttonsUp.Contains(buttonName); }
+		public static bool GetMouseButton(int button) { return mouse.Contains(button); }
+		public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
+		public static bool GetMouseButtonUp(int button) { return mouseUp.Contains(button); }
+		public static Vector3 mousePosition { get { return mousePos; } }
+		public static int touchCount { get { return touchList.Length; } }
+		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
+		public static Touch GetTouch(int index) { return touchList[index]; }
+
+		internal static void Set<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T key, bool pressed)
+		{
+			if (pressed) { if (held.Add(key)) down.Add(key); }
+			else if (held.Remove(key)) up.Add(key);
+		}
+
+		// the frame is over: "down" and "up" last one frame
+		internal static void EndFrame()
+		{
+			keysDown.Clear(); keysUp.Clear(); buttonsDown.Clear(); buttonsUp.Clear(); mouseDown.Clear(); mouseUp.Clear();
+		}
+
+		internal static void Clear()
+		{
+			EndFrame();
+			keys.Clear(); buttons.Clear(); mouse.Clear();
+			mousePos = Vector3.zero;
+			touchList = new Touch[0];
+		}
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1 = 49, Alpha2 = 50, Alpha3 = 51, Alpha4 = 52, Alpha5 = 53, Alpha6 = 54, Alpha7 = 55, Alpha8 = 56, Alpha9 = 57,
+		A = 97, B = 98, C = 99, D = 100, E = 101, F = 102, G = 103, H = 104, I = 105, J = 106, K = 107, L = 108, M = 109, N = 110, O = 111, P = 112, Q = 113, R = 114, S = 115, T = 116, U = 117, V = 118, W = 119, X = 120, Y = 121, Z = 122,
+		Keypad0 = 256, Keypad1 = 257, Keypad2 = 258, Keypad3 = 259, Keypad4 = 260, Keypad5 = 261, Keypad6 = 262, Keypad7 = 263, Keypad8 = 264, Keypad9 = 265,
+		KeypadPeriod = 266, KeypadDivide = 267, KeypadMultiply = 268, KeypadMinus = 269, KeypadPlus = 270, KeypadEnter = 271,
+		UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
+		F1 = 282, F2 = 283, F3 = 284, F4 = 285, F5 = 286, F6 = 287, F7 = 288, F8 = 289, F9 = 290, F10 = 291, F11 = 292, F12 = 293,
+		RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
+		Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
+	}
+}

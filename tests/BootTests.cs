@@ -1,0 +1,24 @@
+using UnityEngine;
+using Xunit;
+
+public class BootTests : GameTest
+{
+	[Fact]
+	public void FirstRunCreditsTheInitialCurrencyAndARestartReadsBackWhatWasSaved()
+	{
+		GlobalVars game = Add<GlobalVars>();
+		Engine.Step(0.1f);
+		Assert.Equal(0, game.GetCurrency(Const.CurrencyType.Coins));
+		Engine.Step(0.1f);
+		Assert.Equal((int)Const.InitialCoins, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.Equal((int)Const.InitialDiamonds, game.GetCurrency(Const.CurrencyType.Diamonds));
+
+		game.DebitBalance(Const.CurrencyType.Coins, 100);
+		game.CreditBalance(Const.CurrencyType.Diamonds, 3);
+		Restart();
+		game = Add<GlobalVars>();
+		Engine.Run(0.5f);
+		Assert.Equal(Const.InitialCoins - 100, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.Equal(Const.InitialDiamonds + 3, game.GetCurrency(Const.CurrencyType.Diamonds));
+	}
+}
