@@ -675,7 +675,7 @@ public class Fighter : MonoBehaviour
 
 			playerAttackFactor += playerSkin.CurrentReskin.bonusAttack / 100f;
 
-			if (GlobalVars.Instance && GlobalVars.Instance.GetEquippedSpecials(this.champion, Const.SpecialType.Special04_Power)) {
+			if (GlobalVars.Instance && GlobalVars.Instance.GetEquippedSpecials(opponent.champion, Const.SpecialType.Special04_Power)) {
 				playerAttackFactor += Const.SpecialPower;
 			}
 
