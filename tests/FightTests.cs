@@ -86,7 +86,7 @@ public class FightTests : GameTest
 			l.numOpponentsList = Enumerable.Repeat(1, 10).ToArray();
 			l.PR_Range = Vector2.zero;
 		});
-		vars = Add<GlobalVars>(g => g.TBDataList = new List<ToyBoxData> { Toy(Const.Champion.Spartan), Toy(Const.Champion.Aldebaran) });
+		vars = Add<GlobalVars>(g => g.TBDataList = new List<ToyBoxData> { Toy(Const.Champion.Spartan), Toy(Const.Champion.Aldebaran), Toy(Const.Champion.Aztec) });
 		Add<NotificationMgr>();
 		Add<LocalizationMgr>();
 		Add<FingerGestures>();
@@ -172,6 +172,10 @@ public class FightTests : GameTest
 		Add<ChargerMgr>(m => {
 			for (int i = 0; i < m.chargerGO.Length; i++)
 				m.chargerGO[i] = Go("Charger" + i, m.gameObject);
+			UIChargerFiller charger = m.chargerGO[(int)Const.ChargerType.RadialFill].AddComponent<UIChargerFiller>();
+			charger.numCharges = 3;
+			charger.damageLabel = Child<UILabel>(charger.gameObject);
+			charger.filler = Child<UITexture>(charger.gameObject);
 		});
 		Add<SwiperMgr>(m => {
 			foreach (FingerGestures.SwipeDirection d in new[] { FingerGestures.SwipeDirection.Up, FingerGestures.SwipeDirection.Down, FingerGestures.SwipeDirection.Left, FingerGestures.SwipeDirection.Right })
@@ -192,9 +196,21 @@ public class FightTests : GameTest
 			radar.radarCrosshairGO = Go("Crosshair", radar.gameObject);
 			radar.radarCrosshairGO.AddComponent<UIWidgetDetectCollisionAgainstTag>();
 			radar.gestureTutorial = Child<GestureTutorial>(radar.gameObject);
+			radar.gestureType = Const.GestureType.Radar;
 			m.uiRadar = radar;
 		});
-		Add<DotConnectMgr>(m => m.patternsList = new List<DotConnect>());
+		Add<DotConnectMgr>(m => {
+			DotConnect dots = Go("Tri", m.gameObject).AddComponent<DotConnect>();
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject node = Go("Node" + i, dots.gameObject);
+				node.AddComponent<UITexture>();
+				Child<UILabel>(node);
+				node.AddComponent<DotConnectNode>().nodeId = i;
+			}
+			Child<DotConnectLineDrawer>(dots.gameObject);
+			m.patternsList = new List<DotConnect> { dots };
+		});
 
 		// the default pie: a thin miss slice (0..11 degrees), perfect up to 353, good after
 		GameObject pieGO = Go("Pie");
@@ -372,5 +388,47 @@ public class FightTests : GameTest
 		player.SendMessage("OnComboAttack");
 		// perfect 20 / divisor 2 * charge 1.2
 		Assert.Equal(88f, enemy.Life);
+	}
+
+	[Fact]
+	public void RapidTapsFillTheChargerDotsPressedInOrderCompleteAndARadarMissIdlesThePlayer()
+	{
+		Scene(6);
+		StartRound();
+		Tap(180);
+		player.SendMessage("ShowGesture"); // this round's progression gives the radial charger
+		Assert.True(ChargerMgr.Instance.IsShowing());
+		for (int i = 0; i < 3; i++)
+		{
+			Engine.SetButton("Fire1", true);
+			Engine.Step(1f / 30f);
+			Engine.SetButton("Fire1", false);
+			Engine.Step(1f / 30f);
+		}
+		Assert.Equal(1f, ChargerMgr.Instance.Charge);
+		Engine.Run(2.6f);
+		Assert.False(ChargerMgr.Instance.IsShowing());
+
+		DotConnectMgr.Instance.ShowPattern(Const.DotConnectType.Tri);
+		Engine.SetButton("Fire1", true);
+		foreach (DotConnectNode node in DotConnectMgr.Instance.CurrentPattern.NodesList.OrderBy(n => n.nodeId))
+		{
+			UICamera.hoveredObject = node.gameObject;
+			Engine.Step(1f / 30f);
+		}
+		Engine.SetButton("Fire1", false);
+		Assert.True(DotConnectMgr.Instance.IsCompleted);
+
+		vars.SetHasShownGestureTutorial(Const.GestureType.Radar, true);
+		UIRadarMgr.Instance.ShowRadar(true);
+		Assert.False(player.IsIdle());
+		for (int i = 0; i < 2; i++)
+		{
+			Engine.SetButton("Fire1", true);
+			Engine.Step(1f / 30f);
+			Engine.SetButton("Fire1", false);
+			Engine.Step(1f / 30f);
+		}
+		Assert.True(player.IsIdle());
 	}
 }
