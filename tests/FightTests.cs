@@ -79,6 +79,8 @@ public class FightTests : GameTest
 	// The fight scene as the game and hud scenes hold it, at the given round, waiting in the VS intro.
 	void Scene(int round, int bonusAttack = 0, int enemyAttacks = 0)
 	{
+		// a fresh start of the app: the fighters' shared filler clock starts again with the game time
+		typeof(Fighter).GetField("lastFillerTime", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0f);
 		prefabs = Go("Prefabs");
 		prefabs.SetActive(false);
 		Add<OpponentLadder>(l => {
@@ -340,6 +342,7 @@ public class FightTests : GameTest
 		Assert.Equal(81f, enemy.Life);
 		Assert.Equal("-19", hudPanel.GetComponentInChildren<DamageText>().GetComponent<UILabel>().text);
 		Assert.True(vars.playerStats.firstHitBonus);
+		Assert.NotNull(hudPanel.transform.Find("FirstHit(Clone)"));
 
 		for (int i = 0; i < 5; i++)
 			player.SendMessage("OnComboAttack");
