@@ -1320,7 +1320,8 @@ public class GlobalVars : MonoBehaviour
 	
 	private void UpdateNotifications()
 	{
-		
+		if(!_settingsNotifications)
+			NotificationServices.CancelAllLocalNotifications();
 	}
 
 	int _gamesEnded = 0;

@@ -22,6 +22,7 @@ namespace UnityEngine
 			Time.Clear();
 			Input.Clear();
 			GUIUtility.hotControl = 0;
+			AudioListener.volume = 1f;
 			SetScreen(1280, 720);
 			if (!string.IsNullOrEmpty(persistentDataPath)) Directory.CreateDirectory(persistentDataPath);
 			Application.Clear(persistentDataPath);
