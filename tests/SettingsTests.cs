@@ -68,4 +68,59 @@ public class SettingsTests : GameTest
 		Engine.Press(buttons[0].gameObject, false);
 		Assert.Equal(0.5f, music.GetComponent<AudioSource>().volume);
 	}
+
+	static T AddLabel<T>(Action<T> inspector) where T : Component
+	{
+		GameObject go = new GameObject(typeof(T).Name);
+		go.SetActive(false);
+		go.AddComponent<UILabel>();
+		T component = go.AddComponent<T>();
+		inspector(component);
+		go.SetActive(true);
+		return component;
+	}
+
+	[Fact]
+	public void DeviceLanguageIsPickedAndTheFlagCyclesLanguagesRelocalizingLabels()
+	{
+		Application.systemLanguage = SystemLanguage.Korean;
+		GlobalVars game = Add<GlobalVars>();
+		Add<LocalizationMgr>();
+		Assert.Equal("KO", LocalizationMgr.Instance.LoadedLanguage);
+
+		game.MissingDiamondsCount = 7;
+		UILabelLocalized missing = AddLabel<UILabelLocalized>(l =>
+		{
+			Set(l, "key", "TextBox.MissingXXXDiamonds");
+			Set(l, "replaceString", "XXX");
+			Set(l, "replaceStringType", Const.ReplaceStringType.XXXDiamondsMissing);
+			Set(l, "formatStyle", Const.FormatStyle.UpperCase);
+		});
+		UILabelLocalizedRandom tip = AddLabel<UILabelLocalizedRandom>(l =>
+		{
+			Set(l, "keys", new[] { "Button.Fight" });
+			Set(l, "formatStyle", Const.FormatStyle.LowerCase);
+		});
+		Assert.Equal("YOU NEED 7 MORE DIAMONDS!", missing.GetComponent<UILabel>().text);
+		Assert.Equal("fight", tip.GetComponent<UILabel>().text);
+
+		Texture korean = new Texture2D(4, 4), russian = new Texture2D(4, 4);
+		GameObject flagGO = new GameObject("flag");
+		flagGO.SetActive(false);
+		GameObject icon = new GameObject("icon");
+		icon.transform.SetParent(flagGO.transform, false);
+		UITexture flagTexture = icon.AddComponent<UITexture>();
+		UILanguageFlag flag = flagGO.AddComponent<UILanguageFlag>();
+		Set(flag, "iconKorean", korean);
+		Set(flag, "iconRussian", russian);
+		flagGO.SetActive(true);
+		Assert.Same(korean, flagTexture.mainTexture);
+
+		game.MissingDiamondsCount = 12;
+		Engine.Press(flagGO, true);
+		Engine.Press(flagGO, false);
+		Assert.Equal("RU", LocalizationMgr.Instance.LoadedLanguage);
+		Assert.Same(russian, flagTexture.mainTexture);
+		Assert.Equal("YOU NEED 12 MORE DIAMONDS!", missing.GetComponent<UILabel>().text);
+	}
 }
