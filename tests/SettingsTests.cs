@@ -123,4 +123,69 @@ public class SettingsTests : GameTest
 		Assert.Same(russian, flagTexture.mainTexture);
 		Assert.Equal("YOU NEED 12 MORE DIAMONDS!", missing.GetComponent<UILabel>().text);
 	}
+
+	static T Child<T>(GameObject parent, Action<T> inspector = null) where T : Component
+	{
+		return Add<T>(inspector, parent);
+	}
+
+	[Fact]
+	public void FirstStartGameLoadsTheGameScenesThroughTheMultiSceneLoaderAndShowsAnArena()
+	{
+		GlobalVars game = Add<GlobalVars>();
+		LevelMgr levels = Add<LevelMgr>(m => m.levelTypes = new[] { Const.LevelType.Desk });
+		Level desk = Child<Level>(levels.gameObject, l => l.levelType = Const.LevelType.Desk);
+		desk.gameObject.SetActive(false);
+		GameObject banner = new GameObject("banner");
+		Child<EnergyBannerListener>(banner, l =>
+		{
+			foreach (string screen in new[] { "_getMoreEnergyScreen", "_getFreeEnergyScreen", "_notEnoughDiamondsScreen", "_notEnoughCoinsScreen", "_getMoreToysScreen", "_getMoreUpgradesScreen", "backButtonGO" })
+				Set(l, screen, new GameObject(screen));
+		});
+		GameObject loading = new GameObject("loading");
+		GameObject intro = new GameObject("intro");
+		UISlider slider = Child<UISlider>(loading);
+		Child<MultiSceneLoader>(loading, l =>
+		{
+			l.scenes = new[] { "arenas", "game" };
+			l.startEnabled = false;
+			l.introParent = intro;
+			l.slider = slider;
+		});
+		Engine.Run(0.2f);
+		Assert.False(loading.activeSelf);
+		Assert.Equal("", Application.loadedLevelName);
+
+		game.StartGame();
+		Engine.Run(0.2f);
+		Assert.False(banner.activeSelf);
+		Assert.Equal("game", Application.loadedLevelName);
+		Assert.Equal(1f, slider.value);
+		Assert.True(intro == null);
+		Assert.True(desk.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void SceneLoadersLoadByNextIndexOrNameRemoveTheIntroOrHideTheirParentAndTheHudLoads()
+	{
+		GameObject parent = new GameObject("loading");
+		UISlider slider = Child<UISlider>(parent);
+		Child<SceneLoader>(parent, l => { l.scene = ""; l.waitTime = 0.5f; l.slider = slider; });
+		Engine.Run(0.4f);
+		Assert.Equal(0, Application.loadedLevel);
+		Engine.Run(0.3f);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(1f, slider.value);
+		Assert.False(parent.activeSelf);
+
+		GameObject intro = new GameObject("intro");
+		Child<EnergySceneLoader>(new GameObject("energy"), l => { l.scene = "event map"; l.introParent = intro; });
+		Engine.Run(0.2f);
+		Assert.Equal("event map", Application.loadedLevelName);
+		Assert.True(intro == null);
+
+		Add<HudLoader>();
+		Engine.Step(0.1f);
+		Assert.Equal("hud", Application.loadedLevelName);
+	}
 }
