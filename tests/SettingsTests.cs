@@ -188,4 +188,42 @@ public class SettingsTests : GameTest
 		Engine.Step(0.1f);
 		Assert.Equal("hud", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void EachScreenAndTheFightSetTheirMusicAGameplayTrackIsPickedAndMuteHolds()
+	{
+		AudioClip menu = new AudioClip(), prelude = new AudioClip();
+		AudioClip[] fights = { new AudioClip(), new AudioClip() };
+		MusicMgr music = Add<MusicMgr>(m =>
+		{
+			Set(m, "musicMainMenu", menu);
+			Set(m, "musicVSPrelude", prelude);
+			Set(m, "musicGameplay", fights);
+		});
+		AudioSource source = music.GetComponent<AudioSource>();
+		GameObject menuScreen = Add<MusicPlayer>(p => p.musicMode = Const.MusicMode.MainMenu).gameObject;
+		Assert.Same(menu, source.clip);
+		Assert.True(source.isPlaying);
+
+		Add<VSMgr>(v =>
+		{
+			v.textures = new Texture[Const.ChampionNames.Length];
+			v.containerGO = new GameObject("vs");
+			v._uiTexturePlayer = Add<UITexture>();
+			v._uiTextureRival = Add<UITexture>();
+			v._uiLabelPlayer = Add<UILabel>();
+			v._uiLabelRival = Add<UILabel>();
+		});
+		Assert.Same(prelude, source.clip);
+		Add<VSChampionsCallback>().SendMessage("OnVSEnd");
+		Assert.Contains(source.clip, fights);
+
+		GlobalVars game = Add<GlobalVars>();
+		Engine.Run(0.2f);
+		game.SettingsMusic = false;
+		menuScreen.SetActive(false);
+		menuScreen.SetActive(true);
+		Assert.Same(menu, source.clip);
+		Assert.Equal(0f, source.volume);
+	}
 }
