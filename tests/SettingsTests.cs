@@ -226,4 +226,29 @@ public class SettingsTests : GameTest
 		Assert.Same(menu, source.clip);
 		Assert.Equal(0f, source.volume);
 	}
+
+	[Fact]
+	public void RemoteConfigThatCannotBeFetchedLogsTheErrorAndFinishesLoading()
+	{
+		string missing = new Uri(System.IO.Path.Combine(saveFolder, "no-config.xml")).AbsoluteUri;
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			LoadXml config = Add<LoadXml>(x => Set(x, "url", missing));
+			for (int i = 0; i < 200 && !config.finishedLoading; i++)
+			{
+				Engine.Step(0.05f);
+				System.Threading.Thread.Sleep(5);
+			}
+			Assert.True(config.finishedLoading);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Contains("There was a www error", log.ToString());
+		Assert.Contains("Flurry error: www: ", log.ToString());
+	}
 }
