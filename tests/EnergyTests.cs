@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Energy (J2), capsule machine (J15), event map (J16) and dialogs (J17).</summary>
+public class EnergyTests : GameTest
+{
+	GlobalVars game;
+	EnergyBannerListener banner;
+	TextBoxMgr textBoxes;
+	UILabel waitLabel, refillLabel;
+
+	static string Text(string key) { return LocalizationMgr.Instance.GetTextValue(key); }
+
+	// the boot objects, then the menu's energy banner (bars, wait timer, refill button) and text boxes
+	void Boot()
+	{
+		ToyBoxData toy = new GameObject("toy").AddComponent<ToyBoxData>();
+		toy.champion = Const.DefaultChampion;
+		game = Add<GlobalVars>(g => g.TBDataList.Add(toy));
+		Add<OpponentLadder>(l => { l.opponentsList = new Const.OpponentType[20]; l.numOpponentsList = new int[20]; Array.Fill(l.numOpponentsList, 1); });
+		Add<LocalizationMgr>();
+		Add<DialogController>(d => { d.dialogComponentList = new List<DialogComponent>(); Set(d, "dialogsList", new List<DialogData>()); });
+		GameObject box = new GameObject("text box prefab");
+		Child(box, "text", typeof(UILabel));
+		textBoxes = Add<TextBoxMgr>(m => m.tbInfoList = new List<TextBoxInfo>());
+		foreach (Const.TextBoxType type in Enum.GetValues(typeof(Const.TextBoxType)))
+			textBoxes.tbInfoList.Add(new TextBoxInfo { type = type, textKey = type.ToString(), txtBoxPrefab = box });
+		banner = Add<EnergyBannerListener>(b =>
+		{
+			foreach (string f in new[] { "_getMoreEnergyScreen", "_getFreeEnergyScreen", "_notEnoughDiamondsScreen", "_notEnoughCoinsScreen", "_getMoreToysScreen", "_getMoreUpgradesScreen", "backButtonGO" })
+				Set(b, f, Child(b.gameObject, f));
+			b.GetMoreEnergyScreen.SetActive(false);
+			GameObject button = Child(b.GetMoreEnergyScreen, "refill", typeof(UIButton));
+			refillLabel = Child(button, "label", typeof(UILabel), typeof(FillEnergyPayedLabel)).GetComponent<UILabel>();
+			refillLabel.GetComponent<FillEnergyPayedLabel>().currencyIcon = Child(button, "diamond");
+			waitLabel = Child(b.gameObject, "wait", typeof(UILabel), typeof(WaitTimerLabel)).GetComponent<UILabel>();
+		}, new GameObject("energy banner"));
+		Add<EnergyBarsController>(c =>
+		{
+			c.barSmall = Child(c.gameObject, "small");
+			for (int i = 0; i < 6; i++)
+				Child(c.barSmall, "bar", typeof(Animator), typeof(UISprite), typeof(EnergyBarAnimation)).GetComponent<EnergyBarAnimation>().id = i;
+			c.barBig = new GameObject("big");
+			c.LastBarsGradient = new[] { Color.red, Color.yellow };
+			Set(c, "_minusOneLabel", Child(c.gameObject, "label", typeof(Animator), typeof(UILabel), typeof(EnergyLabelAnimation)).GetComponent<EnergyLabelAnimation>());
+		}, banner.transform.parent.gameObject);
+		Engine.Run(0.2f);
+	}
+
+	// the event map screen: nodes in a scroll view, the selected-event labels, two popups, the listener
+	EventSelectListener EventMap(int nodes)
+	{
+		GameObject map = new GameObject("event select");
+		Add<MultiSceneLoader>(m => { m.scenes = new[] { "game" }; m.startEnabled = false; }, new GameObject("loading"));
+		Add<LevelMgr>(l => l.levelTypes = new Const.LevelType[0]);
+		Add<EventSelectController>(c =>
+		{
+			GameObject view = Child(c.gameObject, "view", typeof(UIPanel), typeof(UIScrollView));
+			for (int i = 0; i < nodes; i++)
+			{
+				GameObject node = Child(view, "node", typeof(UISprite), typeof(UICenterOnClickRestricted));
+				node.SetActive(false);
+				EventSelectNode n = node.AddComponent<EventSelectNode>();
+				n.nodeId = Const.TutorialNodesCount + i;
+				Child(node, "number", typeof(UILabel));
+				Set(n, "starsSprite", Child(node, "stars", typeof(UISprite)).GetComponent<UISprite>());
+				Set(n, "starsSpriteNames", new[] { "0", "1", "2", "3" });
+				node.SetActive(true);
+			}
+			Set(c, "scrollView", view.GetComponent<UIScrollView>());
+			Set(c, "_difficultyPopup", Child(c.gameObject, "difficulty popup"));
+			Set(c, "_refillLifeBarsPopup", Child(c.gameObject, "refill popup"));
+			foreach (Type t in new[] { typeof(UILabelSelectedEventDifficulty), typeof(UILabelSelectedEventEnergyCost), typeof(UILabelSelectedEventReward), typeof(UILabelSelectedGameMode), typeof(UILabelSelectedEventDesc) })
+				Set(c, "_" + t.Name, Child(c.gameObject, t.Name, typeof(UILabel), t).GetComponent(t));
+		}, map);
+		return Add<EventSelectListener>(null, map);
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(parent.transform, false);
+		foreach (Type t in components)
+			go.AddComponent(t);
+		return go;
+	}
+
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	[Fact]
+	public void FightsFromRoundTwoSpendBarsThatComeBackAfterTheWaitOrForDiamonds()
+	{
+		Boot();
+		EventSelectListener map = EventMap(1);
+		game.RoundId = Const.TutorialNodesCount;
+		Engine.Run(1.1f);
+		Assert.Equal(Text("Button.GoFight"), waitLabel.text);
+		game.RemoveBars(5);
+
+		map.OnPlay();
+		Engine.Run(1f);
+		Assert.Equal(0, game.EnergyBarsCount);
+		Assert.False(banner.transform.parent.gameObject.activeSelf);
+		Assert.Equal("game", Application.loadedLevelName);
+
+		// back in the menu: the battery is empty, the timer counts down, a play asks for energy
+		banner.transform.parent.gameObject.SetActive(true);
+		map.transform.parent.gameObject.SetActive(true);
+		game.EnergyUsedTime = game.CurrentTime.AddSeconds(-130.5);
+		Engine.Run(1.1f);
+		Assert.True(textBoxes.IsShowing(Const.TextBoxType.BatteryIsEmpty));
+		Assert.Equal(Text("Button.Wait") + ": 4 " + Text("Button.Min") + " 50 " + Text("Button.Sec"), waitLabel.text);
+		map.OnPlay();
+		Engine.Step(0.1f);
+		Assert.True(banner.GetMoreEnergyScreen.activeSelf);
+		Assert.Equal(Text("Button.Refill") + " 1", refillLabel.text);
+
+		game.EnergyUsedTime = game.CurrentTime.AddSeconds(-421);
+		Engine.Run(1.1f);
+		Assert.Equal(1, game.EnergyBarsCount);
+		Assert.False(textBoxes.IsShowing(Const.TextBoxType.BatteryIsEmpty));
+
+		// two more waits pass while the app is closed
+		game.EnergyUsedTime = game.CurrentTime.AddSeconds(-841);
+		Restart();
+		Boot();
+		Engine.Run(1.1f);
+		Assert.Equal(3, game.EnergyBarsCount);
+
+		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		banner.OnFillEnergy();
+		Assert.Equal(6, game.EnergyBarsCount);
+		Assert.Equal(diamonds - 1, game.GetCurrency(Const.CurrencyType.Diamonds));
+		banner.GetMoreEnergyScreen.SetActive(true);
+		Engine.Run(1.1f);
+		Assert.Equal(Text("Button.BatteryIsFull"), refillLabel.text);
+		Assert.False(refillLabel.transform.parent.GetComponent<UIButton>().isEnabled);
+		Assert.Equal(Text("Button.GoFight"), waitLabel.text);
+	}
+}
