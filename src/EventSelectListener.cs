@@ -324,8 +324,7 @@ public class EventSelectListener : MonoBehaviour {
 
     IEnumerator LoadEventDefault()
     {
-        // Set before the energy check; on not enough energy the coroutine exits without clearing
-        // it, and every button stays blocked.
+        // Set before the energy check; cleared again on both exits.
         bGameStartInitiated = true;
         // Early rounds are free and skip the energy charge and the delay.
         if ((int)GlobalVars.Instance.RoundId >= Const.MinRoundToConsumeEnergy)
@@ -337,6 +336,7 @@ public class EventSelectListener : MonoBehaviour {
             {
                 print("not enough energy!");
                 GlobalVars.Instance.ShowBalloonFeeback("not enough energy!");
+                bGameStartInitiated = false;
                 yield break;
             }
 

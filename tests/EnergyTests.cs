@@ -17,9 +17,9 @@ public class EnergyTests : GameTest
 	// the boot objects, then the menu's energy banner (bars, wait timer, refill button) and text boxes
 	void Boot()
 	{
-		ToyBoxData toy = new GameObject("toy").AddComponent<ToyBoxData>();
+		ToyBoxData toy = new GameObject("toy").AddComponent<ToyBoxData>(), samurai = new GameObject("toy").AddComponent<ToyBoxData>();
 		toy.champion = Const.DefaultChampion;
-		game = Add<GlobalVars>(g => g.TBDataList.Add(toy));
+		game = Add<GlobalVars>(g => g.TBDataList.AddRange(new[] { toy, samurai }));
 		Add<OpponentLadder>(l => { l.opponentsList = new Const.OpponentType[20]; l.numOpponentsList = new int[20]; Array.Fill(l.numOpponentsList, 1); });
 		Add<LocalizationMgr>();
 		Add<DialogController>(d => { d.dialogComponentList = new List<DialogComponent>(); Set(d, "dialogsList", new List<DialogData>()); });
@@ -142,5 +142,67 @@ public class EnergyTests : GameTest
 		Assert.Equal(Text("Button.BatteryIsFull"), refillLabel.text);
 		Assert.False(refillLabel.transform.parent.GetComponent<UIButton>().isEnabled);
 		Assert.Equal(Text("Button.GoFight"), waitLabel.text);
+	}
+
+	static UILabel Label<T>(Component screen) where T : Component { return screen.GetComponentInChildren<T>().GetComponent<UILabel>(); }
+
+	[Fact]
+	public void AMapNodeSelectsTheRoundAndPlayGoesThroughTheExtremePopupToTheFight()
+	{
+		Boot();
+		EventSelectListener map = EventMap(3);
+		game.RoundId = Const.TutorialNodesCount + 1;
+		Engine.Run(0.1f);
+		List<EventSelectNode> nodes = EventSelectController.Instance.NodeList;
+		Engine.Click(nodes[2].gameObject);
+		Engine.Click(nodes[0].gameObject);
+		Engine.Step(0.1f);
+		Assert.Equal(Const.TutorialNodesCount, (int)game.RoundId);
+		Assert.Equal("01", nodes[0].GetComponentInChildren<UILabel>().text);
+		Assert.Equal("", nodes[2].GetComponentInChildren<UILabel>().text);
+		Assert.Equal("1", Label<UILabelSelectedEventEnergyCost>(map.transform.parent).text);
+
+		GameObject extreme = Child(map.gameObject, "extreme", typeof(AudioSource), typeof(UIButtonDifficulty));
+		Set(extreme.GetComponent<UIButtonDifficulty>(), "difficulty", Const.Difficulty.Extreme);
+		map.OnChangeDifficulty(extreme);
+		Assert.Equal(Text("Difficulty.Extreme"), Label<UILabelSelectedEventDifficulty>(map.transform.parent).text);
+		map.OnPlay();
+		Assert.True(EventSelectController.Instance.DifficultyPopup.activeSelf);
+		Assert.Equal(1, game.NumExtremeDifficultyPopups);
+
+		map.OnPlayConfirmation();
+		Engine.Run(1f);
+		Assert.Equal(5, game.EnergyBarsCount);
+		Assert.False(map.transform.parent.gameObject.activeSelf);
+		Assert.Equal("game", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ShortOfEnergyTheMapStillTakesClicksAndARefillCostsCoins()
+	{
+		Boot();
+		EventSelectListener map = EventMap(2);
+		game.RoundId = Const.TutorialNodesCount + 1;
+		game.RemoveBars(6);
+		map.StartEvent();
+		Engine.Run(1f);
+		Engine.Click(EventSelectController.Instance.NodeList[0].gameObject);
+		Assert.Equal(Const.TutorialNodesCount, (int)game.RoundId);
+
+		// the life-refill popup's slot of another toy: a hurt samurai is healed for coins (260 more per 5 rounds reached)
+		UICharacterSwitcherBtn slot = Add<UICharacterSwitcherBtn>(b =>
+		{
+			b.gameObject.AddComponent<UIButton>();
+			b.switcherId = 1;
+			Set(b, "cardTexture", Child(b.gameObject, "card", typeof(UITexture)).GetComponent<UITexture>());
+			Set(b, "lifeBar", Child(b.gameObject, "life", typeof(UIProgressBar)).GetComponent<UIProgressBar>());
+			Set(b, "bg", Child(b.gameObject, "bg", typeof(UISprite)).GetComponent<UISprite>());
+			Set(b, "bgBottom", Child(b.gameObject, "bottom", typeof(UISprite)).GetComponent<UISprite>());
+		}, map.gameObject);
+		game.SetLifeBar(Const.Champion.Samurai, 40);
+		map.SendMessage("OnSwitchCharacter", slot.gameObject);
+		Assert.Equal((float)Const.FightersLife, game.GetLifeBar(Const.Champion.Samurai));
+		Assert.Equal(Const.InitialCoins - Const.RefillLifeBarCostCoins - 260, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.Equal(1f, slot.GetComponentInChildren<UIProgressBar>().value);
 	}
 }
