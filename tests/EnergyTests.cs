@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
+using NativeToolbox;
 using Xunit;
 
 /// <summary>Energy (J2), capsule machine (J15), event map (J16) and dialogs (J17).</summary>
@@ -204,5 +205,63 @@ public class EnergyTests : GameTest
 		Assert.Equal((float)Const.FightersLife, game.GetLifeBar(Const.Champion.Samurai));
 		Assert.Equal(Const.InitialCoins - Const.RefillLifeBarCostCoins - 260, game.GetCurrency(Const.CurrencyType.Coins));
 		Assert.Equal(1f, slot.GetComponentInChildren<UIProgressBar>().value);
+	}
+
+	// a dialog layout with one page a label, each label under its own page object
+	static DialogComponent Layout(Const.DialogStyle style, int pages)
+	{
+		DialogComponent layout = Add<DialogComponent>(d => { d.dialogStyle = style; d.textures = new UITexture[0]; d.labels = new UILabel[pages]; });
+		for (int i = 0; i < pages; i++)
+			layout.labels[i] = Child(Child(layout.gameObject, "page"), "text", typeof(UILabel)).GetComponent<UILabel>();
+		DialogController.Instance.dialogComponentList.Add(layout);
+		layout.gameObject.SetActive(false);
+		return layout;
+	}
+
+	static void Dialog(Const.DialogType type, params string[] keys)
+	{
+		Add<DialogData>(d => { d.dialogType = type; d.dialogCardData = new DialogCardData[0]; d.dialogText = keys; });
+	}
+
+	[Fact]
+	public void ADialogShowsOnceInTheLayoutOfItsPageCountAndOkRoutesIt()
+	{
+		Boot();
+		EventSelectListener map = EventMap(4);
+		game.RoundId = 9;
+		DialogComponent single = Layout(Const.DialogStyle.Single, 1), twoPages = Layout(Const.DialogStyle.Double, 2);
+		Dialog(Const.DialogType.DXX_FightBB, "Dialog.FightBB");
+		Dialog(Const.DialogType.D13_LevelUpFreeDiamonds, "Dialog.LevelUp.1", "Dialog.LevelUp.2");
+		DialogListener ok = Add<DialogListener>();
+		Engine.Step(0.1f);
+
+		// round 9 first shows the fight dialog; its OK starts the fight
+		map.OnPlay();
+		Assert.True(single.gameObject.activeSelf);
+		Assert.Equal(Text("Dialog.FightBB"), single.labels[0].text);
+		ok.SendMessage("OnOK");
+		Engine.Run(1f);
+		Assert.Equal(5, game.EnergyBarsCount);
+		Assert.False(single.gameObject.activeSelf);
+		map.transform.parent.gameObject.SetActive(true);
+		map.OnPlay();
+		Engine.Run(1f);
+		Assert.False(single.gameObject.activeSelf);
+		Assert.Equal(4, game.EnergyBarsCount);
+
+		// two pages: the first OK turns the page, the second gives the free diamond
+		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		DialogController.Instance.ShowDialog(Const.DialogType.D13_LevelUpFreeDiamonds);
+		Assert.True(twoPages.gameObject.activeSelf);
+		ok.SendMessage("OnOK");
+		Assert.True(twoPages.labels[1].transform.parent.gameObject.activeSelf);
+		Assert.Equal(diamonds, game.GetCurrency(Const.CurrencyType.Diamonds));
+		ok.SendMessage("OnOK");
+		Assert.Equal(diamonds + 1, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.False(DialogController.Instance.IsShowingDialog);
+		Assert.True(DialogController.Instance.HasShownDialog(Const.DialogType.D13_LevelUpFreeDiamonds));
+
+		ok.SendMessage("OnSHARELevelUp");
+		Assert.Equal(Const.FBShareLvlUpDialogId, DialogKit.Last.dialogId);
 	}
 }
