@@ -264,4 +264,117 @@ public class EnergyTests : GameTest
 		ok.SendMessage("OnSHARELevelUp");
 		Assert.Equal(Const.FBShareLvlUpDialogId, DialogKit.Last.dialogId);
 	}
+
+	// the capsule screen: the machine (animator with its Spin state script, a "Vending" box before the
+	// main camera), the controller with its prize panel, the open/closed popup with its wait timer
+	CapsuleMachine Capsule(params Const.CapsuleRandomItemType[] sureItems)
+	{
+		Add<Camera>(c => { c.tag = "MainCamera"; c.transform.position = new Vector3(0, 0, -10); });
+		GameObject screen = new GameObject("capsule");
+		UIWeAreOpenClosed popup = Add<UIWeAreOpenClosed>(p =>
+		{
+			p.titleOpenGO = Child(p.gameObject, "open"); p.descOpenGO = Child(p.gameObject, "open"); p.btnOpenGO = Child(p.gameObject, "open");
+			p.titleClosedGO = Child(p.gameObject, "closed"); p.btnClosedGO = Child(p.gameObject, "closed");
+			p.descClosedGO = Child(p.gameObject, "closed");
+			Child(p.descClosedGO, "wait", typeof(UILabel), typeof(UILabelCapsuleMachineWaitTimer));
+		}, screen);
+		Add<CapsuleController>(c =>
+		{
+			c.weAreOpenClosedGO = popup.gameObject;
+			c.itemContainerGO = Child(c.gameObject, "item");
+			c.capsuleUIGO = Child(c.gameObject, "ui");
+			c.capsuleItemLabel = Child(c.itemContainerGO, "name", typeof(UILabel)).GetComponent<UILabel>();
+			c.capsuleSubtitleLabel = Child(c.itemContainerGO, "subtitle", typeof(UILabel)).GetComponent<UILabel>();
+			c.capsuleItemUISprite = Child(Child(c.itemContainerGO, "icon"), "sprite", typeof(UISprite)).GetComponent<UISprite>();
+			c.capsuleItemUITexture = Child(Child(c.itemContainerGO, "icon"), "texture", typeof(UITexture)).GetComponent<UITexture>();
+			c.powerupWidgetBG = Child(c.itemContainerGO, "bg", typeof(UISprite)).GetComponent<UISprite>();
+			c.particlePrefabs = new UnityEngine.Object[0];
+			c.loadFighters = Child(c.gameObject, "fighters", typeof(LoadFighters)).GetComponent<LoadFighters>();
+			c.costCoins = new CodeStage.AntiCheat.ObscuredTypes.ObscuredInt[Const.CapsuleMachineMaxSpins];
+			for (int i = 0; i < c.costCoins.Length; i++)
+				c.costCoins[i] = 100 * (i + 1);
+			c.chanceInfoList = new List<ChanceInfo>();
+			foreach (Const.CapsuleRandomItemType item in Enum.GetValues(typeof(Const.CapsuleRandomItemType)))
+				c.chanceInfoList.Add(new ChanceInfo { itemType = item, itemChance = Array.IndexOf(sureItems, item) < 0 ? 0 : 1, spriteName = item.ToString() });
+		}, screen);
+		Add<CapsuleListener>(null, screen);
+		return Add<CapsuleMachine>(m =>
+		{
+			m.gameObject.AddComponent<Animator>().AddBehaviour(ScriptableObject.CreateInstance<CapsuleSpinState>());
+			m.gameObject.AddComponent<BoxCollider>().tag = "Vending";
+		}, screen);
+	}
+
+	[Fact]
+	public void ASpinCostsCoinsByItsCountAndItsEndAwardsThePrize()
+	{
+		Boot();
+		game.RoundId = Const.FreeSpecialAttacksRoundId;
+		game.RemoveBars(1);
+		CapsuleMachine machine = Capsule(Const.CapsuleRandomItemType.Diamond);
+		CapsuleController prize = CapsuleController.Instance;
+		Engine.Run(0.2f);
+		Assert.True(prize.IsShowingOpenClosePopup);
+
+		// OK on the "we are open" popup spins; the first prize is always a battery bar
+		UIWeAreOpenClosed.Instance.OnOK();
+		Assert.Equal(Const.InitialCoins - 100, game.GetCurrency(Const.CurrencyType.Coins));
+		machine.GetComponent<Animator>().ExitState();
+		Assert.Equal(6, game.EnergyBarsCount);
+		Assert.True(prize.itemContainerGO.activeSelf);
+		Assert.Equal(Text("Capsule.Desc.YouGot") + " " + Text("Capsule.Item.ToyBattery"), prize.capsuleItemLabel.text);
+
+		// a tap on the machine spins again for the second spin's price; this prize is drawn by the chance list
+		Engine.Run(0.6f);
+		Engine.SetMousePosition(new Vector3(640, 360, 0));
+		Engine.SetButton("Fire1", true);
+		Engine.Step(0.1f);
+		Engine.SetButton("Fire1", false);
+		Assert.Equal(Const.InitialCoins - 300, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.False(prize.itemContainerGO.activeSelf);
+		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		machine.GetComponent<Animator>().ExitState();
+		Assert.Equal(diamonds + 1, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.Equal("Diamond", prize.capsuleItemUISprite.spriteName);
+	}
+
+	[Fact]
+	public void TheLastSpinLocksTheMachineUntilDiamondsOrTheWaitReopenIt()
+	{
+		Boot();
+		game.RoundId = Const.FreeSpecialAttacksRoundId;
+		CapsuleMachine machine = Capsule(Const.CapsuleRandomItemType.Coins);
+		Engine.Run(0.2f);
+		UIWeAreOpenClosed popup = UIWeAreOpenClosed.Instance;
+		machine.NumSpins = Const.CapsuleMachineMaxSpins - 1;
+		popup.OnOK();
+		Assert.True(game.CapsuleMachineLocked);
+		machine.GetComponent<Animator>().ExitState();
+		Engine.Run(0.6f);
+		machine.transform.parent.GetComponentInChildren<CapsuleListener>().SendMessage("OnUISpin");
+		Assert.True(popup.gameObject.activeSelf);
+		Assert.False(CapsuleController.Instance.itemContainerGO.activeSelf);
+		Engine.Step(0.1f);
+		Assert.True(popup.btnClosedGO.activeSelf);
+
+		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		popup.OnOK();
+		Engine.Step(0.1f);
+		Assert.False(game.CapsuleMachineLocked);
+		Assert.Equal(0, (int)machine.NumSpins);
+		Assert.Equal(diamonds - 1, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.True(popup.btnOpenGO.activeSelf);
+
+		machine.NumSpins = Const.CapsuleMachineMaxSpins - 1;
+		popup.OnOK();
+		popup.gameObject.SetActive(true);
+		game.CapsuleMachineLockedTime = game.CurrentTime.AddSeconds(-60.5);
+		Engine.Run(1.1f);
+		UILabel wait = popup.GetComponentInChildren<UILabelCapsuleMachineWaitTimer>().GetComponent<UILabel>();
+		Assert.Equal(Text("Capsule.Desc.ComeBack") + "\n11:00 " + Text("Button.Min"), wait.text);
+		game.CapsuleMachineLockedTime = game.CurrentTime.AddSeconds(-721);
+		Engine.Run(1.1f);
+		Assert.False(game.CapsuleMachineLocked);
+		Assert.Equal(0, (int)machine.NumSpins);
+	}
 }
