@@ -75,14 +75,33 @@ public class NotificationMgr : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves nothing scheduled, and neither does the cancel below.
+	/// Schedules a device notification waitSecs from now; the id rides in userInfo so the cancel
+	/// below can find it.
 	/// </summary>
 	public static void ScheduleLocalNotification(string body, int waitSecs, string id, string action = "", int badgeCount=-1, string sound= "", string launchImage="")
 	{
+		LocalNotification notification = new LocalNotification();
+		notification.fireDate = System.DateTime.Now.AddSeconds(waitSecs);
+		notification.alertBody = body;
+		notification.alertAction = action;
+		notification.applicationIconBadgeNumber = badgeCount;
+		notification.soundName = sound;
+		notification.alertLaunchImage = launchImage;
+		System.Collections.Hashtable userInfo = new System.Collections.Hashtable();
+		userInfo["id"] = id;
+		notification.userInfo = userInfo;
+		NotificationServices.ScheduleLocalNotification(notification);
 	}
 
 	public static void CancelScheduledLocalNotification(string id)
 	{
+		foreach (LocalNotification notification in NotificationServices.scheduledLocalNotifications)
+		{
+			if (notification.userInfo != null && (string)notification.userInfo["id"] == id)
+			{
+				NotificationServices.CancelLocalNotification(notification);
+			}
+		}
 	}
     #endregion
 }

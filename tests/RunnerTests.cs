@@ -199,4 +199,35 @@ public class RunnerTests : GameTest
 		Assert.True(stage.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	static string[] ScheduledIds()
+	{
+		System.Collections.Generic.List<string> ids = new System.Collections.Generic.List<string>();
+		foreach (LocalNotification n in NotificationServices.scheduledLocalNotifications)
+			ids.Add((string)n.userInfo["id"]);
+		ids.Sort();
+		return ids.ToArray();
+	}
+
+	[Fact]
+	public void EachMinuteOutOfAFightTheReturnRemindersAreReplacedAndADeliveryReminderGoesWhenDeliveredNow()
+	{
+		game = Add<GlobalVars>();
+		Add<NotificationMgr>();
+		Engine.Run(61f, 0.5f);
+		string[] reminders = { "ComeBack", "Day15", "Day2", "Day30", "Day7" };
+		Assert.Equal(reminders, ScheduledIds());
+		LocalNotification day2 = System.Array.Find(NotificationServices.scheduledLocalNotifications, n => (string)n.userInfo["id"] == "Day2");
+		Assert.InRange((day2.fireDate - System.DateTime.Now).TotalHours, 47.9, 48.1);
+
+		Engine.Run(60f, 0.5f);
+		Assert.Equal(reminders, ScheduledIds());
+		Assert.NotSame(day2, System.Array.Find(NotificationServices.scheduledLocalNotifications, n => (string)n.userInfo["id"] == "Day2"));
+
+		ToyBoxData toy = Add<ToyBoxData>(t => t.champion = Const.Champion.Shark);
+		game.BuyToyBox(toy);
+		Assert.Contains("Toy_Shark", ScheduledIds());
+		game.DeliverNowTB(toy);
+		Assert.Equal(reminders, ScheduledIds());
+	}
 }
