@@ -230,4 +230,93 @@ public class RunnerTests : GameTest
 		game.DeliverNowTB(toy);
 		Assert.Equal(reminders, ScheduledIds());
 	}
+
+	[Fact]
+	public void TheBuilderShowsTheCurrentToyAndItsSilhouetteFilledByTheOwnedPieces()
+	{
+		game = Add<GlobalVars>();
+		Engine.Run(0.1f);
+		for (int piece = 0; piece < 6; piece++)
+			game.SetOwnedToyPieces(Const.Champion.Samurai, piece);
+
+		GameObject root = new GameObject("builder");
+		root.SetActive(false);
+		FighterBuilder[] builders = new FighterBuilder[2];
+		UISilhouetteFiller[] silhouettes = new UISilhouetteFiller[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject toy = Child(root, "toy" + i);
+			toy.AddComponent<Animator>();
+			Child(toy, "body").AddComponent<SkinnedMeshRenderer>().sharedMaterials = new[] { Mat("body") };
+			toy.AddComponent<MaterialChanger>().reskins = new ReskinInfo[] { new ReskinInfo { material = Mat("skin") } };
+			builders[i] = toy.AddComponent<FighterBuilder>();
+			builders[i].GetComponent<Fighter>().champion = (Const.Champion)i;
+			builders[i].GetComponent<Fighter>().isMenuFighter = true;
+			GameObject silhouette = Child(root, "silhouette" + i);
+			silhouette.AddComponent<UITexture>();
+			silhouettes[i] = silhouette.AddComponent<UISilhouetteFiller>();
+			silhouettes[i].champion = (Const.Champion)i;
+		}
+		BuilderMgr mgr = root.AddComponent<BuilderMgr>();
+		mgr._builderToys = root.AddComponent<BuilderToys>();
+		mgr._builderToys.builders = builders;
+		mgr._builderSilhouettes = root.AddComponent<BuilderSilhouettes>();
+		mgr._builderSilhouettes.silhouettes = silhouettes;
+		root.SetActive(true);
+		Engine.Step(0.1f);
+
+		Assert.True(builders[0].gameObject.activeSelf);
+		Assert.False(builders[1].gameObject.activeSelf);
+		Assert.True(silhouettes[0].gameObject.activeSelf);
+		Assert.False(silhouettes[1].gameObject.activeSelf);
+		Assert.Equal(0.4f, silhouettes[0].GetComponent<UITexture>().fillAmount, 4);
+	}
+
+	[Fact]
+	public void TheSuppliesListShowsEachSupplyAndThreeLikeIngredientsCraftTheirResult()
+	{
+		GameObject assets = new GameObject("assets");
+		assets.SetActive(false);
+		GameObject supplyPrefab = Child(assets, "supply");
+		UISupply prefabSupply = supplyPrefab.AddComponent<UISupply>();
+		prefabSupply._typeTexture = Child(supplyPrefab, "icon").AddComponent<UITexture>();
+		prefabSupply._levelLabel = Child(supplyPrefab, "level").AddComponent<UILabel>();
+		Texture burger = new Texture2D(64, 64);
+
+		UISuppliesFiller filler = Add<UISuppliesFiller>(f =>
+		{
+			f.gameObject.AddComponent<UIScrollView>();
+			Child(f.gameObject, "grid").AddComponent<UIGrid>();
+			f.supplyPrefab = supplyPrefab;
+			f.suppliesTextures[(int)Const.SupplyTypes.Burger] = burger;
+			foreach (Const.SupplyTypes type in new[] { Const.SupplyTypes.Burger, Const.SupplyTypes.Burger, Const.SupplyTypes.HotDog, Const.SupplyTypes.Burger })
+				f.supplyInfoList.Add(new SupplyInfo { type = type, level = 2 });
+		});
+		UICraftingResult result = Add<UICraftingResult>(r =>
+		{
+			Child(r.gameObject, "result").AddComponent<UILabel>();
+			r.ingredients = new UIGrid[3];
+			for (int i = 0; i < 3; i++)
+				r.ingredients[i] = Child(r.gameObject, "slot" + i).AddComponent<UIGrid>();
+		});
+		Engine.Step(0.1f);
+
+		UIGrid grid = filler.GetComponentInChildren<UIGrid>();
+		Assert.Equal(4, grid.GetChildList().size);
+		UISupply first = grid.GetChild(0).GetComponent<UISupply>();
+		Assert.Same(burger, first._typeTexture.mainTexture);
+		Assert.Equal("2", first._levelLabel.text);
+		UILabel label = result.GetComponentInChildren<UILabel>();
+		Assert.Equal("?", label.text);
+
+		// dropping supplies into the three slots, as the drag and drop does
+		for (int i = 0; i < 3; i++)
+			grid.GetChild(0).SetParent(result.ingredients[i].transform, false);
+		Engine.Step(0.1f);
+		Assert.Equal("...", label.text);
+		result.ingredients[2].GetChild(0).SetParent(grid.transform, false);
+		grid.GetChild(0).SetParent(result.ingredients[2].transform, false);
+		Engine.Step(0.1f);
+		Assert.Equal("B", label.text);
+	}
 }
