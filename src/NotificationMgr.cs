@@ -80,6 +80,8 @@ public class NotificationMgr : MonoBehaviour
 	/// </summary>
 	public static void ScheduleLocalNotification(string body, int waitSecs, string id, string action = "", int badgeCount=-1, string sound= "", string launchImage="")
 	{
+		if (GlobalVars.Instance && !GlobalVars.Instance.SettingsNotifications)
+			return;
 		LocalNotification notification = new LocalNotification();
 		notification.fireDate = System.DateTime.Now.AddSeconds(waitSecs);
 		notification.alertBody = body;

@@ -39,7 +39,8 @@ public class SettingsTests : GameTest
 		MusicMgr music = Add<MusicMgr>();
 		UISettingsButton[] buttons = SettingsScreen();
 		Engine.Run(0.2f);
-		NotificationServices.ScheduleLocalNotification(new LocalNotification { fireDate = DateTime.Now.AddHours(8), alertBody = "come back" });
+		BOTNotifications.AddNotificationComeBack(8 * 60 * 60);
+		Assert.Single(NotificationServices.scheduledLocalNotifications);
 
 		foreach (UISettingsButton b in buttons)
 		{
@@ -56,6 +57,8 @@ public class SettingsTests : GameTest
 		buttons = SettingsScreen();
 		Engine.Run(0.2f);
 		Assert.False(game.SettingsMusic || game.SettingsSoundFx || game.SettingsNotifications);
+		BOTNotifications.AddNotificationComeBack(8 * 60 * 60);
+		Assert.Empty(NotificationServices.scheduledLocalNotifications);
 		Assert.Equal(0f, music.GetComponent<AudioSource>().volume);
 		Assert.Equal(0f, AudioListener.volume);
 		foreach (UISettingsButton b in buttons)
