@@ -2260,6 +2260,52 @@ public class GlobalVars : MonoBehaviour
 		var imageData = splashTexture.EncodeToJPG();
 		TwitterSNS.Instance().PostImage(imageData, GetViralMsg());
 	}
+
+	// Results of the native dialogs and the social posts, sent here by the plug-ins.
+	void OnMessageBoxButtonClicked(string dialogId, string buttonText)
+	{
+		if (dialogId != Const.RateDialogId) return;
+		if (buttonText == "Rate Now") SetAppRated();
+		else if (buttonText == "Later") SetAppRateWaitRounds(Const.AppRateLaterWaitRounds);
+		else if (buttonText == "No, Thanks") SetAppRateWaitRounds(Const.AppRateNeverWaitRounds);
+	}
+
+	void OnTextInputDialogClosed(string dialogId, bool bConfirmed, string inputText)
+	{
+		if (!bConfirmed) return;
+		if (dialogId == Const.FBShareDialogId)
+			FacebookSNS.Instance().PostMessage(inputText + " " + GetLastScoreMsg(), FacebookUrl);
+		else if (dialogId == Const.FBShareLvlUpDialogId)
+			FacebookSNS.Instance().PostMessage(inputText + " " + GetLevelUpMsg(), FacebookUrl);
+	}
+
+	// A post pays the share prize once per wait time.
+	void OnPostMessageCallback(bool bSuccess, string error)
+	{
+		if (!bSuccess)
+		{
+			ShowMsgBox_FailedToPostFB(error);
+			return;
+		}
+		if (CanPostFB()) CreditBalance(Const.CurrencyType.Coins, Const.SharePrizeCoins);
+		FBPostLastTime = CurrentTime;
+	}
+
+	void OnTwitterPostCallback(bool bSuccess, string error)
+	{
+		if (!bSuccess)
+		{
+			ShowMsgBox(error);
+			return;
+		}
+		if (CanPostTW()) CreditBalance(Const.CurrencyType.Coins, Const.SharePrizeCoins);
+		TWPostLastTime = CurrentTime;
+	}
+
+	void OnCheckIfPageLikedCallback(bool bLiked)
+	{
+		if (bLiked) FBLiked = true;
+	}
 	
 	public void OnOpenMailComposerFeedback()
 	{

@@ -1,0 +1,227 @@
+using System.Collections.Generic;
+using System.Reflection;
+using NativeToolbox;
+using UnityEngine;
+using Xunit;
+
+public class ServicesTests : GameTest
+{
+	public ServicesTests()
+	{
+		// statics a paid big battery or earlier ads leave behind
+		Const.EnergyMaxBars = 6;
+		AdMgr.gameOverCount = 0;
+		AdMgr.restartCount = 0;
+		AdMgr.HasInterstitial = false;
+		AdMgr.ShowAds = true;
+	}
+
+	static void Set(object o, string field, object value)
+	{
+		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
+	}
+
+	static GameObject Child(GameObject parent, string name, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	static GlobalVars Boot()
+	{
+		Add<Billing>();
+		GlobalVars game = Add<GlobalVars>(g => g.splashTexture = new Texture2D(4, 4));
+		Engine.Step(0.1f);
+		Engine.Step(0.1f);
+		return game;
+	}
+
+	// The energy banner with its popups, the main menu and a currency store (a coin pack, then a diamond pack).
+	static EnergyBannerListener Banner(out GameObject store, out GameObject storeScroll)
+	{
+		Add<MyToysTutorial>(t => t.labelGOs = new GameObject[0]);
+		Add<DialogController>(d => { d.dialogComponentList = new List<DialogComponent>(); Set(d, "dialogsList", new List<DialogData>()); });
+		GameObject st = store = Child(null, "CurrencyStore", false);
+		GameObject scroll = storeScroll = Child(st, "Scroll");
+		scroll.AddComponent<UIScrollView>();
+		GameObject grid = Child(scroll, "Grid");
+		UICenterOnChild center = grid.AddComponent<UICenterOnChild>();
+		Child(grid, "Coins").transform.localPosition = new Vector3(0f, 0f, 0f);
+		Child(grid, "Diamonds").transform.localPosition = new Vector3(400f, 0f, 0f);
+		Add<CurrencyStoreController>(c => { Set(c, "_packs", new CurrencyPack[] { new CurrencyPack { amountCoins = 1000 }, new CurrencyPack { amountDiamonds = 10 } }); Set(c, "_centerOnChild", center); }, st);
+		GameObject stage = Child(null, "Stage");
+		Add<MainMenuListener>(m => { Set(m, "_stageGO", stage); Set(m, "_currencyStoreGO", st); });
+		return Add<EnergyBannerListener>(b =>
+		{
+			foreach (string f in new[] { "_getMoreEnergyScreen", "_getFreeEnergyScreen", "_notEnoughDiamondsScreen", "_notEnoughCoinsScreen", "_getMoreToysScreen", "_getMoreUpgradesScreen", "backButtonGO" })
+				Set(b, f, Child(null, f));
+		});
+	}
+
+	// The battery display: 6 small bars and 10 big ones.
+	static EnergyBarsController Bars()
+	{
+		GameObject label = Child(null, "EnergyLabel", false);
+		label.AddComponent<UILabel>();
+		label.AddComponent<Animator>();
+		EnergyLabelAnimation anim = label.AddComponent<EnergyLabelAnimation>();
+		label.SetActive(true);
+		return Add<EnergyBarsController>(c =>
+		{
+			c.barSmall = Child(c.gameObject, "Small");
+			c.barBig = Child(c.gameObject, "Big");
+			c.LastBarsGradient = new Color[0];
+			Set(c, "_minusOneLabel", anim);
+			foreach (GameObject bar in new[] { c.barSmall, c.barBig })
+				for (int i = 0; i < (bar == c.barSmall ? 6 : 10); i++)
+				{
+					GameObject b = Child(bar, "Bar" + i, false);
+					b.AddComponent<UISprite>();
+					b.AddComponent<Animator>();
+					b.AddComponent<EnergyBarAnimation>().id = i;
+					b.SetActive(true);
+				}
+		});
+	}
+
+	[Fact]
+	public void StoreOpensCentredAndOnlyAPaidPurchaseEnlargesTheBattery()
+	{
+		GlobalVars game = Boot();
+		EnergyBarsController bars = Bars();
+		EnergyBannerListener banner = Banner(out GameObject store, out GameObject scroll);
+		Engine.Step(0.1f);
+
+		banner.OnBuyDiamonds();
+		Assert.True(store.activeSelf);
+		Assert.False(banner.MainMenuListener.StageGO.activeSelf);
+		Assert.Equal(-400f, scroll.GetComponent<SpringPanel>().target.x);
+		banner.OnBuyCoins();
+		Assert.Equal(0f, scroll.GetComponent<SpringPanel>().target.x);
+
+		banner.OnEnlargeBattery();
+		Engine.Step(0.1f);
+		Assert.Equal(6, (int)Const.EnergyMaxBars);
+		Assert.False(bars.barBig.activeSelf);
+
+		SmartIAP.Instance().SucceedNextPurchase();
+		banner.OnEnlargeBattery();
+		Engine.Step(0.1f);
+		Assert.Equal(10, (int)Const.EnergyMaxBars);
+		Assert.Equal(10, game.EnergyBarsCount);
+		Assert.True(bars.barBig.activeSelf);
+	}
+
+	[Fact]
+	public void EveryThirdGameOverShowsAnInterstitialUntilAdsAreBoughtAwayAndAVideoRefillsTheBattery()
+	{
+		GlobalVars game = Boot();
+		Add<AdMgr>();
+		Add<VungleAdListener>();
+		EnergyBannerListener banner = Banner(out _, out _);
+		Engine.Step(0.1f);
+		Engine.Step(0.1f);
+		int Shown() => AdmobAd.Instance().interstitialsShown + ChartboostAd.Instance().interstitialsShown;
+
+		for (int i = 0; i < 3; i++) AdMgr.OnGameOver();
+		AdMgr.OnRestart();
+		AdMgr.OnRestart();
+		Assert.Equal(1, Shown());
+		AdMgr.OnRestart();
+		Assert.Equal(2, Shown());
+
+		game.RemoveBars(4);
+		banner.OnWatchAdFreeEnergy();
+		Engine.Step(0.1f);
+		Assert.Equal((int)Const.EnergyMaxBars, game.EnergyBarsCount);
+
+		SmartIAP.Instance().Purchase(Billing.Instance.RemoveAdsSku);
+		Engine.Step(0.1f);
+		Assert.False(game.HasRemoveAds());
+		SmartIAP.Instance().SucceedNextPurchase();
+		SmartIAP.Instance().Purchase(Billing.Instance.RemoveAdsSku);
+		Engine.Step(0.1f);
+		for (int i = 0; i < 6; i++) AdMgr.OnGameOver();
+		Assert.Equal(2, Shown());
+
+		Restart();
+		Boot();
+		Add<AdMgr>();
+		AdMgr.ShowAds = true;
+		Engine.Step(0.1f);
+		for (int i = 0; i < 6; i++) AdMgr.OnGameOver();
+		Assert.Equal(0, Shown());
+	}
+
+	[Fact]
+	public void RateAnswersAreSaved()
+	{
+		GlobalVars game = Boot();
+		game.ShowRateDialog();
+		DialogKit.Answer("Later");
+		Assert.Equal(Const.AppRateLaterWaitRounds, game.GetAppRateWaitRounds());
+		game.UpdateAppRateWaitRounds();
+		Assert.Equal(Const.AppRateLaterWaitRounds - 1, game.GetAppRateWaitRounds());
+		game.ShowRateDialog();
+		DialogKit.Answer("No, Thanks");
+		Assert.Equal(Const.AppRateNeverWaitRounds, game.GetAppRateWaitRounds());
+		game.ShowRateDialog();
+		DialogKit.Answer("Rate Now");
+		Assert.True(game.GetAppRated());
+		Assert.Equal(game.RateMeUrlAndroid, Application.LastOpenedURL);
+		game.ShowRateDialog();
+		Assert.Empty(DialogKit.Open);
+	}
+
+	[Fact]
+	public void SharesPostTheTypedTextAndPayThePrizeOncePerDayAndALikeIsSaved()
+	{
+		GlobalVars game = Boot();
+		EnergyBannerListener banner = Banner(out _, out _);
+		game.FacebookPageId = "page";
+		FacebookSNS.Instance().Login();
+		Engine.Step(0.1f);
+		int coins = game.GetCurrency(Const.CurrencyType.Coins);
+
+		game.OnFacebookShareLevelUp();
+		DialogKit.Answer("OK", "Look");
+		Engine.Step(0.1f);
+		Assert.Equal("Look " + game.GetLevelUpMsg() + " " + game.FacebookUrl, FacebookSNS.Instance().posts[0]);
+		Assert.Equal(coins + Const.SharePrizeCoins, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.False(game.CanPostFB());
+		game.OnFacebookShareLastScore();
+		DialogKit.Answer("OK", "Again");
+		Engine.Step(0.1f);
+		Assert.Equal(2, FacebookSNS.Instance().posts.Count);
+		Assert.Equal(coins + Const.SharePrizeCoins, game.GetCurrency(Const.CurrencyType.Coins));
+
+		banner.OnSendTwitter();
+		Engine.Step(0.1f);
+		Assert.Single(TwitterSNS.Instance().posts);
+		Assert.Equal(coins + 2 * Const.SharePrizeCoins, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.False(game.CanPostTW());
+
+		banner.OnSendFacebookLike();
+		Engine.Step(0.1f);
+		Assert.False(game.FBLiked);
+		FacebookSNS.Instance().likedPages.Add("page");
+		banner.OnSendFacebookLike();
+		Engine.Step(0.1f);
+		Assert.True(game.FBLiked);
+	}
+
+	[Fact]
+	public void AShareWhileSignedOutShowsThePostFailedMessageAndPaysNothing()
+	{
+		GlobalVars game = Boot();
+		int coins = game.GetCurrency(Const.CurrencyType.Coins);
+		game.OnFacebookShareLastScore();
+		DialogKit.Answer("OK", "Look");
+		Engine.Step(0.1f);
+		Assert.Equal(Const.FBPost_ErrorId, DialogKit.Last.dialogId);
+		Assert.Equal(coins, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.True(game.CanPostFB());
+	}
+}
