@@ -421,6 +421,11 @@ public class FacebookMgr : MonoBehaviour
                 tmpFBScores_byRound.Add(fs);
                 auxCurrentRankPos++;
             }
+            if (tmpFBScores_byRound != null)
+            {
+                tmpFBScores_byRound.roundNum = auxCurrentRound;
+                tmpFBScores_fullLB_byRound.Add(tmpFBScores_byRound);
+            }
 
             // Process byRound list to add to facebookScores_fullLB
             auxCurrentRound = -1;

@@ -60,6 +60,31 @@ public class ServicesTests : GameTest
 		});
 	}
 
+	// The boot objects of the social services and the menu's Facebook part, as the menu scene holds them.
+	static FacebookMenuListener Facebook(int rounds = 30)
+	{
+		OpponentLadder ladder = Add<OpponentLadder>(l =>
+		{
+			l.opponentsList = new Const.OpponentType[rounds];
+			l.numOpponentsList = new int[rounds];
+			for (int i = 0; i < rounds; i++) l.numOpponentsList[i] = 1;
+		});
+		Add<FacebookRandomUsers>();
+		Add<FacebookSaveData>();
+		Add<FacebookMgr>();
+		Engine.Step(0.1f);
+		GameObject aztec = Child(null, "Aztec", false);
+		aztec.AddComponent<MaterialChanger>().reskins = new ReskinInfo[] { new ReskinInfo(), new ReskinInfo(), new ReskinInfo(), new ReskinInfo { name = "Gold", priceDiamonds = 50 } };
+		FacebookMenuListener menu = Add<FacebookMenuListener>(m =>
+		{
+			foreach (FieldInfo f in typeof(FacebookMenuListener).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (f.FieldType == typeof(GameObject)) f.SetValue(m, Child(null, f.Name, false));
+			m.fighterAztec = aztec;
+		});
+		Engine.Step(0.1f);
+		return menu;
+	}
+
 	// The battery display: 6 small bars and 10 big ones.
 	static EnergyBarsController Bars()
 	{
@@ -223,5 +248,51 @@ public class ServicesTests : GameTest
 		Assert.Equal(Const.FBPost_ErrorId, DialogKit.Last.dialogId);
 		Assert.Equal(coins, game.GetCurrency(Const.CurrencyType.Coins));
 		Assert.True(game.CanPostFB());
+	}
+
+	[Fact]
+	public void SignInGivesTheFirstConnectionRewardOnceAndSignOutRestoresTheButtons()
+	{
+		GlobalVars game = Boot();
+		FacebookMenuListener menu = Facebook();
+		Assert.True(menu.FacebookBtn.activeSelf);
+		Assert.True(menu.FacebookIncentivizedBtn.activeSelf);
+		Assert.False(menu.FacebookLogoutBtn.activeSelf);
+		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		ReskinInfo gold = menu.fighterAztec.GetComponent<MaterialChanger>().reskins[3];
+
+		menu.OnFacebookLogin();
+		Assert.True(menu.FacebookStatusConnecting.activeSelf);
+		Engine.Step(0.1f);
+		Assert.True(menu.FacebookStatusSuccess.activeSelf);
+		Assert.True(FacebookMgr.Instance.GetFacebookLoginStatus());
+		menu.OnFacebookStatusAcceptSuccess();
+		Assert.True(menu.FacebookGift.activeSelf);
+		menu.OnFacebookClaimReward();
+		Assert.Equal(diamonds + 10, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.True(game.IsReskinOwned(Const.Champion.Aztec, gold));
+		Assert.True(FacebookSaveData.Instance.GetFacebookFirstConnection());
+
+		menu.OnFacebookLogout();
+		Engine.Step(0.1f);
+		Assert.True(menu.FacebookBtn.activeSelf);
+		Assert.False(menu.FacebookLogoutBtn.activeSelf);
+		Assert.False(FacebookMgr.Instance.GetFacebookLoginStatus());
+
+		menu.OnFacebookLogin();
+		Engine.Step(0.1f);
+		menu.OnFacebookStatusAcceptSuccess();
+		Assert.False(menu.FacebookGift.activeSelf);
+		Assert.Equal(diamonds + 10, game.GetCurrency(Const.CurrencyType.Diamonds));
+
+		// the next start finds the session and signs in by itself
+		Restart();
+		FacebookSNS.Instance().loggedIn = true;
+		Boot();
+		menu = Facebook();
+		Engine.Step(0.1f);
+		Assert.True(FacebookMgr.Instance.GetFacebookLoginStatus());
+		Assert.True(menu.FacebookLogoutBtn.activeSelf);
+		Assert.False(menu.FacebookBtn.activeSelf);
 	}
 }
