@@ -82,6 +82,7 @@ public class ServicesTests : GameTest
 			m.fighterAztec = aztec;
 		});
 		Engine.Step(0.1f);
+		Engine.Step(0.1f);
 		return menu;
 	}
 
@@ -290,9 +291,54 @@ public class ServicesTests : GameTest
 		FacebookSNS.Instance().loggedIn = true;
 		Boot();
 		menu = Facebook();
-		Engine.Step(0.1f);
 		Assert.True(FacebookMgr.Instance.GetFacebookLoginStatus());
 		Assert.True(menu.FacebookLogoutBtn.activeSelf);
 		Assert.False(menu.FacebookBtn.activeSelf);
+	}
+
+	[Fact]
+	public void ARoundsScoreIsPostedMergedWithTheFriendsAndFakesAndShownInTheRoundsPopup()
+	{
+		GlobalVars game = Boot();
+		FacebookUserInfo ann = new FacebookUserInfo { id = "7", firstName = "Ann", lastName = "Friend" };
+		FacebookSNS.Instance().friends.Add(ann);
+		FacebookSNS.Instance().scores[ann.id] = (5 << 20) + 2000;
+		FacebookSNS.Instance().loggedIn = true;
+		FacebookMenuListener menu = Facebook();
+		GameObject popup = menu.FacebookLBPopUp;
+		GameObject scroll = Child(popup, "Scroll");
+		scroll.AddComponent<UIScrollView>();
+		GameObject row = Child(scroll, "Row");
+		FacebookUserTabLBController tab = row.AddComponent<FacebookUserTabLBController>();
+		tab.facebookGONameText = Child(row, "Name");
+		tab.facebookGONameText.AddComponent<UILabel>();
+		tab.facebookGOPointsText = Child(row, "Points");
+		tab.facebookGOPointsText.AddComponent<UILabel>();
+		FacebookLBPopUpController lb = popup.AddComponent<FacebookLBPopUpController>();
+		lb.ScrollView = scroll;
+		lb.meBtn = Child(popup, "Me", false);
+		lb.friendsRankTab.Add(row);
+
+		// a win of the round at map node 10 moves on to 11; the results row posts the round played
+		game.RoundId = 11;
+		FacebookMgr.Instance.PostScoreOnFacebook(game.SelectedRound - 1, 1500);
+		Assert.Equal((5 << 20) + 1500, FacebookSNS.Instance().scores[FacebookSNS.Instance().player.id]);
+		game.RoundId = 10;
+		menu.OnEnterProgressionMap();
+		Engine.Step(0.1f);
+		List<FriendScore> board = FacebookMgr.Instance.facebookScores_fullLB.FindAll(f => f.round == 5);
+		Assert.Equal(6, board.Count);
+		Assert.Equal(1500, board.Find(f => f.bOwnData).score);
+		Assert.Equal(2000, board.Find(f => f.userId == ann.id).score);
+		Assert.Equal(4, board.FindAll(f => f.bIsFake == 1).Count);
+
+		menu.OnEventStationPressed();
+		Engine.Run(0.3f);
+		Assert.Equal(6, lb.friendsRankTab.Count);
+		FacebookUserTabLBController fifth = lb.friendsRankTab[4].GetComponent<FacebookUserTabLBController>();
+		Assert.Equal("Ann Friend", fifth.facebookGONameText.GetComponent<UILabel>().text);
+		Assert.Equal(game.GetFormattedNumber(2000), fifth.facebookGOPointsText.GetComponent<UILabel>().text);
+		Assert.Equal("Local Player", lb.friendsRankTab[5].GetComponent<FacebookUserTabLBController>().facebookGONameText.GetComponent<UILabel>().text);
+		Assert.True(lb.meBtn.activeSelf);
 	}
 }
