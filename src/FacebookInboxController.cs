@@ -91,6 +91,7 @@ public class FacebookInboxController : MonoBehaviour
 				FacebookUserTabInboxController userTabController = friendsInboxTab[i].GetComponent<FacebookUserTabInboxController>();
 
 				userTabController.CallRetrieveFacebookPic(myAppRequestItem.userId);
+				userTabController.SetRequestId(myAppRequestItem.id);
 				
 				userTabController.SetUserName(FacebookMgr.Instance.GetFullNameFromUserId(myAppRequestItem.userId));
 

@@ -81,9 +81,22 @@ public class ServicesTests : GameTest
 				if (f.FieldType == typeof(GameObject)) f.SetValue(m, Child(null, f.Name, false));
 			m.fighterAztec = aztec;
 		});
-		Engine.Step(0.1f);
-		Engine.Step(0.1f);
+		for (int i = 0; i < 3; i++) Engine.Step(0.1f);
 		return menu;
+	}
+
+	// A friend row: name label and a ticked checkbox.
+	static T Row<T>(GameObject parent) where T : Component
+	{
+		GameObject row = Child(parent, "Row");
+		T tab = row.AddComponent<T>();
+		GameObject name = Child(row, "Name");
+		name.AddComponent<UILabel>();
+		GameObject check = Child(row, "Check");
+		check.AddComponent<UIToggle>().startsActive = true;
+		Set(tab, "facebookGONameText", name);
+		Set(tab, "facebookGOCheckBox", check);
+		return tab;
 	}
 
 	// The battery display: 6 small bars and 10 big ones.
@@ -340,5 +353,55 @@ public class ServicesTests : GameTest
 		Assert.Equal(game.GetFormattedNumber(2000), fifth.facebookGOPointsText.GetComponent<UILabel>().text);
 		Assert.Equal("Local Player", lb.friendsRankTab[5].GetComponent<FacebookUserTabLBController>().facebookGONameText.GetComponent<UILabel>().text);
 		Assert.True(lb.meBtn.activeSelf);
+	}
+
+	[Fact]
+	public void AFriendIsAskedForABatteryForThreeDiamondsAndAnAcceptedRequestRefillsTheEnergy()
+	{
+		GlobalVars game = Boot();
+		Add<LocalizationMgr>();
+		EnergyBannerListener banner = Banner(out _, out _);
+		FacebookUserInfo ann = new FacebookUserInfo { id = "7", firstName = "Ann", lastName = "Friend" };
+		FacebookSNS.Instance().friends.Add(ann);
+		FacebookSNS.Instance().loggedIn = true;
+		FacebookMenuListener menu = Facebook();
+		Assert.Single(FacebookMgr.Instance.friendsToHelpList);
+
+		FacebookInviteHelpController help = menu.FacebookInviteHelp.AddComponent<FacebookInviteHelpController>();
+		help.btnInviteFriends = Child(menu.FacebookInviteHelp, "InviteTab");
+		help.btnInviteFriends.AddComponent<UISprite>();
+		help.btnHelpFriends = Child(menu.FacebookInviteHelp, "HelpTab");
+		help.btnHelpFriends.AddComponent<UISprite>();
+		help.scrollViewInviteFriends = Child(menu.FacebookInviteHelp, "Invite");
+		help.scrollViewInviteFriends.AddComponent<UIScrollView>();
+		help.scrollViewHelpFriends = Child(menu.FacebookInviteHelp, "Help");
+		help.scrollViewHelpFriends.AddComponent<UIScrollView>();
+		help.friendsToInviteTabs.Add(Row<FacebookUserTabController>(help.scrollViewInviteFriends).gameObject);
+		help.friendsToHelpTabs.Add(Row<FacebookUserTabController>(help.scrollViewHelpFriends).gameObject);
+		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+
+		banner.OnSendFacebook();
+		Engine.Step(0.1f);
+		Assert.True(menu.FacebookInviteHelp.activeSelf);
+		Assert.Equal("Ann Friend", help.friendsToHelpTabs[0].GetComponentInChildren<UILabel>().text);
+		menu.OnFacebookInviteHelpSend();
+		Engine.Step(0.1f);
+		Assert.True(menu.FacebookGift3Diamonds.activeSelf);
+		menu.OnFacebookClaimReward3Diamonds();
+		Assert.Equal(diamonds + 3, game.GetCurrency(Const.CurrencyType.Diamonds));
+
+		FacebookInboxController inbox = menu.FacebookInbox.AddComponent<FacebookInboxController>();
+		inbox.ScrollView = Child(menu.FacebookInbox, "Scroll");
+		inbox.ScrollView.AddComponent<UIScrollView>();
+		inbox.maxFriendsNum = 2;
+		inbox.friendsInboxTab.Add(Row<FacebookUserTabInboxController>(inbox.ScrollView).gameObject);
+		game.RemoveBars(3);
+		FacebookMgr.Instance.OnAppRequestReceivedCall(new FacebookAppRequest { id = "r1", userId = ann.id });
+		Engine.Run(0.3f);
+		Assert.Equal("Ann Friend", inbox.friendsInboxTab[0].GetComponentInChildren<UILabel>().text);
+		Assert.False(inbox.friendsInboxTab[1].activeSelf);
+		inbox.OnFacebookInboxPopUpAccept();
+		Assert.Equal((int)Const.EnergyMaxBars, game.EnergyBarsCount);
+		Assert.Empty(FacebookMgr.Instance.enqueueFacebookRequests);
 	}
 }
