@@ -242,6 +242,9 @@ public class ServicesTests : GameTest
 		Assert.Equal(coins + 2 * Const.SharePrizeCoins, game.GetCurrency(Const.CurrencyType.Coins));
 		Assert.False(game.CanPostTW());
 
+		banner.OnSendMail();
+		Assert.Equal(game.GetViralMsg(), MessagingKit.LastEmail.body);
+
 		banner.OnSendFacebookLike();
 		Engine.Step(0.1f);
 		Assert.False(game.FBLiked);
@@ -344,6 +347,8 @@ public class ServicesTests : GameTest
 		Assert.Equal(1500, board.Find(f => f.bOwnData).score);
 		Assert.Equal(2000, board.Find(f => f.userId == ann.id).score);
 		Assert.Equal(4, board.FindAll(f => f.bIsFake == 1).Count);
+		Assert.Contains(FacebookMgr.Instance.facebookScores_progMap, f => f.userId == ann.id && f.round == 5);
+		Assert.Contains(FacebookMgr.Instance.facebookScores_progMap, f => f.bOwnData && f.round == 5);
 
 		menu.OnEventStationPressed();
 		Engine.Run(0.3f);
@@ -403,5 +408,33 @@ public class ServicesTests : GameTest
 		inbox.OnFacebookInboxPopUpAccept();
 		Assert.Equal((int)Const.EnergyMaxBars, game.EnergyBarsCount);
 		Assert.Empty(FacebookMgr.Instance.enqueueFacebookRequests);
+	}
+
+	[Fact]
+	public void AchievementsAndLeaderboardsButtonsSignInThenShowAndStarsAndMovesAreCountedAndSaved()
+	{
+		GlobalVars game = Boot();
+		GoogleGPGS gpgs = GoogleGPGS.Instance();
+		game.SetStars(7, 3);
+		Assert.Equal(0, (int)game.NumStars3);
+
+		game.OnAchievementsClick();
+		Assert.Null(gpgs.shownUI);
+		game.OnAchievementsClick();
+		Assert.Equal("achievements", gpgs.shownUI);
+		game.OnLeaderboardsClick();
+		Assert.Equal("leaderboards", gpgs.shownUI);
+
+		game.SetStars(8, 3);
+		game.NumMovesCombos++;
+		game.NumMovesCombos++;
+		Assert.Equal(1, gpgs.achievements[game.GPGSHollywoodStarACHId]);
+		Assert.Equal(2, gpgs.achievements[game.GPGSComboManiacACHId]);
+
+		Restart();
+		game = Boot();
+		Assert.Equal(1, (int)game.NumStars3);
+		Assert.Equal(2, (int)game.NumMovesCombos);
+		Assert.Equal(3, game.GetStars(8));
 	}
 }
