@@ -75,6 +75,7 @@ public class UILabelLocalized : MonoBehaviour
         set
         {
             key = value;
+            bNeedsRefresh = true;
         }
     }
 }

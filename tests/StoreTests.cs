@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class StoreTests : GameTest
+{
+	[Fact]
+	public void SpecialsAreListedBoughtWithEitherCurrencyAndSelectedOnTheHud()
+	{
+		GlobalVars game = Boot();
+		Add<TextBoxMgr>(t => t.tbInfoList = new List<TextBoxInfo>());
+		Add<SpecialAttackListener>(l => Set(l, "_specialEquippedIcons", new List<UISpecialIconEquippedBase>()));
+		SpecialAttackInfo[] infos = {
+			new SpecialAttackInfo { champion = Const.Champion.Spartan, specialType = Const.SpecialType.Special01, priceDiamonds = 2, titleKey = "SA_Title01", descKey = "" },
+			new SpecialAttackInfo { champion = Const.Champion.Spartan, specialType = Const.SpecialType.Special02, priceCoins = 1200, titleKey = "SA_Title02", descKey = "" } };
+		SpecialAttackFiller filler = Add<SpecialAttackFiller>(f => {
+			Set(f, "_saInfos", infos);
+			Set(f, "itemPrefab", SpecialItem());
+			f.Colors = new SpecialAttackColors[GlobalVars.NumChampions];
+		});
+		Engine.Step(0.1f);
+		UISpecialData item = filler.DataList[1];
+		Assert.Equal("UISpecialItem01", item.name);
+		Assert.Equal("1,200", item.GetComponentInChildren<UISpecialPrice>().Label.text);
+		Assert.Equal("SA_Title02", item.GetComponentInChildren<UISpecialTitle>().Label.text);
+
+		int coins = game.GetCurrency(Const.CurrencyType.Coins), diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		Engine.Click(item.GetComponentInChildren<UISpecialButtonBuy>().gameObject);
+		Engine.Click(filler.DataList[0].GetComponentInChildren<UISpecialButtonBuy>().gameObject);
+		Assert.True(game.GetEquippedSpecials(Const.Champion.Spartan, Const.SpecialType.Special02));
+		Assert.True(game.GetEquippedSpecials(Const.Champion.Spartan, Const.SpecialType.Special01));
+		Assert.Equal(coins - 1200, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.Equal(diamonds - 2, game.GetCurrency(Const.CurrencyType.Diamonds));
+
+		// the HUD starts on the first equipped special; pressing the other button selects it
+		GameObject container = new GameObject("SpecialButtons");
+		container.SetActive(false);
+		HudSpecialButton[] buttons = { HudButton(container, Const.SpecialType.Special01), HudButton(container, Const.SpecialType.Special02) };
+		HudSpecialButtonListener hud = Add<HudSpecialButtonListener>(h => h.specialBtnsContainerGO = container);
+		container.SetActive(true);
+		Assert.Equal(Const.SpecialType.Special01, hud.SelectedSpecial);
+		buttons[1].SendMessage("OnPressedSpecialButton");
+		Assert.Equal(Const.SpecialType.Special02, hud.SelectedSpecial);
+		Assert.True(buttons[1].GetComponentInChildren<UIWidget>().enabled);
+		Assert.False(buttons[0].GetComponentInChildren<UIWidget>().enabled);
+	}
+
+	// ---- helpers: the scene objects as the prefabs hold them
+
+	static GlobalVars Boot()
+	{
+		List<ToyBoxData> toys = new List<ToyBoxData>();
+		for (int i = 0; i < GlobalVars.NumChampions; i++)
+			toys.Add(Add<ToyBoxData>(t => t.champion = (Const.Champion)i));
+		GlobalVars game = Add<GlobalVars>(g => g.TBDataList = toys);
+		Engine.Step(0.1f);
+		Engine.Step(0.1f);
+		return game;
+	}
+
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		if (parent != null)
+			go.transform.SetParent(parent.transform, false);
+		foreach (Type t in components)
+			go.AddComponent(t);
+		go.SetActive(true);
+		return go;
+	}
+
+	static GameObject SpecialItem()
+	{
+		GameObject item = new GameObject("UISpecialItem");
+		Child(item, "Base", typeof(UITexture), typeof(UISpecialIconBase));
+		Child(item, "Icon", typeof(UITexture), typeof(UISpecialIconSpecific));
+		Localized(item, "Title", typeof(UISpecialTitle));
+		Localized(item, "Desc", typeof(UISpecialDesc));
+		Child(item, "Price", typeof(UILabel), typeof(UISpecialPrice));
+		Child(item, "Bg", typeof(UITexture), typeof(UISpecialBg));
+		Child(Child(item, "Buttons"), "Buy", typeof(UISpecialButtonBuy));
+		return item;
+	}
+
+	static void Localized(GameObject parent, string name, Type marker)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		go.transform.SetParent(parent.transform, false);
+		go.AddComponent<UILabel>();
+		go.AddComponent<UILabelLocalized>().Key = "";
+		go.AddComponent(marker);
+		go.SetActive(true);
+	}
+
+	static HudSpecialButton HudButton(GameObject container, Const.SpecialType type)
+	{
+		GameObject button = Child(container, "Special" + type);
+		GameObject selected = new GameObject("Selected");
+		selected.SetActive(false);
+		selected.transform.SetParent(button.transform, false);
+		selected.AddComponent<UIWidget>();
+		Set(selected.AddComponent<UISpecialIconSelected>(), "specialType", type);
+		selected.SetActive(true);
+		Set(Child(button, "Equipped").AddComponent<UISpecialIconEquippedBase>(), "specialType", type);
+		return button.AddComponent<HudSpecialButton>();
+	}
+}
