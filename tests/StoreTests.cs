@@ -47,6 +47,61 @@ public class StoreTests : GameTest
 		Assert.False(buttons[0].GetComponentInChildren<UIWidget>().enabled);
 	}
 
+	[Fact]
+	public void ToyStoreSelectsTheCenteredToyBuysItForCoinsThenDeliversItNowIntoMyToys()
+	{
+		GlobalVars game = Boot();
+		ToyBoxData viking = game.GetTBDataByChampion(Const.Champion.Viking);
+		viking.priceCoins = 500;
+		viking.deliveryTimeSecs = 600;
+		Add<TextBoxMgr>(t => t.tbInfoList = new List<TextBoxInfo>());
+		MainMenuListener menu = Menu();
+		GameObject store = menu.ToyStoreGO;
+		store.SetActive(false);
+		GameObject view = Child(store, "ScrollView", typeof(UIPanel), typeof(UIScrollView), typeof(AudioSource));
+		view.SetActive(false);
+		GameObject table = Child(view, "Table", typeof(UICenterOnChild));
+		Const.Champion[] champions = { Const.Champion.Aztec, Const.Champion.Viking, Const.Champion.Samurai };
+		for (int i = 0; i < champions.Length; i++)
+		{
+			GameObject card = Child(table, "Card" + i, typeof(UISprite), typeof(UICenterOnClick));
+			card.transform.localPosition = new Vector3(300 * i, 0, 0);
+			card.SetActive(false);
+			card.AddComponent<UIToyBox>().champion = champions[i];
+			GameObject label = new GameObject("PriceLabel");
+			label.SetActive(false);
+			label.transform.SetParent(Child(Child(card, "Lock", typeof(UIToyLock)), "Bar").transform, false);
+			label.AddComponent<UILabel>();
+			UILabelToyLocked locked = label.AddComponent<UILabelToyLocked>();
+			locked.iconCoinsGO = Child(card, "Coins");
+			locked.iconDiamondsGO = Child(card, "Diamonds");
+			label.SetActive(true);
+			card.SetActive(true);
+		}
+		view.AddComponent<UIScrollViewSelected2>();
+		Add<ToyStoreController>(c => Set(c, "_scrollViewSelected", view.GetComponent<UIScrollViewSelected2>()), store);
+		ToyStoreListener listener = Add<ToyStoreListener>(null, store);
+		view.SetActive(true);
+		store.SetActive(true);
+		Engine.Run(1f);
+		Assert.Equal(Const.Champion.Aztec, game.SelectedTBData.champion);
+
+		Engine.Click(table.transform.GetChild(1).gameObject);
+		Engine.Run(2f);
+		Assert.Same(viking, game.SelectedTBData);
+		int coins = game.GetCurrency(Const.CurrencyType.Coins), diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		listener.SendMessage("OnBuyToy");
+		Assert.Equal(coins - 500, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.True(game.IsTBWaitingForDelivery(viking));
+		Assert.StartsWith("ToyStore.ArrivesIn 10", table.transform.GetChild(1).GetComponentInChildren<UILabel>().text);
+
+		listener.SendMessage("OnBuyToy");
+		Assert.Equal(diamonds - viking.deliveryPriceDiamonds, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.True(game.GetTBIsPurchased(Const.Champion.Viking));
+		Assert.False(store.activeSelf);
+		Assert.True(menu.MyToysGO.activeSelf);
+	}
+
 	// ---- helpers: the scene objects as the prefabs hold them
 
 	static GlobalVars Boot()
@@ -58,6 +113,20 @@ public class StoreTests : GameTest
 		Engine.Step(0.1f);
 		Engine.Step(0.1f);
 		return game;
+	}
+
+	static MainMenuListener Menu()
+	{
+		GameObject root = new GameObject("MainMenu");
+		GameObject[] screens = { new GameObject("Stage"), new GameObject("ToyStore"), new GameObject("MyToys"), new GameObject("Capsule") };
+		foreach (GameObject screen in screens)
+			screen.SetActive(false);
+		return Add<MainMenuListener>(m => {
+			Set(m, "_stageGO", screens[0]);
+			Set(m, "_toyStoreGO", screens[1]);
+			Set(m, "_myToysGO", screens[2]);
+			Set(m, "_capsuleGO", screens[3]);
+		}, root);
 	}
 
 	static void Set(object target, string field, object value)
