@@ -102,6 +102,67 @@ public class StoreTests : GameTest
 		Assert.True(menu.MyToysGO.activeSelf);
 	}
 
+	[Fact]
+	public void MyToysRunsTheTutorialOnceThenShowsAToysInfoAndSelectsItForTheStage()
+	{
+		GlobalVars game = Boot();
+		game.RoundId = 3;
+		game.GetTBDataByChampion(Const.Champion.Viking).priceCoins = 500;
+		Banner();
+		MainMenuListener menu = Menu();
+		Stage(Const.Champion.Aztec, Const.Champion.Viking);
+		GameObject screen = menu.MyToysGO;
+		MyToysInfo[] infos = { InfoButton(Const.Champion.Aztec), InfoButton(Const.Champion.Viking) };
+		GameObject panel = Child(screen, "InfoPanel");
+		MyToysInfoPanel panelInfo = Add<MyToysInfoPanel>(p => {
+			p.bgSprite = panel.AddComponent<UISprite>();
+			p.remainingCoinsGO = Child(panel, "Coins");
+			p.remainingDiamondsGO = Child(panel, "Diamonds");
+		}, panel);
+		panel.SetActive(false);
+		GameObject bottomBar = Child(screen, "BottomBar");
+		UIButtonMyToys[] toyButtons = new UIButtonMyToys[GlobalVars.NumChampions];
+		for (int i = 0; i < toyButtons.Length; i++)
+		{
+			GameObject rays = Child(screen, "Rays" + i);
+			toyButtons[i] = Add<UIButtonMyToys>(b => { b.gameObject.AddComponent<UISprite>(); b.raysGO = rays; }, screen);
+			toyButtons[i].name = ((Const.Champion)i).ToString();
+		}
+		Add<MyToysController>(c => {
+			Set(c, "infoButtonsList", new List<MyToysInfo>(infos));
+			Set(c, "infoPanelGO", panel);
+			Set(c, "bottomBarGO", bottomBar);
+			c.toyButtonsGOs = toyButtons;
+			c.hasBeenAddedLabelGO = Child(screen, "HasBeenAdded");
+		}, screen);
+		MyToysListener listener = Add<MyToysListener>(null, screen);
+		MyToysTutorial tutorial = Add<MyToysTutorial>(t => t.labelGOs = new[] { Child(screen, "Label0"), Child(screen, "Label1") }, screen);
+
+		screen.SetActive(true);
+		Engine.Step(0.1f);
+		Assert.True(tutorial.IsShowingTutorial);
+		Assert.True(tutorial.labelGOs[0].activeSelf);
+		Assert.False(bottomBar.activeSelf);
+		listener.SendMessage("OnToyInfoSelect", infos[1]);
+		Assert.False(panel.activeSelf);
+		Engine.Run(4.5f);
+		Assert.False(tutorial.IsShowingTutorial);
+		Assert.True(bottomBar.activeSelf);
+		Assert.True(game.GetHasShownMyToysTutorial(Const.Champion.Aztec));
+
+		listener.SendMessage("OnToyInfoSelect", infos[1]);
+		Assert.True(panel.activeSelf);
+		Assert.True(panelInfo.remainingCoinsGO.activeSelf);
+		Assert.Equal(Color.yellow, infos[1].GetComponentInChildren<UISprite>().color);
+		Assert.Equal(Color.white, infos[0].GetComponentInChildren<UISprite>().color);
+
+		listener.SendMessage("OnToySelect", toyButtons[(int)Const.Champion.Viking].gameObject);
+		Assert.Equal(Const.Champion.Viking, game.SelectedTBData.champion);
+		Assert.False(screen.activeSelf);
+		Assert.True(menu.StageGO.activeSelf);
+		Assert.Equal(Const.Champion.Viking, AvatarSwitcherStage.Instance.Player.champion);
+	}
+
 	// ---- helpers: the scene objects as the prefabs hold them
 
 	static GlobalVars Boot()
@@ -109,6 +170,12 @@ public class StoreTests : GameTest
 		List<ToyBoxData> toys = new List<ToyBoxData>();
 		for (int i = 0; i < GlobalVars.NumChampions; i++)
 			toys.Add(Add<ToyBoxData>(t => t.champion = (Const.Champion)i));
+		Add<OpponentLadder>(l => {
+			l.opponentsList = new Const.OpponentType[Const.NUM_ROUNDS];
+			l.numOpponentsList = new int[Const.NUM_ROUNDS];
+			for (int i = 0; i < Const.NUM_ROUNDS; i++)
+				l.numOpponentsList[i] = 1;
+		});
 		GlobalVars game = Add<GlobalVars>(g => g.TBDataList = toys);
 		Engine.Step(0.1f);
 		Engine.Step(0.1f);
@@ -127,6 +194,41 @@ public class StoreTests : GameTest
 			Set(m, "_myToysGO", screens[2]);
 			Set(m, "_capsuleGO", screens[3]);
 		}, root);
+	}
+
+	static EnergyBannerListener Banner()
+	{
+		GameObject banner = new GameObject("EnergyBanner");
+		return Add<EnergyBannerListener>(b => {
+			foreach (string field in new[] { "_getMoreEnergyScreen", "_getFreeEnergyScreen", "_notEnoughDiamondsScreen", "_notEnoughCoinsScreen", "_getMoreToysScreen", "_getMoreUpgradesScreen", "backButtonGO" })
+				Set(b, field, Child(banner, field));
+			Set(b, "_characterName", Child(banner, "Name", typeof(UILabel), typeof(UILabelCharacterName)).GetComponent<UILabelCharacterName>());
+			Set(b, "_characterTier", Child(banner, "Tier", typeof(UILabel), typeof(UILabelCharacterTier)).GetComponent<UILabelCharacterTier>());
+		}, banner);
+	}
+
+	// the stage's fighters, one per champion, as AvatarSwitcherStage finds them by tag
+	static AvatarSwitcherStage Stage(params Const.Champion[] champions)
+	{
+		foreach (Const.Champion champion in champions)
+		{
+			GameObject go = new GameObject(champion.ToString());
+			go.tag = "Player";
+			go.AddComponent<Animator>();
+			go.AddComponent<FighterHashIDs>();
+			go.AddComponent<AvatarBounds>();
+			go.AddComponent<Fighter>().champion = champion;
+		}
+		return Add<AvatarSwitcherStage>(s => s.startWithRandomPlayer = false);
+	}
+
+	static MyToysInfo InfoButton(Const.Champion champion)
+	{
+		GameObject go = new GameObject("Info" + champion);
+		Child(go, "Icon", typeof(UISprite));
+		MyToysInfo info = go.AddComponent<MyToysInfo>();
+		info.champion = champion;
+		return info;
 	}
 
 	static void Set(object target, string field, object value)
