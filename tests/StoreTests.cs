@@ -163,6 +163,96 @@ public class StoreTests : GameTest
 		Assert.Equal(Const.Champion.Viking, AvatarSwitcherStage.Instance.Player.champion);
 	}
 
+	[Fact]
+	public void TextBoxesShowOncePerTypeAndAFadingOneFadesOutAfterItsTimeHeldWhileAPopupIsUp()
+	{
+		GlobalVars game = Boot();
+		EnergyBannerListener banner = Banner();
+		GameObject prefab = new GameObject("TextBox");
+		Child(prefab, "Label", typeof(UILabel));
+		TextBoxMgr mgr = Add<TextBoxMgr>(t => {
+			t.fadeOutTime = 2f;
+			t.tbInfoList = new List<TextBoxInfo> {
+				new TextBoxInfo { type = Const.TextBoxType.LevelUp_ForDiamonds, fadeOut = true, pauseOnPopups = true, txtBoxPrefab = prefab, textKey = "TextBox.LevelUp" },
+				new TextBoxInfo { type = Const.TextBoxType.PR_Explanation, txtBoxPrefab = prefab, textKey = "TextBox.PR" } };
+		});
+		banner.SendMessage("OnClickedPR");
+		banner.SendMessage("OnClickedPR");
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<TextBoxData>());
+		Assert.True(game.GetShownTextBox(Const.TextBoxType.PR_Explanation));
+
+		banner.SendMessage("OnClickedLevel");
+		UILabel label = UnityEngine.Object.FindObjectOfType<TimedDestroy>().GetComponentInChildren<UILabel>();
+		Assert.Equal("TextBox.LevelUp", label.text);
+		banner.NotEnoughCoinsScreen.SetActive(true);
+		Engine.Run(3f);
+		Assert.True(mgr.IsShowing(Const.TextBoxType.LevelUp_ForDiamonds));
+		Assert.Equal(1f, label.alpha);
+		banner.NotEnoughCoinsScreen.SetActive(false);
+		Engine.Run(1f);
+		Assert.InRange(label.alpha, 0.3f, 0.7f);
+		Engine.Run(1.1f);
+		Assert.False(mgr.IsShowing(Const.TextBoxType.LevelUp_ForDiamonds));
+
+		mgr.DestroyTextBox(Const.TextBoxType.PR_Explanation);
+		Engine.Step(0.1f);
+		Assert.False(mgr.IsShowing(Const.TextBoxType.PR_Explanation));
+	}
+
+	[Fact]
+	public void TheFightTutorialChainMovesOnWithATapAndAfterARestartStartsAtTheFirstUnseenBox()
+	{
+		Boot();
+		TutorialBox[] boxes = TutorialChain();
+		Assert.True(boxes[0].IsShowing);
+		Tap();
+		Assert.False(boxes[0].IsShowing);
+		Assert.True(boxes[1].IsShowing);
+		Assert.True(TutorialBoxMgr.Instance.IsShowingTutorial());
+
+		Restart();
+		Boot();
+		boxes = TutorialChain();
+		Assert.False(boxes[1].IsShowing);
+		Assert.True(boxes[2].IsShowing);
+	}
+
+	[Fact]
+	public void ALateTapPopupStopsTimeUntilOkAndTheMechanicAndGestureTutorialsAreDismissedByATapAndSaved()
+	{
+		GlobalVars game = Boot();
+		GameObject hudRoot = new GameObject("HudRoot");
+		Add<HudListener>(h => {
+			Set(h, "tutorialArrows", new GameObject[0]);
+			Set(h, "pauseButton", new GameObject("Pause").AddComponent<UIButton>());
+			Set(h, "specialButtonsGO", new GameObject("Specials"));
+			Set(h, "specialButtonsGO_NonClickable", new GameObject("SpecialsOff"));
+		}, Child(hudRoot, "Buttons"));
+		GameObject[] popups = new GameObject[Enum.GetValues(typeof(Const.TutorialPopupType)).Length];
+		for (int i = 0; i < popups.Length; i++)
+			popups[i] = new GameObject("Popup" + i);
+		UITutorialPopupMgr popupMgr = Add<UITutorialPopupMgr>(p => p.popupGO = popups);
+		ButtonFeedbackMgr.Instance.ShowFeedback(Const.TimingState.Late);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(popups[(int)Const.TutorialPopupType.TooLate].activeSelf);
+		popupMgr.SendMessage("OnOK");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(popupMgr.gameObject.activeSelf);
+
+		TimingMechanicTutorial timing = Add<TimingMechanicTutorial>(t => t.timingMechanicType = Const.TimingMechanicType.TimingBar);
+		GestureTutorial gesture = Add<GestureTutorial>(g => g.gestureType = Const.GestureType.Radar);
+		timing.ShowTutorial(!game.GetHasShownTimingMechanicsTutorial(Const.TimingMechanicType.TimingBar));
+		gesture.ShowTutorial(!game.GetHasShownGestureTutorial(Const.GestureType.Radar));
+		Assert.True(timing.gameObject.activeSelf);
+		Tap();
+		Assert.False(timing.gameObject.activeSelf);
+		Assert.False(gesture.IsShowingTutorial());
+		Restart();
+		game = Boot();
+		Assert.True(game.GetHasShownTimingMechanicsTutorial(Const.TimingMechanicType.TimingBar));
+		Assert.True(game.GetHasShownGestureTutorial(Const.GestureType.Radar));
+	}
+
 	// ---- helpers: the scene objects as the prefabs hold them
 
 	static GlobalVars Boot()
@@ -229,6 +319,30 @@ public class StoreTests : GameTest
 		MyToysInfo info = go.AddComponent<MyToysInfo>();
 		info.champion = champion;
 		return info;
+	}
+
+	static void Tap()
+	{
+		Engine.SetButton("Fire1", true);
+		Engine.Step(0.1f);
+		Engine.SetButton("Fire1", false);
+		Engine.Step(0.1f);
+	}
+
+	// the fight HUD's tutorial boxes in the chain's order, shown as the HUD comes up
+	static TutorialBox[] TutorialChain()
+	{
+		Const.TutorialType[] chain = { Const.TutorialType.IntroTimer, Const.TutorialType.IntroLife, Const.TutorialType.IntroPie,
+			Const.TutorialType.IntroPerfectMoves, Const.TutorialType.IntroPickups, Const.TutorialType.IntroSwitcher,
+			Const.TutorialType.IntroSpecialsAttacks, Const.TutorialType.IntroSpecialsAttacks_AutoEquipped, Const.TutorialType.RapidTap };
+		GameObject hud = new GameObject("Hud");
+		hud.SetActive(false);
+		List<TutorialBox> boxes = new List<TutorialBox>();
+		foreach (Const.TutorialType type in chain)
+			boxes.Add(Add<TutorialBox>(b => Set(b, "_type", type), hud));
+		Add<TutorialBoxMgr>(m => Set(m, "tutorials", boxes), hud);
+		hud.SetActive(true);
+		return boxes.ToArray();
 	}
 
 	static void Set(object target, string field, object value)
