@@ -26,6 +26,13 @@ public class StoreTests : GameTest
 		Assert.Equal("1,200", item.GetComponentInChildren<UISpecialPrice>().Label.text);
 		Assert.Equal("SA_Title02", item.GetComponentInChildren<UISpecialTitle>().Label.text);
 
+		// a tap on the icon previews it on the stage fighter and marks it selected
+		Stage(Const.Champion.Spartan);
+		Engine.Click(item.GetComponentInChildren<UISpecialBg>().gameObject);
+		Engine.Run(0.5f);
+		Assert.Equal(Color.yellow, item.GetComponentInChildren<UISpecialBg>().Texture.color);
+		Assert.Equal(Color.white, filler.DataList[0].GetComponentInChildren<UISpecialBg>().Texture.color);
+
 		int coins = game.GetCurrency(Const.CurrencyType.Coins), diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
 		Engine.Click(item.GetComponentInChildren<UISpecialButtonBuy>().gameObject);
 		Engine.Click(filler.DataList[0].GetComponentInChildren<UISpecialButtonBuy>().gameObject);
@@ -48,12 +55,13 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
-	public void ToyStoreSelectsTheCenteredToyBuysItForCoinsThenDeliversItNowIntoMyToys()
+	public void ToyStoreSellsTheCenteredToyOfAnOpenTierForCoinsDeliversItNowIntoMyToysThenGoesToTheStage()
 	{
 		GlobalVars game = Boot();
 		ToyBoxData viking = game.GetTBDataByChampion(Const.Champion.Viking);
 		viking.priceCoins = 500;
 		viking.deliveryTimeSecs = 600;
+		Banner();
 		Add<TextBoxMgr>(t => t.tbInfoList = new List<TextBoxInfo>());
 		MainMenuListener menu = Menu();
 		GameObject store = menu.ToyStoreGO;
@@ -86,10 +94,18 @@ public class StoreTests : GameTest
 		Engine.Run(1f);
 		Assert.Equal(Const.Champion.Aztec, game.SelectedTBData.champion);
 
+		// a toy of a higher tier than the game's is not sold
+		game.GetTBDataByChampion(Const.Champion.Samurai).tierToUnlock = Const.Tier + 1;
+		Engine.Click(table.transform.GetChild(2).gameObject);
+		Engine.Run(2f);
+		int coins = game.GetCurrency(Const.CurrencyType.Coins), diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		listener.SendMessage("OnBuyToy");
+		Assert.Equal(Const.Champion.Samurai, game.SelectedTBData.champion);
+		Assert.False(game.GetTBIsPurchased(Const.Champion.Samurai) || game.IsTBWaitingForDelivery(game.SelectedTBData));
+
 		Engine.Click(table.transform.GetChild(1).gameObject);
 		Engine.Run(2f);
 		Assert.Same(viking, game.SelectedTBData);
-		int coins = game.GetCurrency(Const.CurrencyType.Coins), diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
 		listener.SendMessage("OnBuyToy");
 		Assert.Equal(coins - 500, game.GetCurrency(Const.CurrencyType.Coins));
 		Assert.True(game.IsTBWaitingForDelivery(viking));
@@ -100,6 +116,15 @@ public class StoreTests : GameTest
 		Assert.True(game.GetTBIsPurchased(Const.Champion.Viking));
 		Assert.False(store.activeSelf);
 		Assert.True(menu.MyToysGO.activeSelf);
+
+		// an owned toy whose My Toys tutorial has been seen goes on to the stage
+		game.SetHasShownMyToysTutorial(Const.Champion.Viking, true);
+		menu.MyToysGO.SetActive(false);
+		store.SetActive(true);
+		listener.SendMessage("OnBuyToy");
+		Assert.False(store.activeSelf);
+		Assert.True(menu.StageGO.activeSelf);
+		Assert.Equal(diamonds - viking.deliveryPriceDiamonds, game.GetCurrency(Const.CurrencyType.Diamonds));
 	}
 
 	[Fact]
@@ -370,7 +395,7 @@ public class StoreTests : GameTest
 		Localized(item, "Title", typeof(UISpecialTitle));
 		Localized(item, "Desc", typeof(UISpecialDesc));
 		Child(item, "Price", typeof(UILabel), typeof(UISpecialPrice));
-		Child(item, "Bg", typeof(UITexture), typeof(UISpecialBg));
+		Child(Child(item, "Frame"), "Bg", typeof(UITexture), typeof(UISpecialBg));
 		Child(Child(item, "Buttons"), "Buy", typeof(UISpecialButtonBuy));
 		return item;
 	}
