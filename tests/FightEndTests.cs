@@ -1,0 +1,205 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The end of a fight and what happens in it besides the blows: drops, switching champions, pause,
+/// restart, quit, game over and results.
+/// </summary>
+public class FightEndTests : GameTest
+{
+	GlobalVars gv;
+	Game game;
+	HudListener hud;
+	AvatarSwitcherGame switcherGame;
+	GameObject gameRoot, pause, noEnergy, results, stage;
+	readonly Dictionary<Const.Champion, Fighter> fighters = new Dictionary<Const.Champion, Fighter>();
+
+	static GameObject Child(GameObject parent, string name, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(active);
+		go.transform.SetParent(parent.transform, false);
+		return go;
+	}
+
+	Fighter MakeFighter(GameObject parent, string tag, Const.Champion champion)
+	{
+		GameObject go = Child(parent, champion.ToString(), false);
+		go.tag = tag;
+		go.AddComponent<Animator>();
+		go.AddComponent<AvatarBounds>();
+		Fighter f = go.AddComponent<Fighter>();
+		f.champion = champion;
+		MaterialChanger mc = go.AddComponent<MaterialChanger>();
+		mc.reskins = new ReskinInfo[5];
+		for (int i = 0; i < 5; i++)
+			mc.reskins[i].material = new Material(Shader.Find("Diffuse")) { name = champion + "_" + i };
+		go.SetActive(true);
+		go.GetComponent<Animator>().Play(go.GetComponent<FighterHashIDs>().idleState);
+		fighters[champion] = f;
+		return f;
+	}
+
+	/// <summary>A fight scene of the given round, the player's champion against the ladder's enemies.</summary>
+	void Fight(int round, Const.OpponentType opponents, int numOpponents, Const.Champion playerChampion, params Const.Champion[] enemyChampions)
+	{
+		GameObject ladderGO = new GameObject("Ladder");
+		ladderGO.SetActive(false);
+		OpponentLadder ladder = ladderGO.AddComponent<OpponentLadder>();
+		ladder.opponentsList = new Const.OpponentType[10];
+		ladder.numOpponentsList = new int[10];
+		for (int i = 0; i < 10; i++)
+		{
+			ladder.opponentsList[i] = opponents;
+			ladder.numOpponentsList[i] = numOpponents;
+		}
+		ladderGO.SetActive(true);
+		gv = Add<GlobalVars>(g =>
+		{
+			foreach (Const.Champion c in System.Enum.GetValues(typeof(Const.Champion)))
+			{
+				ToyBoxData tb = Child(g.gameObject, c.ToString()).AddComponent<ToyBoxData>();
+				tb.champion = c;
+				tb.comboAttackDamageDivisor = new int[] { 1000, 1000, 1000, 1000 };
+				g.TBDataList.Add(tb);
+			}
+		});
+		Engine.Step(0.1f);
+		Engine.Step(0.1f);
+		gv.RoundId = round;
+		Add<NotificationMgr>();
+		Add<SlowMotionMgr>();
+		Add<FloatingTextMgr>(m => m.floatingTextInfos = new List<FloatingTextInfo>());
+		LevelMgr levels = Add<LevelMgr>();
+		Level level = Add<Level>(l => { l.useRandomStartPos = true; l.startPosContainerGO = new GameObject("StartPos"); l.startPosContainerGO.AddComponent<StartPos>(); }, levels.gameObject);
+		level.gameObject.SetActive(false);
+		GameObject menu = new GameObject("Menu");
+		stage = Child(menu, "Stage", false);
+		Add<MainMenuListener>(m => Set(m, "_stageGO", stage), menu);
+		Add<PersistentSceneMgr>(null, menu);
+
+		gameRoot = new GameObject("GameScene");
+		GameObject gameParent = Child(gameRoot, "Game");
+		GameObject arena = Child(gameParent, "Arena");
+		fighters.Clear();
+		Fighter player = MakeFighter(arena, "Player", playerChampion);
+		foreach (Const.Champion c in enemyChampions)
+			MakeFighter(arena, "Enemy", c);
+		Fighter enemy = fighters[enemyChampions[0]];
+		enemy.transform.localPosition = new Vector3(100, 0, 0);
+		GameObject switcherGO = Child(gameParent, "Switcher", false);
+		GameObject slots = Child(switcherGO, "Slots");
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject slot = Child(slots, "Slot" + i);
+			slot.AddComponent<UIButton>();
+			UICharacterSwitcherBtn btn = slot.AddComponent<UICharacterSwitcherBtn>();
+			btn.switcherId = i;
+			Set(btn, "cardTexture", slot.AddComponent<UITexture>());
+			Set(btn, "lifeBar", slot.AddComponent<UIProgressBar>());
+			Set(btn, "bg", Child(slot, "Bg").AddComponent<UISprite>());
+			Set(btn, "bgBottom", Child(slot, "BgBottom").AddComponent<UISprite>());
+		}
+		UICharacterSwitcher switcher = switcherGO.AddComponent<UICharacterSwitcher>();
+		switcherGame = Add<AvatarSwitcherGame>(s => { s.activePlayer = player; s.activeEnemy = enemy; Set(s, "switcher", switcher); }, gameParent);
+		foreach (Fighter f in fighters.Values)
+			f.gameObject.SetActive(f == player || f == enemy);
+		game = Add<Game>(null, gameParent);
+
+		Add<KeepDistance>(null, gameParent);
+		Add<DropSpawner>(null, gameParent);
+		GameObject cam = Child(gameParent, "Camera", false);
+		cam.tag = "MainCamera";
+		cam.AddComponent<AutoFrameCamera>();
+		cam.AddComponent<CameraTromboneFx>();
+		cam.SetActive(true);
+		GameObject box = Child(gameParent, "TutorialBox", false);
+		Set(box.AddComponent<TutorialBox>(), "_type", Const.TutorialType.IntroTimer);
+		Add<TutorialBoxMgr>(m => Set(m, "tutorials", new List<TutorialBox> { box.GetComponent<TutorialBox>() }), gameParent);
+		GameObject timingGO = Child(gameParent, "Pie", false);
+		timingGO.AddComponent<Animator>();
+		TimingMechanicAction pie = timingGO.AddComponent<TimingMechanicAction>();
+		timingGO.SetActive(true);
+		Add<TimingMechanicMgr>(m => m.timingMechanics = new[] { pie }, gameParent);
+		Add<ChargerMgr>(m => { for (int i = 0; i < m.chargerGO.Length; i++) m.chargerGO[i] = Child(m.gameObject, "Charger" + i); }, gameParent);
+		Add<SwiperMgr>(null, gameParent);
+		Add<DotConnectMgr>(m => m.patternsList = new List<DotConnect>(), gameParent);
+		UIRadar radar = Child(gameParent, "Radar", false).AddComponent<UIRadar>();
+		radar.radarVerticalLineGO = radar.radarHorizontalLineGO = radar.radarCrosshairGO = Child(radar.gameObject, "Line");
+		Add<UIRadarMgr>(m => m.uiRadar = radar, gameParent);
+		Add<UITutorialPopupMgr>(null, gameParent);
+
+		GameObject hudRoot = Child(gameRoot, "HudRoot");
+		GameObject hudPanel = Child(hudRoot, "HudPanel");
+		Child(hudRoot, "Next").AddComponent<UIBottomButton>().type = Const.BottomButtonType.Results;
+		pause = Child(hudPanel, "Pause", false);
+		noEnergy = Child(hudPanel, "NoEnergy", false);
+		results = Child(hudPanel, "Results", false);
+		results.AddComponent<ResultsScreen>();
+		hud = Add<HudListener>(h =>
+		{
+			foreach (string field in new[] { "hud", "hudFeedback", "specialButtonsGO", "specialButtonsGO_NonClickable", "_replayButtonGO" })
+				Set(h, field, Child(hudPanel, field));
+			Set(h, "pause", pause);
+			Set(h, "noEnergy", noEnergy);
+			Set(h, "resultsScreen", results);
+			h.hudPanelGO = hudPanel;
+			Set(h, "tutorialArrows", new GameObject[0]);
+			Set(h, "_scrollViewGrid", Child(hudPanel, "Grid").AddComponent<UIGrid>());
+			Set(h, "pauseButton", Child(hudPanel, "PauseButton").AddComponent<UIButton>());
+			Set(h, "energyBannerPrefab", new GameObject("EnergyBanner"));
+			Set(h, "_hudPlayerName", Label(hudPanel, "PlayerName").gameObject.AddComponent<UILabelCharacterName>());
+			Set(h, "_hudEnemyName", Label(hudPanel, "EnemyName").gameObject.AddComponent<UILabelCharacterName>());
+		}, hudPanel);
+		Add<HudSpecialButtonListener>(h => h.specialBtnsContainerGO = h.gameObject, hudPanel);
+		Engine.Step(0.1f);
+	}
+
+	static UILabel Label(GameObject parent, string name)
+	{
+		return Child(parent, name).AddComponent<UILabel>();
+	}
+
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndResumesItRestartCostsABarFromRound2AndWithoutEnergyShowsThePanel()
+	{
+		Fight(2, Const.OpponentType.Aldebaran, 1, Const.Champion.Viking, Const.Champion.Aldebaran);
+		game.SendMessage("OnStartGame");
+		hud.OnTogglePause();
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(pause.activeSelf);
+		hud.OnTogglePause();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(pause.activeSelf);
+
+		int bars = gv.EnergyBarsCount;
+		hud.OnRestart();
+		Assert.Equal(bars - 1, gv.EnergyBarsCount);
+		Assert.False(game.CanPause());
+
+		gv.RemoveBars(gv.EnergyBarsCount);
+		pause.SetActive(true);
+		hud.OnRestart();
+		Assert.True(noEnergy.activeSelf);
+		Assert.False(pause.activeSelf);
+	}
+
+	[Fact]
+	public void QuitLeavesTheFightForTheStage()
+	{
+		Fight(2, Const.OpponentType.Aldebaran, 1, Const.Champion.Viking, Const.Champion.Aldebaran);
+		game.SendMessage("OnStartGame");
+		hud.OnTogglePause();
+		hud.OnQuitGame();
+		Assert.False(gameRoot.activeSelf);
+		Assert.True(stage.activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(gv.OnGame());
+	}
+}
