@@ -52,9 +52,8 @@ public class UISliderLevel : MonoBehaviour {
             if (cachedLvlProgress >= 1)
             {
                 GlobalVars.Instance.Level++;
-                // Overflow is taken from the slider's current value, not from the new progress;
-                // the slider is normally within 0 to 1, so this usually resets progress to 0.
-                GlobalVars.Instance.LevelProgress = (_slider.value > 1) ? (_slider.value - 1) : 0;
+                // The progress past 1 carries over into the new level.
+                GlobalVars.Instance.LevelProgress = (cachedLvlProgress > 1) ? (cachedLvlProgress - 1) : 0;
 
                 //Flurry Analytics - Log Level Up event
                 { 

@@ -15,6 +15,17 @@ public class FightEndTests : GameTest
 	GameObject gameRoot, pause, noEnergy, results, stage;
 	readonly Dictionary<Const.Champion, Fighter> fighters = new Dictionary<Const.Champion, Fighter>();
 
+	/// <summary>Prefabs lie under a hidden holder: awake only as copies.</summary>
+	GameObject prefabs;
+
+	GameObject Prefab(string name)
+	{
+		if (prefabs == null)
+			prefabs = new GameObject("Prefabs") { };
+		prefabs.SetActive(false);
+		return Child(prefabs, name);
+	}
+
 	static GameObject Child(GameObject parent, string name, bool active = true)
 	{
 		GameObject go = new GameObject(name);
@@ -31,6 +42,12 @@ public class FightEndTests : GameTest
 		go.AddComponent<AvatarBounds>();
 		Fighter f = go.AddComponent<Fighter>();
 		f.champion = champion;
+		GameObject damageText = Prefab("DamageText");
+		damageText.AddComponent<UILabel>();
+		damageText.AddComponent<TimedDestroy>();
+		damageText.AddComponent<DamageText>();
+		Set(f, "damageTextPrefab", damageText);
+		Set(f, "damageTextBone", go.transform);
 		MaterialChanger mc = go.AddComponent<MaterialChanger>();
 		mc.reskins = new ReskinInfo[5];
 		for (int i = 0; i < 5; i++)
@@ -68,9 +85,15 @@ public class FightEndTests : GameTest
 		Engine.Step(0.1f);
 		Engine.Step(0.1f);
 		gv.RoundId = round;
+		gv.SetSelectedTBDataByChampion(playerChampion);
 		Add<NotificationMgr>();
 		Add<SlowMotionMgr>();
-		Add<FloatingTextMgr>(m => m.floatingTextInfos = new List<FloatingTextInfo>());
+		Add<FloatingTextMgr>(m =>
+		{
+			m.floatingTextInfos = new List<FloatingTextInfo>();
+			foreach (Const.HudFloatingTextType t in System.Enum.GetValues(typeof(Const.HudFloatingTextType)))
+				m.floatingTextInfos.Add(new FloatingTextInfo { floatingTextType = t, floatingTextPrefab = Prefab("FloatingText") });
+		});
 		LevelMgr levels = Add<LevelMgr>();
 		Level level = Add<Level>(l => { l.useRandomStartPos = true; l.startPosContainerGO = new GameObject("StartPos"); l.startPosContainerGO.AddComponent<StartPos>(); }, levels.gameObject);
 		level.gameObject.SetActive(false);
@@ -102,21 +125,47 @@ public class FightEndTests : GameTest
 			Set(btn, "bgBottom", Child(slot, "BgBottom").AddComponent<UISprite>());
 		}
 		UICharacterSwitcher switcher = switcherGO.AddComponent<UICharacterSwitcher>();
-		switcherGame = Add<AvatarSwitcherGame>(s => { s.activePlayer = player; s.activeEnemy = enemy; Set(s, "switcher", switcher); }, gameParent);
+		switcherGame = Add<AvatarSwitcherGame>(s => { s.activePlayer = player; s.activeEnemy = enemy; s.startWithRandomPlayer = s.startWithRandomEnemy = false; Set(s, "switcher", switcher); }, gameParent);
 		foreach (Fighter f in fighters.Values)
 			f.gameObject.SetActive(f == player || f == enemy);
 		game = Add<Game>(null, gameParent);
 
 		Add<KeepDistance>(null, gameParent);
-		Add<DropSpawner>(null, gameParent);
+		Add<DropSpawner>(d =>
+		{
+			Object[] drops = new Object[3];
+			for (int i = 0; i < 3; i++)
+			{
+				GameObject dropGO = Prefab("Drop" + i);
+				dropGO.tag = "Drop";
+				dropGO.AddComponent<AudioSource>();
+				dropGO.AddComponent<Rigidbody>();
+				dropGO.AddComponent<BoxCollider>();
+				Drop drop = dropGO.AddComponent<Drop>();
+				drop.dropType = (Const.DropType)i;
+				Set(drop, "spawnSfx", new[] { AudioClip.Create("drop", 100, 1, 100, false) });
+				Set(drop, "destroyPrefab", Prefab("PickupFx"));
+				GameObject text = Prefab("PickupText");
+				text.AddComponent<UILabel>();
+				text.AddComponent<UILabelSlideUp>();
+				Set(drop, "pickupTextPrefab", text);
+				drops[i] = dropGO;
+			}
+			Set(d, "dropPrefab", drops);
+		}, gameParent);
 		GameObject cam = Child(gameParent, "Camera", false);
 		cam.tag = "MainCamera";
 		cam.AddComponent<AutoFrameCamera>();
 		cam.AddComponent<CameraTromboneFx>();
 		cam.SetActive(true);
-		GameObject box = Child(gameParent, "TutorialBox", false);
-		Set(box.AddComponent<TutorialBox>(), "_type", Const.TutorialType.IntroTimer);
-		Add<TutorialBoxMgr>(m => Set(m, "tutorials", new List<TutorialBox> { box.GetComponent<TutorialBox>() }), gameParent);
+		List<TutorialBox> boxes = new List<TutorialBox>();
+		for (Const.TutorialType t = 0; t < Const.TutorialType.None; t++)
+		{
+			boxes.Add(Child(gameParent, t.ToString(), false).AddComponent<TutorialBox>());
+			Set(boxes[boxes.Count - 1], "_type", t);
+			gv.SetShownTutorialBox(t);
+		}
+		Add<TutorialBoxMgr>(m => Set(m, "tutorials", boxes), gameParent);
 		GameObject timingGO = Child(gameParent, "Pie", false);
 		timingGO.AddComponent<Animator>();
 		TimingMechanicAction pie = timingGO.AddComponent<TimingMechanicAction>();
@@ -131,6 +180,7 @@ public class FightEndTests : GameTest
 		Add<UITutorialPopupMgr>(null, gameParent);
 
 		GameObject hudRoot = Child(gameRoot, "HudRoot");
+		hudRoot.AddComponent<Camera>();
 		GameObject hudPanel = Child(hudRoot, "HudPanel");
 		Child(hudRoot, "Next").AddComponent<UIBottomButton>().type = Const.BottomButtonType.Results;
 		pause = Child(hudPanel, "Pause", false);
@@ -201,5 +251,72 @@ public class FightEndTests : GameTest
 		Assert.True(stage.activeSelf);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(gv.OnGame());
+	}
+
+	/// <summary>The round as VSChampionsCallback starts it, then the countdown, with the enemy out of reach of the timing prompts.</summary>
+	void StartRound()
+	{
+		game.ResetVars();
+		game.SendMessage("OnStartGame");
+		game.Enemy.transform.localPosition = new Vector3(100, 0, 0);
+	}
+
+	Drop[] LiveDrops()
+	{
+		return KeepDistance.Instance.GetComponentsInChildren<Drop>();
+	}
+
+	[Fact]
+	public void APlayerHitDropsCoinsOnTheEnemyAndATapPicksThemUp()
+	{
+		Fight(4, Const.OpponentType.Aldebaran, 1, Const.Champion.Viking, Const.Champion.Aldebaran);
+		StartRound();
+		Fighter player = game.Player;
+		player.Attack(Const.AttackType.Combo);
+		for (int i = 0; i < 40 && LiveDrops().Length == 0; i++)
+			player.SendMessage("OnComboAttack");
+		Drop drop = Assert.Single(LiveDrops());
+		Assert.Equal(Const.DropType.Coinx50, drop.dropType);
+
+		int coins = gv.GetCurrency(Const.CurrencyType.Coins);
+		Engine.SetMousePosition(Camera.main.WorldToScreenPoint(drop.transform.position));
+		Engine.SetButton("Fire1", true);
+		Engine.Step(0.1f);
+		Assert.Equal(coins + 50, gv.GetCurrency(Const.CurrencyType.Coins));
+		Assert.Empty(LiveDrops());
+	}
+
+	[Fact]
+	public void WinningSavesTheStarsAdvancesTheRoundCreditsTheResultsOnceAndLevelsUp()
+	{
+		Fight(6, Const.OpponentType.Aldebaran, 1, Const.Champion.Viking, Const.Champion.Aldebaran);
+		GameObject rows = Child(results, "Rows");
+		UILabel total = null;
+		foreach (Const.ResultsStatType type in new[] { Const.ResultsStatType.WinnerOrLooser, Const.ResultsStatType.ComboMove, Const.ResultsStatType.Total })
+		{
+			UILabelStat row = Child(rows, type.ToString()).AddComponent<UILabelStat>();
+			row.statType = type;
+			row.rewardCoins = new[] { 10, 100 };
+			row.labelPrice = total = Label(row.gameObject, "Price");
+		}
+		Child(results, "Level", false).AddComponent<UISlider>().gameObject.AddComponent<UISliderLevel>().gameObject.SetActive(true);
+		gv.LevelProgress = 0.9f;
+		StartRound();
+		int coins = gv.GetCurrency(Const.CurrencyType.Coins);
+
+		game.Player.Attack(Const.AttackType.Combo);
+		for (int i = 0; i < 200 && !game.IsGameOver; i++)
+			game.Player.SendMessage("OnComboAttack");
+		Engine.Run(5f);
+
+		Assert.True(game.IsWinner);
+		Assert.True(results.activeSelf);
+		Assert.Equal(7, (int)gv.RoundId);
+		Assert.Equal(1, gv.GetStars(6));
+		Assert.True(gv.LastScore > 100);
+		Assert.Equal(gv.GetFormattedNumber(gv.LastScore), total.text);
+		Assert.Equal(coins + gv.LastScore, gv.GetCurrency(Const.CurrencyType.Coins));
+		Assert.Equal(2, gv.Level);
+		Assert.Equal(0.1f, gv.LevelProgress, 3);
 	}
 }
