@@ -147,7 +147,7 @@ public class AvatarSwitcherGame : MonoBehaviour
         return GlobalVars.Instance.Ladder.GetChampion(Game.Instance.CurrentEnemyId);
     }
 
-    private Material GetLadderEnemyMaterial()
+    private Material GetLadderEnemyMaterial(Fighter fighter)
     {
         if (!GlobalVars.Instance)
             return null;
@@ -161,7 +161,7 @@ public class AvatarSwitcherGame : MonoBehaviour
         }
 
         int reskinId = GlobalVars.Instance.Ladder.GetReskinId(Game.Instance.CurrentEnemyId);
-        return Game.Instance.Enemy.GetReskinById(reskinId);
+        return fighter.GetReskinById(reskinId);
     }
 
 
@@ -515,7 +515,7 @@ public class AvatarSwitcherGame : MonoBehaviour
     /// </summary>
     void ReskinEnemy(Fighter fighter)
     {
-        Material reskinItem = GetLadderEnemyMaterial();
+        Material reskinItem = GetLadderEnemyMaterial(fighter);
 
         // or random at first enemy
         if (reskinItem == null && !bEnemyReskined[Game.Instance.CurrentEnemyId])

@@ -12,7 +12,7 @@ public class FightEndTests : GameTest
 	Game game;
 	HudListener hud;
 	AvatarSwitcherGame switcherGame;
-	GameObject gameRoot, pause, noEnergy, results, stage;
+	GameObject gameRoot, pause, noEnergy, results, stage, switcherGO;
 	readonly Dictionary<Const.Champion, Fighter> fighters = new Dictionary<Const.Champion, Fighter>();
 
 	/// <summary>Prefabs lie under a hidden holder: awake only as copies.</summary>
@@ -59,7 +59,7 @@ public class FightEndTests : GameTest
 	}
 
 	/// <summary>A fight scene of the given round, the player's champion against the ladder's enemies.</summary>
-	void Fight(int round, Const.OpponentType opponents, int numOpponents, Const.Champion playerChampion, params Const.Champion[] enemyChampions)
+	void Fight(int round, Const.OpponentType opponents, int numOpponents, Const.Champion[] playerChampions, params Const.Champion[] enemyChampions)
 	{
 		GameObject ladderGO = new GameObject("Ladder");
 		ladderGO.SetActive(false);
@@ -85,7 +85,9 @@ public class FightEndTests : GameTest
 		Engine.Step(0.1f);
 		Engine.Step(0.1f);
 		gv.RoundId = round;
-		gv.SetSelectedTBDataByChampion(playerChampion);
+		foreach (Const.Champion c in playerChampions)
+			gv.UnlockToy(gv.GetTBDataByChampion(c));
+		gv.SetSelectedTBDataByChampion(playerChampions[0]);
 		Add<NotificationMgr>();
 		Add<SlowMotionMgr>();
 		Add<FloatingTextMgr>(m =>
@@ -106,12 +108,14 @@ public class FightEndTests : GameTest
 		GameObject gameParent = Child(gameRoot, "Game");
 		GameObject arena = Child(gameParent, "Arena");
 		fighters.Clear();
-		Fighter player = MakeFighter(arena, "Player", playerChampion);
+		foreach (Const.Champion c in playerChampions)
+			MakeFighter(arena, "Player", c);
+		Fighter player = fighters[playerChampions[0]];
 		foreach (Const.Champion c in enemyChampions)
 			MakeFighter(arena, "Enemy", c);
 		Fighter enemy = fighters[enemyChampions[0]];
 		enemy.transform.localPosition = new Vector3(100, 0, 0);
-		GameObject switcherGO = Child(gameParent, "Switcher", false);
+		switcherGO = Child(gameParent, "Switcher");
 		GameObject slots = Child(switcherGO, "Slots");
 		for (int i = 0; i < 2; i++)
 		{
@@ -177,7 +181,7 @@ public class FightEndTests : GameTest
 		UIRadar radar = Child(gameParent, "Radar", false).AddComponent<UIRadar>();
 		radar.radarVerticalLineGO = radar.radarHorizontalLineGO = radar.radarCrosshairGO = Child(radar.gameObject, "Line");
 		Add<UIRadarMgr>(m => m.uiRadar = radar, gameParent);
-		Add<UITutorialPopupMgr>(null, gameParent);
+		Add<UITutorialPopupMgr>(m => { for (int i = 0; i < m.popupGO.Length; i++) m.popupGO[i] = Child(m.gameObject, "Popup" + i); }, gameParent);
 
 		GameObject hudRoot = Child(gameRoot, "HudRoot");
 		hudRoot.AddComponent<Camera>();
@@ -219,7 +223,7 @@ public class FightEndTests : GameTest
 	[Fact]
 	public void PauseStopsTimeAndResumesItRestartCostsABarFromRound2AndWithoutEnergyShowsThePanel()
 	{
-		Fight(2, Const.OpponentType.Aldebaran, 1, Const.Champion.Viking, Const.Champion.Aldebaran);
+		Fight(2, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran);
 		game.SendMessage("OnStartGame");
 		hud.OnTogglePause();
 		Assert.Equal(0f, Time.timeScale);
@@ -243,7 +247,7 @@ public class FightEndTests : GameTest
 	[Fact]
 	public void QuitLeavesTheFightForTheStage()
 	{
-		Fight(2, Const.OpponentType.Aldebaran, 1, Const.Champion.Viking, Const.Champion.Aldebaran);
+		Fight(2, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran);
 		game.SendMessage("OnStartGame");
 		hud.OnTogglePause();
 		hud.OnQuitGame();
@@ -269,7 +273,7 @@ public class FightEndTests : GameTest
 	[Fact]
 	public void APlayerHitDropsCoinsOnTheEnemyAndATapPicksThemUp()
 	{
-		Fight(4, Const.OpponentType.Aldebaran, 1, Const.Champion.Viking, Const.Champion.Aldebaran);
+		Fight(4, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran);
 		StartRound();
 		Fighter player = game.Player;
 		player.Attack(Const.AttackType.Combo);
@@ -289,7 +293,7 @@ public class FightEndTests : GameTest
 	[Fact]
 	public void WinningSavesTheStarsAdvancesTheRoundCreditsTheResultsOnceAndLevelsUp()
 	{
-		Fight(6, Const.OpponentType.Aldebaran, 1, Const.Champion.Viking, Const.Champion.Aldebaran);
+		Fight(6, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran);
 		GameObject rows = Child(results, "Rows");
 		UILabel total = null;
 		foreach (Const.ResultsStatType type in new[] { Const.ResultsStatType.WinnerOrLooser, Const.ResultsStatType.ComboMove, Const.ResultsStatType.Total })
@@ -318,5 +322,53 @@ public class FightEndTests : GameTest
 		Assert.Equal(coins + gv.LastScore, gv.GetCurrency(Const.CurrencyType.Coins));
 		Assert.Equal(2, gv.Level);
 		Assert.Equal(0.1f, gv.LevelProgress, 3);
+	}
+
+	[Fact]
+	public void TappingTheSecondSlotSwitchesThePlayerToThatChampion()
+	{
+		Fight(6, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking, Const.Champion.Samurai }, Const.Champion.Aldebaran);
+		StartRound();
+		Engine.Step(0.1f);
+		UICharacterSwitcherBtn[] slots = switcherGO.GetComponentsInChildren<UICharacterSwitcherBtn>();
+		UICharacterSwitcherBtn samurai = System.Array.Find(slots, b => b.switcherId == 1);
+		Assert.Equal(Const.Champion.Samurai, samurai.champion);
+		Assert.True(samurai.GetComponent<UIButton>().isEnabled);
+
+		hud.OnSwitchCharacter(samurai.gameObject);
+		Engine.Step(0.1f);
+		Assert.Equal(Const.Champion.Samurai, game.Player.champion);
+		Assert.Equal(Const.Champion.Samurai, gv.GetPlayerChampion());
+		Assert.Equal(Const.ChampionNames[(int)Const.Champion.Samurai], hud.transform.parent.Find("PlayerName").GetComponent<UILabel>().text);
+		Assert.Equal(Color.white, samurai.transform.Find("Bg").GetComponent<UISprite>().color);
+	}
+
+	[Fact]
+	public void TheSecondOpponentOfARoundComesInWithItsOwnReskin()
+	{
+		Fight(6, Const.OpponentType.BB, 2, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran, Const.Champion.Rigel, Const.Champion.Pollux, Const.Champion.Unuk);
+		StartRound();
+		OpponentLadder ladder = OpponentLadder.Instance;
+		Assert.Equal(ladder.GetChampion(0), game.Enemy.champion);
+		Engine.Run(9f);
+		Assert.Equal(ladder.GetChampion(1), game.Enemy.champion);
+		Assert.Equal(ladder.GetReskinId(1), game.Enemy.GetComponent<MaterialChanger>().CurrentReskinId);
+	}
+
+	[Fact]
+	public void QuickTapsOnNothingInTheFirstRoundsShowTheOverTappingHint()
+	{
+		Fight(1, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran);
+		StartRound();
+		for (int i = 0; i < Const.MultiTapCountForPopup; i++)
+		{
+			Engine.SetButton("Fire1", true);
+			Engine.Step(0.1f);
+			Engine.SetButton("Fire1", false);
+			Engine.Step(0.1f);
+		}
+		Assert.True(UITutorialPopupMgr.Instance.IsShowing);
+		Assert.True(UITutorialPopupMgr.Instance.popupGO[(int)Const.TutorialPopupType.OverTapping].activeSelf);
+		Assert.Equal(0f, Time.timeScale);
 	}
 }
