@@ -11,7 +11,6 @@ public class FightEndTests : GameTest
 	GlobalVars gv;
 	Game game;
 	HudListener hud;
-	AvatarSwitcherGame switcherGame;
 	GameObject gameRoot, pause, noEnergy, results, stage, switcherGO;
 	readonly Dictionary<Const.Champion, Fighter> fighters = new Dictionary<Const.Champion, Fighter>();
 
@@ -21,7 +20,7 @@ public class FightEndTests : GameTest
 	GameObject Prefab(string name)
 	{
 		if (prefabs == null)
-			prefabs = new GameObject("Prefabs") { };
+			prefabs = new GameObject("Prefabs");
 		prefabs.SetActive(false);
 		return Child(prefabs, name);
 	}
@@ -129,7 +128,7 @@ public class FightEndTests : GameTest
 			Set(btn, "bgBottom", Child(slot, "BgBottom").AddComponent<UISprite>());
 		}
 		UICharacterSwitcher switcher = switcherGO.AddComponent<UICharacterSwitcher>();
-		switcherGame = Add<AvatarSwitcherGame>(s => { s.activePlayer = player; s.activeEnemy = enemy; s.startWithRandomPlayer = s.startWithRandomEnemy = false; Set(s, "switcher", switcher); }, gameParent);
+		Add<AvatarSwitcherGame>(s => { s.activePlayer = player; s.activeEnemy = enemy; s.startWithRandomPlayer = s.startWithRandomEnemy = false; Set(s, "switcher", switcher); }, gameParent);
 		foreach (Fighter f in fighters.Values)
 			f.gameObject.SetActive(f == player || f == enemy);
 		game = Add<Game>(null, gameParent);
@@ -224,7 +223,7 @@ public class FightEndTests : GameTest
 	public void PauseStopsTimeAndResumesItRestartCostsABarFromRound2AndWithoutEnergyShowsThePanel()
 	{
 		Fight(2, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran);
-		game.SendMessage("OnStartGame");
+		StartRound();
 		hud.OnTogglePause();
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(pause.activeSelf);
@@ -248,7 +247,7 @@ public class FightEndTests : GameTest
 	public void QuitLeavesTheFightForTheStage()
 	{
 		Fight(2, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran);
-		game.SendMessage("OnStartGame");
+		StartRound();
 		hud.OnTogglePause();
 		hud.OnQuitGame();
 		Assert.False(gameRoot.activeSelf);
@@ -305,6 +304,15 @@ public class FightEndTests : GameTest
 		}
 		Child(results, "Level", false).AddComponent<UISlider>().gameObject.AddComponent<UISliderLevel>().gameObject.SetActive(true);
 		gv.LevelProgress = 0.9f;
+		GameObject dialogs = new GameObject("Dialogs");
+		DialogData upgradesDialog = Child(dialogs, "Dialog", false).AddComponent<DialogData>();
+		upgradesDialog.dialogType = Const.DialogType.D03_SeeUpgradesIncreaseStats;
+		upgradesDialog.dialogCardData = new DialogCardData[0];
+		upgradesDialog.dialogText = new[] { "Dialog.Upgrades" };
+		DialogComponent dialogBox = Child(dialogs, "DialogBox").AddComponent<DialogComponent>();
+		dialogBox.textures = new UITexture[0];
+		dialogBox.labels = new[] { Label(Child(dialogBox.gameObject, "Page"), "Text") };
+		Add<DialogController>(d => { d.dialogComponentList = new List<DialogComponent> { dialogBox }; Set(d, "dialogsList", new List<DialogData> { upgradesDialog }); }, dialogs);
 		StartRound();
 		int coins = gv.GetCurrency(Const.CurrencyType.Coins);
 
@@ -322,6 +330,10 @@ public class FightEndTests : GameTest
 		Assert.Equal(coins + gv.LastScore, gv.GetCurrency(Const.CurrencyType.Coins));
 		Assert.Equal(2, gv.Level);
 		Assert.Equal(0.1f, gv.LevelProgress, 3);
+
+		hud.OnNext();
+		Assert.False(gameRoot.activeSelf);
+		Assert.True(DialogController.Instance.ShowingDialog(Const.DialogType.D03_SeeUpgradesIncreaseStats));
 	}
 
 	[Fact]
