@@ -109,7 +109,7 @@ public class StoreTests : GameTest
 		listener.SendMessage("OnBuyToy");
 		Assert.Equal(coins - 500, game.GetCurrency(Const.CurrencyType.Coins));
 		Assert.True(game.IsTBWaitingForDelivery(viking));
-		Assert.StartsWith("ToyStore.ArrivesIn 10", table.transform.GetChild(1).GetComponentInChildren<UILabel>().text);
+		Assert.StartsWith(LocalizationMgr.Instance.GetTextValue("ToyStore.ArrivesIn") + " 10", table.transform.GetChild(1).GetComponentInChildren<UILabel>().text);
 
 		listener.SendMessage("OnBuyToy");
 		Assert.Equal(diamonds - viking.deliveryPriceDiamonds, game.GetCurrency(Const.CurrencyType.Diamonds));
