@@ -1,0 +1,263 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The menus' scene: main menu, stage (brief, skins, upgrades), toy store, my toys, capsule, settings,
+/// specials and currency store, the energy banner over them, and the boot objects under it all.
+/// </summary>
+public class StageTests : GameTest
+{
+	GlobalVars game;
+	MainMenuListener menu;
+	EnergyBannerListener banner;
+	StageListener stageListener;
+	GameObject mainMenu, stage, toyStore, capsule, settings, specials, store, brief, reskinPanel, upgradePanel, stageButton, upgradeButton, fight;
+	Fighter spartan, viking;
+	UILabel nameLabel, descLabel, weaponLabel, specialLabel, fightLabel;
+	UIScrollView reskinView;
+	UILabel reskinPrice, upgradeDesc, upgradePrice;
+	UISlider attackSlider;
+	UpgradeData helmet1, helmet2;
+
+	static GameObject Go(string name, GameObject parent = null, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+			go.transform.SetParent(parent.transform, false);
+		go.SetActive(active);
+		return go;
+	}
+
+	static T Label<T>(GameObject parent) where T : Component
+	{
+		GameObject go = Go(typeof(T).Name, parent);
+		go.AddComponent<UILabel>();
+		return go.AddComponent<T>();
+	}
+
+	Fighter StageFighter(Const.Champion champion, GameObject parent, params ReskinInfo[] reskins)
+	{
+		GameObject go = Go(champion.ToString(), parent, false);
+		go.tag = "Player";
+		go.AddComponent<Animator>();
+		go.AddComponent<AvatarBounds>();
+		Fighter f = go.AddComponent<Fighter>();
+		f.champion = champion;
+		f.isMenuFighter = true;
+		GameObject bone = Go("bone", go);
+		f.GetType().GetField("damageTextBone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(f, bone.transform);
+		go.AddComponent<AvatarUpgrade>().helperInfos = new List<HelperInfo>();
+		foreach (Const.UpgradePart part in Enum.GetValues(typeof(Const.UpgradePart)))
+			go.GetComponent<AvatarUpgrade>().helperInfos.Add(new HelperInfo { upgradePart = part, bone = bone.transform });
+		Go("body", go).AddComponent<SkinnedMeshRenderer>().materials = new Material[] { new Material(Shader.Find("x")) };
+		go.AddComponent<MaterialChanger>().reskins = reskins;
+		go.SetActive(true);
+		go.GetComponent<Animator>().Play("Base Layer.idle");
+		return f;
+	}
+
+	static ReskinInfo Skin(string name, int coins, int diamonds)
+	{
+		return new ReskinInfo { name = name, priceCoins = coins, priceDiamonds = diamonds, iconTexture = new Texture2D(8, 8), material = new Material(Shader.Find("x")) { name = name } };
+	}
+
+	void Build(int round)
+	{
+		List<ToyBoxData> toys = new List<ToyBoxData>();
+		foreach (Const.Champion c in new[] { Const.Champion.Aztec, Const.Champion.Spartan, Const.Champion.Viking })
+			toys.Add(Add<ToyBoxData>(t => { t.champion = c; t.priceCoins = 500; t.ShortDescriptionKey = "Desc." + c; t.WeaponAbilityKey = "Weapon." + c; t.SpecialAttackKey = "Special." + c; }));
+		game = Add<GlobalVars>(g => g.TBDataList.AddRange(toys));
+		Add<OpponentLadder>(l => { l.opponentsList = new Const.OpponentType[Const.NUM_ROUNDS]; l.numOpponentsList = new int[Const.NUM_ROUNDS]; for (int i = 0; i < Const.NUM_ROUNDS; i++) l.numOpponentsList[i] = 1; });
+		Add<NotificationMgr>();
+		Add<LevelMgr>();
+		Add<PersistentSceneMgr>();
+		Engine.Run(0.1f);
+		game.RoundId = round;
+		game.UnlockToy(toys[1]);
+		game.SetSelectedTBDataByChampion(Const.Champion.Spartan);
+
+		Go("MainCamera").AddComponent<Camera>().tag = "MainCamera";
+		GameObject box = Go("TextBox", null, false);
+		Label<UILabelLocalized>(box);
+		Add<TextBoxMgr>(m => { m.tbInfoList = new List<TextBoxInfo>(); foreach (Const.TextBoxType t in Enum.GetValues(typeof(Const.TextBoxType))) m.tbInfoList.Add(new TextBoxInfo { type = t, txtBoxPrefab = box, singleInstance = true }); });
+		Add<DialogController>(d => { d.dialogComponentList = new List<DialogComponent>(); Set(d, "dialogsList", new List<DialogData>()); });
+		Add<DragMouseOrbit>(o => { o.gameObject.AddComponent<UICamera>(); o.target = o.transform; });
+
+		mainMenu = Go("MainMenu");
+		toyStore = Go("ToyStore");
+		Add<ToyStoreListener>(null, toyStore);
+		toyStore.SetActive(false);
+		GameObject myToys = Go("MyToys", null, false);
+		Add<MyToysTutorial>(t => t.labelGOs = new GameObject[0]);
+		capsule = Go("Capsule", null, false);
+		settings = Go("Settings", null, false);
+		specials = Go("Specials");
+		Add<SpecialAttackListener>(null, specials);
+		specials.SetActive(false);
+		store = Go("CurrencyStore", null, false);
+		Add<CurrencyStoreController>(null, store);
+		stage = Go("Stage", null, false);
+		GameObject gui = Go("GUI");
+		ZoomController zoom = Add<ZoomController>(z => z.guiGO = gui);
+		menu = Add<MainMenuListener>(m =>
+		{
+			foreach (var f in new[] { ("_stageGO", stage), ("_toyStoreGO", toyStore), ("_myToysGO", myToys), ("_capsuleGO", capsule), ("_settingsGO", settings), ("_specialsGO", specials), ("_currencyStoreGO", store) })
+				Set(m, f.Item1, f.Item2);
+			Set(m, "_zoomController", zoom);
+		}, mainMenu);
+		GameObject fb = Go("Facebook", null, false);
+		FacebookMenuListener fbl = fb.AddComponent<FacebookMenuListener>();
+		foreach (var f in fbl.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+			if (f.FieldType == typeof(GameObject))
+				f.SetValue(fbl, Go(f.Name, fb, false));
+		fb.SetActive(true);
+
+		GameObject bannerRoot = Go("Banner");
+		banner = Add<EnergyBannerListener>(b =>
+		{
+			foreach (string f in new[] { "_getMoreEnergyScreen", "_getFreeEnergyScreen", "_notEnoughDiamondsScreen", "_notEnoughCoinsScreen", "_getMoreToysScreen", "_getMoreUpgradesScreen", "backButtonGO" })
+				Set(b, f, Go(f, bannerRoot));
+			Set(b, "_characterName", Label<UILabelCharacterName>(bannerRoot));
+			Set(b, "_characterTier", Label<UILabelCharacterTier>(bannerRoot));
+		}, bannerRoot);
+
+		// the stage: fighters, brief labels, the three panels and the bottom buttons
+		spartan = StageFighter(Const.Champion.Spartan, null, Skin("Skin.Plain", 0, 0), Skin("Skin.Gold", 3000, 0), Skin("Skin.Ruby", 0, 9));
+		viking = StageFighter(Const.Champion.Viking, null, Skin("Skin.Plain", 0, 0));
+		Add<AvatarSwitcherStage>(s => s.startWithRandomPlayer = false);
+		GameObject ctl = Go("Controllers", stage);
+		brief = Go("Brief", stage);
+		nameLabel = Label<UILabelCharacterName>(brief).GetComponent<UILabel>();
+		descLabel = Label<UILabelCharacterShortDesc>(brief).GetComponent<UILabel>();
+		weaponLabel = Label<UILabelCharacterWeapon>(brief).GetComponent<UILabel>();
+		specialLabel = Label<UILabelCharacterSpecial>(brief).GetComponent<UILabel>();
+		GameObject fightButton = Go("FightButton", brief);
+		fightButton.AddComponent<UIButton>();
+		fightLabel = Label<UILabelFightButton>(fightButton).GetComponent<UILabel>();
+
+		reskinPanel = Go("Reskin", stage);
+		reskinView = Go("View", reskinPanel).AddComponent<UIScrollView>();
+		reskinView.gameObject.AddComponent<NGUISpringPanelLimits>();
+		reskinView.gameObject.AddComponent<AudioSource>();
+		reskinView.gameObject.AddComponent<UIScrollViewSelected>();
+		GameObject icon = Go("Icon", null, false);
+		icon.AddComponent<UISprite>();
+		icon.AddComponent<UICenterOnClick>();
+		Go("Texture", icon).AddComponent<UITexture>();
+		ReskinIcons icons = Add<ReskinIcons>(r => { Set(r, "btnPrefab", icon); r.gameObject.AddComponent<UICenterOnChild>(); }, reskinView.gameObject);
+		Add<ReskinContainer>(r => { foreach (string f in new[] { "equipped", "equip", "buy" }) Set(r, f, Go(f, reskinPanel)); Set(r, "reskinCenterOnChild", icons.GetComponent<UICenterOnChild>()); }, reskinPanel);
+		reskinPrice = Label<UILabelReskinCurrency>(reskinPanel).GetComponent<UILabel>();
+		Label<UILabelReskinName>(reskinPanel);
+		Add<Painter>();
+
+		upgradePanel = Go("Upgrade", stage);
+		GameObject popup = Go("Popup", upgradePanel);
+		popup.AddComponent<UIUpgradePopup>();
+		upgradeDesc = Label<UILabelUpgradeDesc>(popup).GetComponent<UILabel>();
+		GameObject buy = Go("Buy", popup);
+		Go("Button", buy).AddComponent<UIButton>();
+		upgradePrice = Label<UILabelUpgradeCurrency>(Go("Price", buy)).GetComponent<UILabel>();
+		attackSlider = Add<UISlider>(s => { s.thumb = Go("Thumb", s.gameObject).transform; s.thumb.gameObject.AddComponent<UISprite>(); s.foregroundWidget = Go("Fg", s.gameObject).AddComponent<UISprite>(); }, popup);
+		Set(attackSlider.gameObject.AddComponent<UISliderAvatarStat>(), "avatarStatType", Const.AvatarStatType.Attack);
+		GameObject partButton = Go("HeadButton", upgradePanel);
+		partButton.AddComponent<UISprite>();
+		Label<UILabelUpgradeLevelNumber>(partButton);
+		UpgradeButton ub = partButton.AddComponent<UpgradeButton>();
+		ub.upgradePart = Const.UpgradePart.Helmet;
+		ub.lvlSprite = new UISprite[0];
+		Add<UpgradeController>(c => { c.UICamera = c.StageCamera = Camera.main; Set(c, "_upgradeButtons", new List<UpgradeButton> { ub }); Set(c, "_UIUpgradePopup", popup.GetComponent<UIUpgradePopup>()); Set(c, "tutorialArrows", new GameObject[0]); }, ctl);
+		Add<UpgradeListener>(l => l.fxPartPrefab = l.fxBodyPrefab = l.fxFloorPrefab = Go("Fx", null, false), stage);
+		helmet1 = Add<UpgradeData>(u => { u.champion = Const.Champion.Spartan; u.upgradePart = Const.UpgradePart.Helmet; u.upgradeName = "Helmet"; u.levelId = 1; u.priceCoins = 1000; u.upgrades.Add(new Upgrade { statType = Const.AvatarStatType.Attack, amount = 0.5f }); });
+		helmet2 = Add<UpgradeData>(u => { u.champion = Const.Champion.Spartan; u.upgradePart = Const.UpgradePart.Helmet; u.upgradeName = "Helmet"; u.levelId = 2; u.priceDiamonds = 2; u.upgrades.Add(new Upgrade { statType = Const.AvatarStatType.Attack, amount = 0.5f }); });
+
+		GameObject grid = Go("Grid", stage);
+		grid.AddComponent<UIGrid>();
+		grid.AddComponent<UIScrollViewShifter>();
+		stageButton = Go("Fight", grid);
+		stageButton.AddComponent<UIBottomButton>().type = Const.BottomButtonType.Stage;
+		upgradeButton = Go("Back", grid);
+		upgradeButton.AddComponent<UIBottomButton>().type = Const.BottomButtonType.Upgrade;
+		Add<StageController>(c =>
+		{
+			foreach (string f in new[] { "nextArrowGO", "prevArrowGO", "tutorialArrowReskinGO" })
+				Set(c, f, Go(f, stage));
+			Set(c, "_characterBriefContainerGO", brief);
+			Set(c, "_reskinContainerGO", reskinPanel);
+			Set(c, "_upgradeContainerGO", upgradePanel);
+			Set(c, "_scrollViewGrid", grid.GetComponent<UIGrid>());
+		}, ctl);
+		stageListener = Add<StageListener>(l =>
+		{
+			Set(l, "_UILabelCharacterNames", new[] { nameLabel.GetComponent<UILabelCharacterName>() });
+			Set(l, "_UILabelCharacterShortDesc", descLabel.GetComponent<UILabelCharacterShortDesc>());
+			Set(l, "_UILabelCharacterWeapon", weaponLabel.GetComponent<UILabelCharacterWeapon>());
+			Set(l, "_UILabelCharacterSpecial", specialLabel.GetComponent<UILabelCharacterSpecial>());
+			Set(l, "tutorialArrows", new GameObject[0]);
+		}, stage);
+
+		// the fight, hidden beside the menus
+		fight = Go("Fight", null, false);
+		Add<Game>(null, Go("Arena", fight));
+		Add<HudListener>(h => { Set(h, "specialButtonsGO", Go("s1", h.gameObject)); Set(h, "specialButtonsGO_NonClickable", Go("s2", h.gameObject)); Set(h, "tutorialArrows", new GameObject[0]); }, Go("b", Go("a", fight)));
+		Engine.Run(0.2f);
+	}
+
+	static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+	}
+
+	static string Text(string key) { return LocalizationMgr.Instance.GetTextValue(key); }
+
+	void Escape()
+	{
+		Engine.SetKey(KeyCode.Escape, true);
+		Engine.Step(0.1f);
+		Engine.SetKey(KeyCode.Escape, false);
+		Engine.Step(0.1f);
+	}
+
+	[Fact]
+	public void MainMenuScreensOpenFromTheStageAndEscapeClosesTheInnermostLayerFirst()
+	{
+		Build(3);
+		menu.SendMessage("OnNext");
+		Assert.True(stage.activeSelf);
+		Assert.False(mainMenu.activeSelf);
+
+		foreach (string open in new[] { "OnStore", "OnSettings", "OnCapsule" })
+		{
+			stageListener.SendMessage(open);
+			Assert.False(stage.activeSelf);
+			Escape();
+			Assert.True(stage.activeSelf, open);
+		}
+
+		stageListener.SendMessage("OnUpgrade");
+		banner.SendMessage("OnBuyCoins");
+		Assert.True(store.activeSelf);
+		Assert.False(stage.activeSelf);
+		Escape();
+		Assert.False(store.activeSelf);
+		Assert.True(upgradePanel.activeSelf);
+		Escape();
+		Assert.False(upgradePanel.activeSelf);
+		Assert.True(stage.activeSelf);
+		Escape();
+		Assert.False(stage.activeSelf);
+		Assert.True(mainMenu.activeSelf);
+
+		// a fight's results are up, with the banner; back leaves them for the stage
+		game.SetEquippedSpecials(Const.Champion.Spartan, Const.SpecialType.Special03_Shield, true);
+		mainMenu.SetActive(false);
+		fight.SetActive(true);
+		Assert.True(game.OnGame());
+		Escape();
+		Assert.False(fight.activeSelf);
+		Assert.False(game.OnGame());
+		Assert.True(stage.activeSelf);
+		Assert.False(game.GetEquippedSpecials(Const.Champion.Spartan, Const.SpecialType.Special03_Shield));
+	}
+}
