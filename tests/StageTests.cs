@@ -20,6 +20,8 @@ public class StageTests : GameTest
 	UILabel reskinPrice, upgradeDesc, upgradePrice;
 	UISlider attackSlider;
 	UpgradeData helmet1, helmet2;
+	UILabelToyLocked lockLabel;
+	GameObject map, loader;
 
 	static GameObject Go(string name, GameObject parent = null, bool active = true)
 	{
@@ -73,6 +75,8 @@ public class StageTests : GameTest
 		Add<NotificationMgr>();
 		Add<LevelMgr>();
 		Add<PersistentSceneMgr>();
+		Add<FacebookSaveData>();
+		Add<FacebookMgr>();
 		Engine.Run(0.1f);
 		game.RoundId = round;
 		game.UnlockToy(toys[1]);
@@ -107,6 +111,16 @@ public class StageTests : GameTest
 				Set(m, f.Item1, f.Item2);
 			Set(m, "_zoomController", zoom);
 		}, mainMenu);
+		map = Go("Map");
+		Add<EventSelectController>(c =>
+		{
+			Set(c, "scrollView", Go("Nodes", c.gameObject).AddComponent<UIScrollView>());
+			Set(c, "_difficultyPopup", Go("Difficulty", c.gameObject));
+			Set(c, "_refillLifeBarsPopup", Go("Refill", c.gameObject));
+		}, map);
+		map.SetActive(false);
+		loader = Go("Loading");
+		Add<MultiSceneLoader>(l => { l.scenes = new[] { "game" }; l.startEnabled = false; }, loader);
 		GameObject fb = Go("Facebook", null, false);
 		FacebookMenuListener fbl = fb.AddComponent<FacebookMenuListener>();
 		foreach (var f in fbl.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
@@ -133,6 +147,12 @@ public class StageTests : GameTest
 		descLabel = Label<UILabelCharacterShortDesc>(brief).GetComponent<UILabel>();
 		weaponLabel = Label<UILabelCharacterWeapon>(brief).GetComponent<UILabel>();
 		specialLabel = Label<UILabelCharacterSpecial>(brief).GetComponent<UILabel>();
+		GameObject locked = Go("Locked", brief);
+		lockLabel = Label<UILabelToyLocked>(Go("Lock", locked));
+		lockLabel.inToyStore = false;
+		lockLabel.iconCoinsGO = Go("Coins", locked);
+		lockLabel.iconDiamondsGO = Go("Diamonds", locked);
+		Set(locked.AddComponent<UILocked>(), "child", lockLabel.transform.parent.gameObject);
 		GameObject fightButton = Go("FightButton", brief);
 		fightButton.AddComponent<UIButton>();
 		fightLabel = Label<UILabelFightButton>(fightButton).GetComponent<UILabel>();
@@ -195,6 +215,7 @@ public class StageTests : GameTest
 			Set(l, "_UILabelCharacterWeapon", weaponLabel.GetComponent<UILabelCharacterWeapon>());
 			Set(l, "_UILabelCharacterSpecial", specialLabel.GetComponent<UILabelCharacterSpecial>());
 			Set(l, "tutorialArrows", new GameObject[0]);
+			Set(l, "uiLocked", locked.GetComponent<UILocked>());
 		}, stage);
 
 		// the fight, hidden beside the menus
@@ -259,5 +280,58 @@ public class StageTests : GameTest
 		Assert.False(game.OnGame());
 		Assert.True(stage.activeSelf);
 		Assert.False(game.GetEquippedSpecials(Const.Champion.Spartan, Const.SpecialType.Special03_Shield));
+	}
+
+	[Fact]
+	public void TheStageSwitchesToysWithTheirLabelsAndSendsEachToTheStoreOrTheFight()
+	{
+		Build(3);
+		menu.SendMessage("OnNext");
+		Engine.Step(0.1f);
+		Assert.Equal(Const.ChampionNames[(int)Const.Champion.Spartan], nameLabel.text);
+		Assert.Equal("\"" + Text("Desc.Spartan") + "\"", descLabel.text);
+		Assert.Equal(Text("Button.Fight"), fightLabel.text);
+
+		stageListener.SendMessage("OnNextAvatar");
+		Engine.Run(0.2f, 0.1f);
+		Assert.Equal(viking, AvatarSwitcherStage.Instance.Player);
+		Assert.Equal(Const.Champion.Viking, game.SelectedTBData.champion);
+		Assert.Equal(Const.ChampionNames[(int)Const.Champion.Viking], nameLabel.text);
+		Assert.Equal(Text("Weapon.Viking"), weaponLabel.text);
+		Assert.Equal(Text("Special.Viking"), specialLabel.text);
+		Assert.Equal(Text("Button.Locked"), fightLabel.text);
+		Assert.False(fightLabel.transform.parent.GetComponent<UIButton>().isEnabled);
+
+		// not owned: buy it now (coins, then a delivery), and fight goes to the toy store
+		int coins = game.GetCurrency(Const.CurrencyType.Coins);
+		stageListener.SendMessage("OnBuyMeNow");
+		Assert.Equal(coins - 500, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.StartsWith(Text("ToyStore.ArrivesIn"), lockLabel.GetComponent<UILabel>().text);
+		stageListener.SendMessage("OnNext");
+		Assert.True(toyStore.activeSelf);
+		Assert.False(stage.activeSelf);
+		Escape();
+		Assert.True(stage.activeSelf);
+
+		// the upgrade view swaps the bottom buttons; brief mode brings them back
+		stageListener.SendMessage("OnPrevAvatar");
+		stageListener.SendMessage("OnUpgrade");
+		Assert.True(upgradePanel.activeSelf);
+		Assert.False(brief.activeSelf);
+		Assert.True(upgradeButton.activeSelf);
+		Assert.False(stageButton.activeSelf);
+		Escape();
+		Assert.True(stageButton.activeSelf);
+		Assert.False(upgradeButton.activeSelf);
+
+		// owned, round 3: a bar is paid and the fight loads
+		Assert.Equal(spartan, AvatarSwitcherStage.Instance.Player);
+		int bars = game.EnergyBarsCount;
+		stageListener.SendMessage("OnNext");
+		Engine.Run(Const.EnergyRemoveBarWaitTime + 0.2f);
+		Assert.Equal(bars - 1, game.EnergyBarsCount);
+		Assert.False(stage.activeSelf);
+		Assert.False(banner.transform.parent.gameObject.activeSelf);
+		Assert.Equal("game", Application.loadedLevelName);
 	}
 }
