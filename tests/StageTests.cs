@@ -68,8 +68,8 @@ public class StageTests : GameTest
 	void Build(int round)
 	{
 		List<ToyBoxData> toys = new List<ToyBoxData>();
-		foreach (Const.Champion c in new[] { Const.Champion.Aztec, Const.Champion.Spartan, Const.Champion.Viking })
-			toys.Add(Add<ToyBoxData>(t => { t.champion = c; t.priceCoins = 500; t.ShortDescriptionKey = "Desc." + c; t.WeaponAbilityKey = "Weapon." + c; t.SpecialAttackKey = "Special." + c; }));
+		foreach (Const.Champion c in Enum.GetValues(typeof(Const.Champion)))
+			toys.Add(Add<ToyBoxData>(t => { t.champion = c; t.priceCoins = c == Const.Champion.Viking ? 500 : 90000; t.ShortDescriptionKey = "Desc." + c; t.WeaponAbilityKey = "Weapon." + c; t.SpecialAttackKey = "Special." + c; }));
 		game = Add<GlobalVars>(g => g.TBDataList.AddRange(toys));
 		Add<OpponentLadder>(l => { l.opponentsList = new Const.OpponentType[Const.NUM_ROUNDS]; l.numOpponentsList = new int[Const.NUM_ROUNDS]; for (int i = 0; i < Const.NUM_ROUNDS; i++) l.numOpponentsList[i] = 1; });
 		Add<NotificationMgr>();
@@ -79,7 +79,7 @@ public class StageTests : GameTest
 		Add<FacebookMgr>();
 		Engine.Run(0.1f);
 		game.RoundId = round;
-		game.UnlockToy(toys[1]);
+		game.UnlockToy(toys[(int)Const.Champion.Spartan]);
 		game.SetSelectedTBDataByChampion(Const.Champion.Spartan);
 
 		Go("MainCamera").AddComponent<Camera>().tag = "MainCamera";
@@ -333,5 +333,27 @@ public class StageTests : GameTest
 		Assert.False(stage.activeSelf);
 		Assert.False(banner.transform.parent.gameObject.activeSelf);
 		Assert.Equal("game", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void AfterAFightTheStageOffersAToyThenItsNextGoesThroughTheSpecialsToTheEventMap()
+	{
+		Build(6);
+		Const.CanShowBuyPopups = true;
+		Const.BuyPopupCancelCount = 0;
+		menu.SendMessage("OnNext");
+		Assert.True(banner.GetMoreToysScreen.activeSelf);
+		banner.SendMessage("OnGetMoreToysCANCEL");
+		stage.SetActive(false);
+		stage.SetActive(true);
+		Assert.False(banner.GetMoreToysScreen.activeSelf);
+
+		stageListener.SendMessage("OnNext");
+		Assert.True(specials.activeSelf);
+		Assert.True(ZoomController.Instance.IsZoomedIn());
+		stageListener.SendMessage("OnNext");
+		Assert.False(specials.activeSelf);
+		Assert.False(stage.activeSelf);
+		Assert.True(map.activeSelf);
 	}
 }
