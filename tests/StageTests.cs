@@ -356,4 +356,44 @@ public class StageTests : GameTest
 		Assert.False(stage.activeSelf);
 		Assert.True(map.activeSelf);
 	}
+
+	[Fact]
+	public void TheSkinCarouselPreviewsTheCentredSkinAndBuysItWithCoinsOrAsksForDiamonds()
+	{
+		Build(3);
+		menu.SendMessage("OnNext");
+		stageListener.SendMessage("OnReskin");
+		Engine.Run(1f);
+		Assert.True(reskinPanel.activeSelf);
+		GameObject[] buttons = ReskinIcons.Instance.Buttons;
+		Assert.True(buttons[2].activeSelf);
+		Assert.False(buttons[3].activeSelf);
+
+		Engine.Click(buttons[1]);
+		Engine.Run(1f);
+		Assert.Equal(buttons[1], UIScrollViewSelected.Instance.CenteredGO);
+		Assert.StartsWith("Skin.Gold", spartan.GetComponentInChildren<SkinnedMeshRenderer>().materials[0].name);
+		Assert.Equal(game.GetFormattedNumber(3000), reskinPrice.text);
+		Assert.Equal(0, game.GetEquippedReskin(Const.Champion.Spartan));
+
+		int coins = game.GetCurrency(Const.CurrencyType.Coins);
+		stageListener.SendMessage("OnReskinBuy");
+		Assert.Equal(coins - 3000, game.GetCurrency(Const.CurrencyType.Coins));
+		Assert.Equal(1, game.GetEquippedReskin(Const.Champion.Spartan));
+		Assert.True(game.IsReskinOwned(Const.Champion.Spartan, spartan.GetComponent<MaterialChanger>().reskins[1]));
+
+		// dragged past the last skin, the panel springs back; the ruby skin costs more diamonds than there are
+		reskinView.transform.localPosition = new Vector3(-900f, reskinView.transform.localPosition.y, 0f);
+		Engine.Run(2f);
+		Assert.InRange(reskinView.transform.localPosition.x, -281f, -279f);
+		Assert.Equal(buttons[2], UIScrollViewSelected.Instance.CenteredGO);
+		stageListener.SendMessage("OnReskinBuy");
+		Assert.True(banner.NotEnoughDiamondsScreen.activeSelf);
+		Assert.Equal((int)Const.InitialDiamonds, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.False(game.IsReskinOwned(Const.Champion.Spartan, spartan.GetComponent<MaterialChanger>().reskins[2]));
+
+		Restart();
+		Build(3);
+		Assert.Equal(1, game.GetEquippedReskin(Const.Champion.Spartan));
+	}
 }
