@@ -2445,13 +2445,12 @@ public class GlobalVars : MonoBehaviour
 		double mSecsElapsed = (CurrentTime-purchaseTime).TotalSeconds;
 		int secsElapsed = (int)mSecsElapsed;
 		int equippedLvl = GetUpgradePartLvl(uData.champion, uData.upgradePart);
-		// The wait is chosen by the current equipped level, not by the level being bought. Once
-		// the level reaches the end of the wait table, -1 is returned.
+		// Once the level reaches the end of the wait table, -1 is returned.
 		if(equippedLvl == Const.UpgradePartWaitTime.Length)
 			return -1;
-		// For example, with a wait of 900 s for the current level and 1000 s elapsed, this returns
-		// -100.
-		int timeToUnlock = (int)Const.UpgradePartWaitTime[equippedLvl] - secsElapsed;
+		// The wait is the level being bought, as the table and the delivery notification read it.
+		// For example, with a wait of 900 s for that level and 1000 s elapsed, this returns -100.
+		int timeToUnlock = (int)Const.UpgradePartWaitTime[uData.levelId] - secsElapsed;
 		return timeToUnlock;
 	}
 	
@@ -2482,8 +2481,7 @@ public class GlobalVars : MonoBehaviour
 	{
 		upDeliveryList.Add(uData);
 		SetUpgradePartPurchaseTime(uData, System.DateTime.Now);
-		// The notification delay is indexed by the new level's levelId, while
-		// GetUpgradePartTimeToUnlock indexes by the equipped level.
+		// The notification delay is the new level's wait, as GetUpgradePartTimeToUnlock reads it.
 		int secsDelivery = (int)Const.UpgradePartWaitTime[uData.levelId];
 		BOTNotifications.AddNotificationDelivery(secsDelivery, uData);
 	}
@@ -2558,6 +2556,7 @@ public class GlobalVars : MonoBehaviour
 	}
 	
 	Const.Champion lastChampion = Const.Champion.Unuk;
+	int lastUpgradesCount = -1;
 	List<UpgradeData> upgradesListCache = new List<UpgradeData>();
 	public float GetInitialStat(Const.Champion champion, Const.AvatarStatType avatarStatType)
 	{
@@ -2602,12 +2601,12 @@ public class GlobalVars : MonoBehaviour
 	
 	public float GetAvatarStat(Const.Champion champion, Const.AvatarStatType avatarStatType)
 	{
-		// The filtered list is cached per champion. Unuk is the starting key, so the first Unuk
-		// lookup uses an empty cache. A change to UpgradesList is not seen until the champion
-		// changes.
-		if(lastChampion != champion)
+		// The filtered list is cached per champion and refilled when UpgradesList grows, as
+		// UpgradeData registers itself after GlobalVars may already be asked.
+		if(lastChampion != champion || lastUpgradesCount != UpgradesList.Count)
 		{
 			lastChampion = champion;
+			lastUpgradesCount = UpgradesList.Count;
 			
 			// filter by champion just once and use this shorter list instead of filtering the entire upgrades list
 			upgradesListCache = UpgradesList.FindAll(i => i.champion == champion);	

@@ -396,4 +396,41 @@ public class StageTests : GameTest
 		Build(3);
 		Assert.Equal(1, game.GetEquippedReskin(Const.Champion.Spartan));
 	}
+
+	[Fact]
+	public void AnUpgradeBoughtWithCoinsIsFittedAtTheNextRefreshAndALaterLevelWaitsOrIsDeliveredNowForDiamonds()
+	{
+		Build(3);
+		Assert.Contains(helmet2, game.UpgradesList);
+		Assert.False(helmet1.gameObject.activeSelf);
+		menu.SendMessage("OnNext");
+		stageListener.SendMessage("OnUpgrade");
+		UpgradeListener.Instance.SendMessage("OnSelectHead");
+		Engine.Step(0.1f);
+		Assert.Equal("[ffff00]" + Text("Upgrade.Level") + " 1 - " + Text("Upgrade.Part.Helmet") + "[-]\n" + Text("Stats.Attack") + " +10.0%", upgradeDesc.text);
+		Assert.Equal(game.GetFormattedNumber(1000), upgradePrice.text);
+		Assert.Equal(80, game.GetChampionPR(Const.Champion.Spartan));
+		Assert.Equal(0.15f, attackSlider.value, 3);
+
+		int coins = game.GetCurrency(Const.CurrencyType.Coins);
+		UpgradeListener.Instance.SendMessage("OnBuyUpgrade");
+		Assert.Equal(coins - 1000, game.GetCurrency(Const.CurrencyType.Coins));
+		Engine.Run(1.2f);
+		Assert.Equal(1, game.GetUpgradePartLvl(Const.Champion.Spartan, Const.UpgradePart.Helmet));
+		Assert.Equal(30f, game.GetAvatarStat(Const.Champion.Spartan, Const.AvatarStatType.Attack));
+		Assert.Equal(90, game.GetChampionPR(Const.Champion.Spartan));
+		Assert.Equal(game.GetFormattedNumber(2), upgradePrice.text);
+
+		// level 2 waits its delivery time; buying again delivers it now for a diamond
+		UpgradeListener.Instance.SendMessage("OnBuyUpgrade");
+		Engine.Run(1.2f);
+		Assert.Equal((int)Const.InitialDiamonds - 2, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.True(game.IsUpgradePartWaitingForDelivery(helmet2));
+		Assert.StartsWith(Text("Upgrade.Lvl") + "2 " + Text("Upgrade.ArrivesIn") + "\n", upgradeDesc.text);
+		Assert.Equal(game.GetFormattedNumber(Const.UPDeliveryDiamondsPrice), upgradePrice.text);
+		UpgradeListener.Instance.SendMessage("OnBuyUpgrade");
+		Assert.Equal((int)Const.InitialDiamonds - 3, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.Equal(2, game.GetUpgradePartLvl(Const.Champion.Spartan, Const.UpgradePart.Helmet));
+		Assert.Equal(100, game.GetChampionPR(Const.Champion.Spartan));
+	}
 }
