@@ -15,7 +15,7 @@ public class UILabelCurrency : MonoBehaviour {
 		label = gameObject.GetComponent<UILabel>();
 	}
 	
-	private void OnStart()
+	private void Start()
 	{
 		currentValue = GlobalVars.Instance.GetCurrency(currencyType);
 		UpdateLabel(currentValue);

@@ -433,4 +433,19 @@ public class StageTests : GameTest
 		Assert.Equal(2, game.GetUpgradePartLvl(Const.Champion.Spartan, Const.UpgradePart.Helmet));
 		Assert.Equal(100, game.GetChampionPR(Const.Champion.Spartan));
 	}
+
+	[Fact]
+	public void TheCurrencyCounterStartsAtTheBalanceAndCountsToANewOne()
+	{
+		GlobalVars vars = Add<GlobalVars>();
+		Engine.Run(0.1f);
+		UILabel label = Add<UILabelCurrency>(c => c.gameObject.AddComponent<UILabel>()).GetComponent<UILabel>();
+		Engine.Step(0.1f);
+		Assert.Equal(vars.GetFormattedNumber(Const.InitialCoins), label.text);
+		vars.DebitBalance(Const.CurrencyType.Coins, 300);
+		Engine.Step(0.1f);
+		Assert.Equal(vars.GetFormattedNumber(Const.InitialCoins - 100), label.text);
+		Engine.Run(1f);
+		Assert.Equal(vars.GetFormattedNumber(Const.InitialCoins - 300), label.text);
+	}
 }
