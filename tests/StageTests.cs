@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +14,7 @@ public class StageTests : GameTest
 	MainMenuListener menu;
 	EnergyBannerListener banner;
 	StageListener stageListener;
-	GameObject mainMenu, stage, toyStore, capsule, settings, specials, store, brief, reskinPanel, upgradePanel, stageButton, upgradeButton, fight;
+	GameObject mainMenu, stage, toyStore, specials, store, brief, reskinPanel, upgradePanel, stageButton, upgradeButton, fight;
 	Fighter spartan, viking;
 	UILabel nameLabel, descLabel, weaponLabel, specialLabel, fightLabel;
 	UIScrollView reskinView;
@@ -39,9 +40,9 @@ public class StageTests : GameTest
 		return go.AddComponent<T>();
 	}
 
-	Fighter StageFighter(Const.Champion champion, GameObject parent, params ReskinInfo[] reskins)
+	Fighter StageFighter(Const.Champion champion, params ReskinInfo[] reskins)
 	{
-		GameObject go = Go(champion.ToString(), parent, false);
+		GameObject go = Go(champion.ToString(), null, false);
 		go.tag = "Player";
 		go.AddComponent<Animator>();
 		go.AddComponent<AvatarBounds>();
@@ -49,7 +50,7 @@ public class StageTests : GameTest
 		f.champion = champion;
 		f.isMenuFighter = true;
 		GameObject bone = Go("bone", go);
-		f.GetType().GetField("damageTextBone", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(f, bone.transform);
+		Set(f, "damageTextBone", bone.transform);
 		go.AddComponent<AvatarUpgrade>().helperInfos = new List<HelperInfo>();
 		foreach (Const.UpgradePart part in Enum.GetValues(typeof(Const.UpgradePart)))
 			go.GetComponent<AvatarUpgrade>().helperInfos.Add(new HelperInfo { upgradePart = part, bone = bone.transform });
@@ -95,8 +96,7 @@ public class StageTests : GameTest
 		toyStore.SetActive(false);
 		GameObject myToys = Go("MyToys", null, false);
 		Add<MyToysTutorial>(t => t.labelGOs = new GameObject[0]);
-		capsule = Go("Capsule", null, false);
-		settings = Go("Settings", null, false);
+		GameObject capsule = Go("Capsule", null, false), settings = Go("Settings", null, false);
 		specials = Go("Specials");
 		Add<SpecialAttackListener>(null, specials);
 		specials.SetActive(false);
@@ -123,7 +123,7 @@ public class StageTests : GameTest
 		Add<MultiSceneLoader>(l => { l.scenes = new[] { "game" }; l.startEnabled = false; }, loader);
 		GameObject fb = Go("Facebook", null, false);
 		FacebookMenuListener fbl = fb.AddComponent<FacebookMenuListener>();
-		foreach (var f in fbl.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+		foreach (var f in fbl.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
 			if (f.FieldType == typeof(GameObject))
 				f.SetValue(fbl, Go(f.Name, fb, false));
 		fb.SetActive(true);
@@ -138,8 +138,8 @@ public class StageTests : GameTest
 		}, bannerRoot);
 
 		// the stage: fighters, brief labels, the three panels and the bottom buttons
-		spartan = StageFighter(Const.Champion.Spartan, null, Skin("Skin.Plain", 0, 0), Skin("Skin.Gold", 3000, 0), Skin("Skin.Ruby", 0, 9));
-		viking = StageFighter(Const.Champion.Viking, null, Skin("Skin.Plain", 0, 0));
+		spartan = StageFighter(Const.Champion.Spartan, Skin("Skin.Plain", 0, 0), Skin("Skin.Gold", 3000, 0), Skin("Skin.Ruby", 0, 9));
+		viking = StageFighter(Const.Champion.Viking, Skin("Skin.Plain", 0, 0));
 		Add<AvatarSwitcherStage>(s => s.startWithRandomPlayer = false);
 		GameObject ctl = Go("Controllers", stage);
 		brief = Go("Brief", stage);
@@ -197,6 +197,7 @@ public class StageTests : GameTest
 		grid.AddComponent<UIScrollViewShifter>();
 		stageButton = Go("Fight", grid);
 		stageButton.AddComponent<UIBottomButton>().type = Const.BottomButtonType.Stage;
+		Go("Store", grid).AddComponent<UIBottomButton>().type = Const.BottomButtonType.Stage;
 		upgradeButton = Go("Back", grid);
 		upgradeButton.AddComponent<UIBottomButton>().type = Const.BottomButtonType.Upgrade;
 		Add<StageController>(c =>
@@ -227,7 +228,7 @@ public class StageTests : GameTest
 
 	static void Set(object target, string field, object value)
 	{
-		target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
+		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
 	}
 
 	static string Text(string key) { return LocalizationMgr.Instance.GetTextValue(key); }
@@ -320,9 +321,11 @@ public class StageTests : GameTest
 		Assert.False(brief.activeSelf);
 		Assert.True(upgradeButton.activeSelf);
 		Assert.False(stageButton.activeSelf);
+		Assert.Equal(0f, stageButton.transform.parent.localPosition.x);
 		Escape();
 		Assert.True(stageButton.activeSelf);
 		Assert.False(upgradeButton.activeSelf);
+		Assert.Equal(-100f, stageButton.transform.parent.localPosition.x);
 
 		// owned, round 3: a bar is paid and the fight loads
 		Assert.Equal(spartan, AvatarSwitcherStage.Instance.Player);
