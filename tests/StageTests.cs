@@ -18,7 +18,7 @@ public class StageTests : GameTest
 	Fighter spartan, viking;
 	UILabel nameLabel, descLabel, weaponLabel, specialLabel, fightLabel;
 	UIScrollView reskinView;
-	UILabel reskinPrice, upgradeDesc, upgradePrice;
+	UILabel reskinPrice, reskinName, upgradeDesc, upgradePrice;
 	UISlider attackSlider;
 	UpgradeData helmet1, helmet2;
 	UILabelToyLocked lockLabel;
@@ -169,7 +169,7 @@ public class StageTests : GameTest
 		ReskinIcons icons = Add<ReskinIcons>(r => { Set(r, "btnPrefab", icon); r.gameObject.AddComponent<UICenterOnChild>(); }, reskinView.gameObject);
 		Add<ReskinContainer>(r => { foreach (string f in new[] { "equipped", "equip", "buy" }) Set(r, f, Go(f, reskinPanel)); Set(r, "reskinCenterOnChild", icons.GetComponent<UICenterOnChild>()); }, reskinPanel);
 		reskinPrice = Label<UILabelReskinCurrency>(reskinPanel).GetComponent<UILabel>();
-		Label<UILabelReskinName>(reskinPanel);
+		reskinName = Label<UILabelReskinName>(reskinPanel).GetComponent<UILabel>();
 		Add<Painter>();
 
 		upgradePanel = Go("Upgrade", stage);
@@ -377,6 +377,7 @@ public class StageTests : GameTest
 		Assert.Equal(buttons[1], UIScrollViewSelected.Instance.CenteredGO);
 		Assert.StartsWith("Skin.Gold", spartan.GetComponentInChildren<SkinnedMeshRenderer>().materials[0].name);
 		Assert.Equal(game.GetFormattedNumber(3000), reskinPrice.text);
+		Assert.Equal(Text("Skin.Gold"), reskinName.text);
 		Assert.Equal(0, game.GetEquippedReskin(Const.Champion.Spartan));
 
 		int coins = game.GetCurrency(Const.CurrencyType.Coins);
@@ -394,6 +395,9 @@ public class StageTests : GameTest
 		Assert.True(banner.NotEnoughDiamondsScreen.activeSelf);
 		Assert.Equal((int)Const.InitialDiamonds, game.GetCurrency(Const.CurrencyType.Diamonds));
 		Assert.False(game.IsReskinOwned(Const.Champion.Spartan, spartan.GetComponent<MaterialChanger>().reskins[2]));
+		Escape();
+		Assert.False(banner.NotEnoughDiamondsScreen.activeSelf);
+		Assert.True(reskinPanel.activeSelf);
 
 		Restart();
 		Build(3);
