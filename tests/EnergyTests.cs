@@ -89,10 +89,6 @@ public class EnergyTests : GameTest
 		return go;
 	}
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
 
 	[Fact]
 	public void FightsFromRoundTwoSpendBarsThatComeBackAfterTheWaitOrForDiamonds()

@@ -214,10 +214,6 @@ public class FightEndTests : GameTest
 		return Child(parent, name).AddComponent<UILabel>();
 	}
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance).SetValue(target, value);
-	}
 
 	[Fact]
 	public void PauseStopsTimeAndResumesItRestartCostsABarFromRound2AndWithoutEnergyShowsThePanel()

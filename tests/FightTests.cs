@@ -15,10 +15,6 @@ public class FightTests : GameTest
 	readonly Dictionary<object, GameObject> shown = new Dictionary<object, GameObject>();
 
 	// a private [SerializeField] set as the inspector would
-	static void Set(object o, string field, object value)
-	{
-		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
-	}
 
 	static GameObject Go(string name, GameObject parent = null)
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,12 @@ public abstract class GameTest : IDisposable
 			inspector(component);
 		go.SetActive(true);
 		return component;
+	}
+
+	/// <summary>Writes a serialized field, public or not, as the inspector does.</summary>
+	protected static void Set(object target, string field, object value)
+	{
+		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
 	}
 
 	public void Dispose()

@@ -5,10 +5,6 @@ using Xunit;
 public class RunnerTests : GameTest
 {
 	// sets an inspector field, private [SerializeField] ones included
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
-	}
 
 	static GameObject Child(GameObject parent, string name)
 	{

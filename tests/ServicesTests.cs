@@ -16,10 +16,6 @@ public class ServicesTests : GameTest
 		AdMgr.ShowAds = true;
 	}
 
-	static void Set(object o, string field, object value)
-	{
-		o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(o, value);
-	}
 
 	static GameObject Child(GameObject parent, string name, bool active = true)
 	{

@@ -5,10 +5,6 @@ using Xunit;
 
 public class SettingsTests : GameTest
 {
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
 
 	static object Get(object target, string field)
 	{

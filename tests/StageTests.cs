@@ -226,10 +226,6 @@ public class StageTests : GameTest
 		Engine.Run(0.2f);
 	}
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
-	}
 
 	static string Text(string key) { return LocalizationMgr.Instance.GetTextValue(key); }
 

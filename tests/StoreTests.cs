@@ -370,10 +370,6 @@ public class StoreTests : GameTest
 		return boxes.ToArray();
 	}
 
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)
 	{
