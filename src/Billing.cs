@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Holds the store's product ids and receives SmartIAP's purchase results, which the native
@@ -40,16 +39,6 @@ public class Billing : MonoBehaviour
 		{
 			GlobalVars.Instance.SetBigBar();
 		}
-		else
-		{
-			Debug.LogError("purchase of unknown product " + sku);
-			return;
-		}
-
-		Dictionary<string, string> eventParams = new Dictionary<string, string>();
-		eventParams.Add("sku", sku);
-		eventParams.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
-		FlurryAnalytics.Instance().LogEvent("Billing-OnPurchaseCompleted", eventParams);
 	}
 
 	/// <summary>
@@ -58,10 +47,5 @@ public class Billing : MonoBehaviour
 	void OnPurchaseFailed(string sku, string error)
 	{
 		Debug.Log("purchase of " + sku + " failed: " + error);
-
-		Dictionary<string, string> eventParams = new Dictionary<string, string>();
-		eventParams.Add("sku", sku);
-		eventParams.Add("error", error);
-		FlurryAnalytics.Instance().LogEvent("Billing-OnPurchaseFailed", eventParams);
 	}
 }

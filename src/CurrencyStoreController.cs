@@ -12,8 +12,6 @@ public class CurrencyStoreController : MonoBehaviour
 	[SerializeField]	private CurrencyPack[] _packs = new CurrencyPack[0];
 	[SerializeField]	private UICenterOnChild _centerOnChild = null;
 
-	public CurrencyPack[] Packs { get { return _packs; } }
-
 	private static CurrencyStoreController _instance;
 	/// <summary>
 	/// The store starts hidden and is asked for before it is first shown, so a store that has not

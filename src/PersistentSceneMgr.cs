@@ -16,20 +16,15 @@ public class PersistentSceneMgr : MonoBehaviour
 
 	/// <summary>
 	/// Hides the fight or the runner, brings back the energy banner that StartGame hid (the
-	/// results keep it up) and shows the stage with the selected toy. Time runs normally again,
-	/// in case the game was left paused or in slow motion.
+	/// results keep it up) and shows the stage.
 	/// </summary>
 	public void LoadStage()
 	{
-		Time.timeScale = 1f;
-
 		GlobalVars.Instance.HideGame();
 
 		if (EnergyBannerListener.Instance)
 			EnergyBannerListener.Instance.transform.parent.gameObject.SetActive(true);
 
 		MainMenuListener.Instance.StageGO.SetActive(true);
-		if (AvatarSwitcherStage.Instance)
-			AvatarSwitcherStage.Instance.FitSelectedChampion();
 	}
 }

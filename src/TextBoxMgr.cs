@@ -69,12 +69,11 @@ public class TextBoxMgr : MonoBehaviour {
 		// Only the first label found, inactive ones included, gets the text.
 		labels[0].text = txt;
 
-		// Fading boxes fade out and destroy themselves over fadeOutTime; other boxes stay until
-		// destroyed explicitly.
+		// Fading boxes destroy themselves after fadeOutTime; other boxes stay until destroyed
+		// explicitly.
 		if (tbInfo.fadeOut) {
 			TimedDestroy td = tbGO.AddComponent(typeof(TimedDestroy)) as TimedDestroy;
 			td.Timer = fadeOutTime;
-			td.fadeOut = true;
 			td.pauseOnPopups = tbInfo.pauseOnPopups;
 		}
 		else {

@@ -6,41 +6,41 @@ using UnityEngine;
 /// </summary>
 public class UILabelCharacterName : MonoBehaviour
 {
-	#region MEMBER VARIABLES
+    #region MEMBER VARIABLES
 
-	public Const.CharacterType characterType;
+    public Const.CharacterType characterType;
 
-	UILabel label;
-	/// <summary>
-	/// Set on enable or change; Update holds off the refresh until player prefs are loaded.
-	/// </summary>
-	bool bNeedsRefresh;
-	#endregion //MEMBER VARIABLES
+    UILabel label;
+    /// <summary>
+    /// Set on enable or change; Update holds off the refresh until player prefs are loaded.
+    /// </summary>
+    bool bNeedsRefresh;
+    #endregion //MEMBER VARIABLES
 
-	void Awake()
-	{
-		label = GetComponent<UILabel>();
-	}
+    void Awake()
+    {
+        label = GetComponent<UILabel>();
+    }
 
-	void OnEnable()
-	{
-		bNeedsRefresh = true;
-	}
+    void OnEnable()
+    {
+        bNeedsRefresh = true;
+    }
 
-	public void OnChanged()
-	{
-		bNeedsRefresh = true;
-	}
+    public void OnChanged()
+    {
+        bNeedsRefresh = true;
+    }
 
-	void Update()
-	{
-		if (bNeedsRefresh && GlobalVars.Instance && GlobalVars.Instance.LoadedPlayerPrefs)
-			Refresh();
-	}
+    void Update()
+    {
+        if (bNeedsRefresh && GlobalVars.Instance && GlobalVars.Instance.LoadedPlayerPrefs)
+            Refresh();
+    }
 
-	void Refresh()
-	{
-		bNeedsRefresh = false;
-		label.text = GlobalVars.Instance.GetSelectedCharacterName(characterType);
-	}
+    void Refresh()
+    {
+        bNeedsRefresh = false;
+        label.text = GlobalVars.Instance.GetSelectedCharacterName(characterType);
+    }
 }

@@ -5,36 +5,32 @@ using UnityEngine;
 /// </summary>
 public class UILabelCharacterSpecial : MonoBehaviour
 {
-	#region MEMBER VARIABLES
+    #region MEMBER VARIABLES
 
-	UILabel label;
-	#endregion //MEMBER VARIABLES
+    UILabel label;
+    #endregion //MEMBER VARIABLES
 
-	void Awake()
-	{
-		label = GetComponent<UILabel>();
-	}
+    void Awake()
+    {
+        label = GetComponent<UILabel>();
+    }
 
-	void OnEnable()
-	{
-		Refresh();
-	}
+    void OnEnable()
+    {
+        Refresh();
+    }
 
-	public void OnChanged()
-	{
-		Refresh();
-	}
+    public void OnChanged()
+    {
+        Refresh();
+    }
 
-	void Refresh()
-	{
-		if (label == null || !GlobalVars.Instance)
-			return;
+    void Refresh()
+    {
+        if (label == null)
+            return;
 
-		// Nothing to show until a toy is selected.
-		ToyBoxData tbData = GlobalVars.Instance.SelectedTBData;
-		if (tbData == null)
-			return;
-
-		label.text = LocalizationMgr.Instance.GetTextValue(tbData.SpecialAttackKey);
-	}
+        ToyBoxData tbData = GlobalVars.Instance.SelectedTBData;
+        label.text = LocalizationMgr.Instance.GetTextValue(tbData.SpecialAttackKey);
+    }
 }

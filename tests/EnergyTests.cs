@@ -16,7 +16,7 @@ public class EnergyTests : GameTest
 	static string Text(string key) { return LocalizationMgr.Instance.GetTextValue(key); }
 
 	// the boot objects, then the menu's energy banner (bars, wait timer, refill button) and text boxes
-	void Boot()
+	new void Boot()
 	{
 		ToyBoxData toy = new GameObject("toy").AddComponent<ToyBoxData>(), samurai = new GameObject("toy").AddComponent<ToyBoxData>();
 		toy.champion = Const.DefaultChampion;
@@ -78,15 +78,6 @@ public class EnergyTests : GameTest
 				Set(c, "_" + t.Name, Child(c.gameObject, t.Name, typeof(UILabel), t).GetComponent(t));
 		}, map);
 		return Add<EventSelectListener>(null, map);
-	}
-
-	static GameObject Child(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		foreach (Type t in components)
-			go.AddComponent(t);
-		return go;
 	}
 
 

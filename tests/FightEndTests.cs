@@ -25,14 +25,6 @@ public class FightEndTests : GameTest
 		return Child(prefabs, name);
 	}
 
-	static GameObject Child(GameObject parent, string name, bool active = true)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(active);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	Fighter MakeFighter(GameObject parent, string tag, Const.Champion champion)
 	{
 		GameObject go = Child(parent, champion.ToString(), false);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -43,6 +44,55 @@ public abstract class GameTest : IDisposable
 	protected static void Set(object target, string field, object value)
 	{
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+	}
+
+	/// <summary>A child object, active unless told otherwise; its components wake together once all are added.</summary>
+	protected static GameObject Child(GameObject parent, string name, params Type[] components)
+	{
+		return Child(parent, name, true, components);
+	}
+
+	protected static GameObject Child(GameObject parent, string name, bool active, params Type[] components)
+	{
+		GameObject go = new GameObject(name);
+		go.SetActive(false);
+		if (parent != null)
+			go.transform.SetParent(parent.transform, false);
+		foreach (Type t in components)
+			go.AddComponent(t);
+		go.SetActive(active);
+		return go;
+	}
+
+	/// <summary>The boot objects (billing, a toy of each champion, the ladder, GlobalVars) with the save loaded.</summary>
+	protected static GlobalVars Boot()
+	{
+		Add<Billing>();
+		List<ToyBoxData> toys = new List<ToyBoxData>();
+		for (int i = 0; i < GlobalVars.NumChampions; i++)
+			toys.Add(Add<ToyBoxData>(t => t.champion = (Const.Champion)i));
+		Add<OpponentLadder>(l => {
+			l.opponentsList = new Const.OpponentType[Const.NUM_ROUNDS];
+			l.numOpponentsList = new int[Const.NUM_ROUNDS];
+			for (int i = 0; i < Const.NUM_ROUNDS; i++)
+				l.numOpponentsList[i] = 1;
+		});
+		GlobalVars game = Add<GlobalVars>(g => { g.TBDataList = toys; g.splashTexture = new Texture2D(4, 4); });
+		Engine.Step(0.1f);
+		Engine.Step(0.1f);
+		return game;
+	}
+
+	/// <summary>The menu's energy banner with its popup screens and the selected toy's name and tier.</summary>
+	protected static EnergyBannerListener Banner()
+	{
+		GameObject banner = new GameObject("EnergyBanner");
+		return Add<EnergyBannerListener>(b => {
+			foreach (string field in new[] { "_getMoreEnergyScreen", "_getFreeEnergyScreen", "_notEnoughDiamondsScreen", "_notEnoughCoinsScreen", "_getMoreToysScreen", "_getMoreUpgradesScreen", "backButtonGO" })
+				Set(b, field, Child(banner, field));
+			Set(b, "_characterName", Child(banner, "Name", typeof(UILabel), typeof(UILabelCharacterName)).GetComponent<UILabelCharacterName>());
+			Set(b, "_characterTier", Child(banner, "Tier", typeof(UILabel), typeof(UILabelCharacterTier)).GetComponent<UILabelCharacterTier>());
+		}, banner);
 	}
 
 	public void Dispose()

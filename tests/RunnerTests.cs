@@ -6,13 +6,6 @@ public class RunnerTests : GameTest
 {
 	// sets an inspector field, private [SerializeField] ones included
 
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.SetParent(parent.transform, false);
-		return go;
-	}
-
 	static Material Mat(string name)
 	{
 		Material m = new Material(Shader.Find("Diffuse"));

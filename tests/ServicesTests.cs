@@ -17,25 +17,8 @@ public class ServicesTests : GameTest
 	}
 
 
-	static GameObject Child(GameObject parent, string name, bool active = true)
-	{
-		GameObject go = new GameObject(name);
-		if (parent != null) go.transform.SetParent(parent.transform, false);
-		go.SetActive(active);
-		return go;
-	}
-
-	static GlobalVars Boot()
-	{
-		Add<Billing>();
-		GlobalVars game = Add<GlobalVars>(g => g.splashTexture = new Texture2D(4, 4));
-		Engine.Step(0.1f);
-		Engine.Step(0.1f);
-		return game;
-	}
-
 	// The energy banner with its popups, the main menu and a currency store (a coin pack, then a diamond pack).
-	static EnergyBannerListener Banner(out GameObject store, out GameObject storeScroll)
+	static EnergyBannerListener BannerWithStore(out GameObject store, out GameObject storeScroll)
 	{
 		Add<MyToysTutorial>(t => t.labelGOs = new GameObject[0]);
 		Add<DialogController>(d => { d.dialogComponentList = new List<DialogComponent>(); Set(d, "dialogsList", new List<DialogData>()); });
@@ -49,11 +32,7 @@ public class ServicesTests : GameTest
 		Add<CurrencyStoreController>(c => { Set(c, "_packs", new CurrencyPack[] { new CurrencyPack { amountCoins = 1000 }, new CurrencyPack { amountDiamonds = 10 } }); Set(c, "_centerOnChild", center); }, st);
 		GameObject stage = Child(null, "Stage");
 		Add<MainMenuListener>(m => { Set(m, "_stageGO", stage); Set(m, "_currencyStoreGO", st); });
-		return Add<EnergyBannerListener>(b =>
-		{
-			foreach (string f in new[] { "_getMoreEnergyScreen", "_getFreeEnergyScreen", "_notEnoughDiamondsScreen", "_notEnoughCoinsScreen", "_getMoreToysScreen", "_getMoreUpgradesScreen", "backButtonGO" })
-				Set(b, f, Child(null, f));
-		});
+		return Banner();
 	}
 
 	// The boot objects of the social services and the menu's Facebook part, as the menu scene holds them.
@@ -126,7 +105,7 @@ public class ServicesTests : GameTest
 	{
 		GlobalVars game = Boot();
 		EnergyBarsController bars = Bars();
-		EnergyBannerListener banner = Banner(out GameObject store, out GameObject scroll);
+		EnergyBannerListener banner = BannerWithStore(out GameObject store, out GameObject scroll);
 		Engine.Step(0.1f);
 
 		banner.OnBuyDiamonds();
@@ -155,7 +134,7 @@ public class ServicesTests : GameTest
 		GlobalVars game = Boot();
 		Add<AdMgr>();
 		Add<VungleAdListener>();
-		EnergyBannerListener banner = Banner(out _, out _);
+		EnergyBannerListener banner = BannerWithStore(out _, out _);
 		Engine.Step(0.1f);
 		Engine.Step(0.1f);
 		int Shown() => AdmobAd.Instance().interstitialsShown + ChartboostAd.Instance().interstitialsShown;
@@ -214,7 +193,7 @@ public class ServicesTests : GameTest
 	public void SharesPostTheTypedTextAndPayThePrizeOncePerDayAndALikeIsSaved()
 	{
 		GlobalVars game = Boot();
-		EnergyBannerListener banner = Banner(out _, out _);
+		EnergyBannerListener banner = BannerWithStore(out _, out _);
 		game.FacebookPageId = "page";
 		FacebookSNS.Instance().Login();
 		Engine.Step(0.1f);
@@ -361,7 +340,7 @@ public class ServicesTests : GameTest
 	{
 		GlobalVars game = Boot();
 		Add<LocalizationMgr>();
-		EnergyBannerListener banner = Banner(out _, out _);
+		EnergyBannerListener banner = BannerWithStore(out _, out _);
 		FacebookUserInfo ann = new FacebookUserInfo { id = "7", firstName = "Ann", lastName = "Friend" };
 		FacebookSNS.Instance().friends.Add(ann);
 		FacebookSNS.Instance().loggedIn = true;

@@ -212,10 +212,9 @@ public class StoreTests : GameTest
 		banner.NotEnoughCoinsScreen.SetActive(true);
 		Engine.Run(3f);
 		Assert.True(mgr.IsShowing(Const.TextBoxType.LevelUp_ForDiamonds));
-		Assert.Equal(1f, label.alpha);
 		banner.NotEnoughCoinsScreen.SetActive(false);
 		Engine.Run(1f);
-		Assert.InRange(label.alpha, 0.3f, 0.7f);
+		Assert.True(mgr.IsShowing(Const.TextBoxType.LevelUp_ForDiamonds));
 		Engine.Run(1.1f);
 		Assert.False(mgr.IsShowing(Const.TextBoxType.LevelUp_ForDiamonds));
 
@@ -280,23 +279,6 @@ public class StoreTests : GameTest
 
 	// ---- helpers: the scene objects as the prefabs hold them
 
-	static GlobalVars Boot()
-	{
-		List<ToyBoxData> toys = new List<ToyBoxData>();
-		for (int i = 0; i < GlobalVars.NumChampions; i++)
-			toys.Add(Add<ToyBoxData>(t => t.champion = (Const.Champion)i));
-		Add<OpponentLadder>(l => {
-			l.opponentsList = new Const.OpponentType[Const.NUM_ROUNDS];
-			l.numOpponentsList = new int[Const.NUM_ROUNDS];
-			for (int i = 0; i < Const.NUM_ROUNDS; i++)
-				l.numOpponentsList[i] = 1;
-		});
-		GlobalVars game = Add<GlobalVars>(g => g.TBDataList = toys);
-		Engine.Step(0.1f);
-		Engine.Step(0.1f);
-		return game;
-	}
-
 	static MainMenuListener Menu()
 	{
 		GameObject root = new GameObject("MainMenu");
@@ -309,17 +291,6 @@ public class StoreTests : GameTest
 			Set(m, "_myToysGO", screens[2]);
 			Set(m, "_capsuleGO", screens[3]);
 		}, root);
-	}
-
-	static EnergyBannerListener Banner()
-	{
-		GameObject banner = new GameObject("EnergyBanner");
-		return Add<EnergyBannerListener>(b => {
-			foreach (string field in new[] { "_getMoreEnergyScreen", "_getFreeEnergyScreen", "_notEnoughDiamondsScreen", "_notEnoughCoinsScreen", "_getMoreToysScreen", "_getMoreUpgradesScreen", "backButtonGO" })
-				Set(b, field, Child(banner, field));
-			Set(b, "_characterName", Child(banner, "Name", typeof(UILabel), typeof(UILabelCharacterName)).GetComponent<UILabelCharacterName>());
-			Set(b, "_characterTier", Child(banner, "Tier", typeof(UILabel), typeof(UILabelCharacterTier)).GetComponent<UILabelCharacterTier>());
-		}, banner);
 	}
 
 	// the stage's fighters, one per champion, as AvatarSwitcherStage finds them by tag
@@ -370,18 +341,6 @@ public class StoreTests : GameTest
 		return boxes.ToArray();
 	}
 
-
-	static GameObject Child(GameObject parent, string name, params Type[] components)
-	{
-		GameObject go = new GameObject(name);
-		go.SetActive(false);
-		if (parent != null)
-			go.transform.SetParent(parent.transform, false);
-		foreach (Type t in components)
-			go.AddComponent(t);
-		go.SetActive(true);
-		return go;
-	}
 
 	static GameObject SpecialItem()
 	{
