@@ -491,6 +491,7 @@ public class AvatarSwitcherGame : MonoBehaviour
             if (newFighter.champion == queuedChampionEnemy)
             {
                 ActivateCharacter(newFighter);
+                Enemy = newFighter;
                 newFighter.ResetVars(false);
 
                 // The reskin is applied before the slide-in, so the enemy never appears in its
@@ -501,7 +502,6 @@ public class AvatarSwitcherGame : MonoBehaviour
 
                 // The enemy is placed 2 units to the right of the player's local x.
                 newFighter.gameObject.transform.localPosition = new Vector3(Player.gameObject.transform.localPosition.x + 2, 0, 0);
-                Enemy = newFighter;
                 break;
             }
         }

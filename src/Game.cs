@@ -281,7 +281,7 @@ public class Game : MonoBehaviour
 		AvatarSwitcherGame.Instance.queuedSwitchEnemy = false;
 		
         gameOver = true;
-        winner = (Player.Life > Enemy.Life);
+        winner = (newGameState == Const.GameState.Winner);
 
 		if (MusicMgr.Instance) {
 			if (winner) MusicMgr.Instance.ApplyMusicMode(Const.MusicMode.Winner);       // Play sound FX on victory

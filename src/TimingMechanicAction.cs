@@ -279,10 +279,9 @@ public class TimingMechanicAction : MonoBehaviour
         waitingForTapTimer += Time.unscaledDeltaTime;
         if (PieRampUpSfx.Instance && waitingForTapTimer >= PieRampUpSfx.Instance.duration)
         {
-            SlideOut();
-            // The forced call runs second, so the final stage is Miss and the streak drops by one,
-            // but never below zero.
+            // Rated once, as a Miss: the streak drops by one, but never below zero.
             OnButtonPress(true);
+            gameObject.SetActive(false);
             ButtonFeedbackMgr.Instance.ShowFeedback(Const.TimingState.Late);
             Game.Instance.PlayAction(Const.TimingState.Late);
             SlowMotionMgr.Instance.InterpolateSlowMotion(false);

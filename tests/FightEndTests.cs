@@ -352,15 +352,28 @@ public class FightEndTests : GameTest
 	}
 
 	[Fact]
-	public void TheSecondOpponentOfARoundComesInWithItsOwnReskin()
+	public void EachOpponentOfARoundComesInAtFullLifeWithItsOwnReskinAndATieOnTimeWins()
 	{
-		Fight(6, Const.OpponentType.BB, 2, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran, Const.Champion.Rigel, Const.Champion.Pollux, Const.Champion.Unuk);
+		Fight(7, Const.OpponentType.TT, 3, new[] { Const.Champion.Bull }, Const.Champion.Samurai, Const.Champion.Aztec, Const.Champion.Spartan, Const.Champion.Viking);
+		gv.SetLifeBar(Const.Champion.Spartan, 30);
+		gv.SetLifeBar(Const.Champion.Aztec, 45);
+		gv.SetLifeBar(Const.Champion.Samurai, 60);
 		StartRound();
 		OpponentLadder ladder = OpponentLadder.Instance;
-		Assert.Equal(ladder.GetChampion(0), game.Enemy.champion);
-		Engine.Run(9f);
-		Assert.Equal(ladder.GetChampion(1), game.Enemy.champion);
-		Assert.Equal(ladder.GetReskinId(1), game.Enemy.GetComponent<MaterialChanger>().CurrentReskinId);
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.Equal(ladder.GetChampion(i), game.Enemy.champion);
+			Assert.Equal(ladder.GetReskinId(i), game.Enemy.GetComponent<MaterialChanger>().CurrentReskinId);
+			Assert.Equal((float)Const.FightersLife, game.Enemy.Life);
+			Engine.Run(9f);
+		}
+		Assert.Equal(new[] { 30f, 45f, 60f }, new[] { gv.GetLifeBar(Const.Champion.Spartan), gv.GetLifeBar(Const.Champion.Aztec), gv.GetLifeBar(Const.Champion.Samurai) });
+
+		Engine.Run(10f);
+		Assert.Equal(game.Player.Life, game.Enemy.Life);
+		Assert.True(game.IsWinner);
+		Assert.Equal(8, (int)gv.RoundId);
+		Assert.True(gv.GetStars(7) > 0);
 	}
 
 	[Fact]

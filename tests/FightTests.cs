@@ -315,9 +315,11 @@ public class FightTests : GameTest
 	{
 		Scene(6);
 		StartRound();
+		TimingMechanicMgr.Instance.NumGoodOrPerfectHits = 2;
 		Tap(180, false);
 		Engine.Run(2.1f);
 		Assert.False(TimingMechanicMgr.Instance.IsShowing);
+		Assert.Equal(1, TimingMechanicMgr.Instance.NumGoodOrPerfectHits);
 		Assert.True(shown[Const.TimingState.Late].activeSelf);
 		Assert.Equal(1, enemy.GetAllAttacksCount());
 		Assert.Equal(0, player.GetAllAttacksCount());
