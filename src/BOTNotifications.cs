@@ -29,12 +29,12 @@ public class BOTNotifications : MonoBehaviour
     }
 
 	/// <summary>
-	/// One id per champion and level, so deliveries for different upgrades do not replace each
-	/// other.
+	/// One id per champion, part and level, so deliveries for different upgrades do not replace
+	/// each other.
 	/// </summary>
 	public static string GetDeliveryId(UpgradeData uData)
 	{
-		return "Upgrade_" + uData.champion + "_lvl_" + uData.levelId;
+		return "Upgrade_" + uData.champion + "_" + uData.upgradePart + "_lvl_" + uData.levelId;
 	}
 	
 	public static string GetDeliveryId(ToyBoxData tbData)

@@ -206,6 +206,9 @@ public class EnergyBannerListener : MonoBehaviour {
 	/// </summary>
 	public void OnBack()
 	{
+		if (MyToysTutorial.Instance.IsShowingTutorial)
+			return;
+
 		if (FacebookMenuListener.Instance.IsShowingPopup())
 			FacebookMenuListener.Instance.OnBack ();
 		else {

@@ -535,11 +535,13 @@ public class GlobalVars : MonoBehaviour
 		{
 			_capsuleMachineLocked = value;
 			// Locking records the current time, and saving that time is what keeps the lock across
-			// restarts. Unlocking leaves the time unchanged.
+			// restarts. Unlocking clears the time.
 			if(_capsuleMachineLocked)
 			{
 				CapsuleMachineLockedTime = DateTime.Now;
 			}
+			else
+				CapsuleMachineLockedTime = Const.IdleTime;
 		}
 	}
 	
@@ -1359,7 +1361,7 @@ public class GlobalVars : MonoBehaviour
 			// never falls below the current round.
 			if(ReachedRoundId < _roundId)
 				ReachedRoundId = _roundId;
-			ObscuredPrefs.SetInt(Const.PlayerPrefs_RoundId, value);
+			ObscuredPrefs.SetInt(Const.PlayerPrefs_RoundId, _roundId);
 			ObscuredPrefs.Save();
 			
 			var evName = "GlobalVars-RoundId";
@@ -1383,8 +1385,7 @@ public class GlobalVars : MonoBehaviour
 				RoundId = _reachedRoundId;
 				print("reached last round in the Ladder " + Ladder.Length);
 			}
-			// The unclamped value passed in is what gets written to prefs, not the clamped one.
-			ObscuredPrefs.SetInt(Const.PlayerPrefs_ReachedRoundId, value);
+			ObscuredPrefs.SetInt(Const.PlayerPrefs_ReachedRoundId, _reachedRoundId);
 			ObscuredPrefs.Save();
 			
 			var evName = "GlobalVars-ReachedRoundId";
@@ -1692,6 +1693,12 @@ public class GlobalVars : MonoBehaviour
 			var elapsedSecs = Instance.CurrentTime - Instance.CapsuleMachineLockedTime;
 			double remainingBlockSecs = waitTime - elapsedSecs.TotalSeconds;
 			_capsuleMachineLocked = remainingBlockSecs > 0 ? true : false; 
+			// A lock whose wait has passed reopens as the in-game paths do: spins to zero, unlock.
+			if(!_capsuleMachineLocked && _capsuleMachineLockedTime != Const.IdleTime)
+			{
+				CapsuleMachineNumSpins = 0;
+				CapsuleMachineLocked = false;
+			}
 		}
 
 		if(ObscuredPrefs.HasKey(Const.PlayerPrefs_CapsuleMachineNumSpins))
@@ -2132,6 +2139,8 @@ public class GlobalVars : MonoBehaviour
 				int secsToRefill = (int)Const.EnergyBarRefillTime * ((int)Const.EnergyMaxBars - _energyBarsCount);
 				BOTNotifications.AddNotificationFullBattery(secsToRefill);
 			}
+			else
+				EnergyUsedTime = Const.IdleTime;
 			
 			var energyBarsController = UnityEngine.Object.FindObjectOfType(typeof(EnergyBarsController)) as EnergyBarsController;
 			if(energyBarsController)

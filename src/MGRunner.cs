@@ -192,18 +192,20 @@ public class MGRunner : MonoBehaviour
         yield break;
     }
 
+    float timeScaleBeforePause;
     public void TogglePause()
     {
         paused = !paused;
         if (paused)
         {
-            // A time scale of 0 stops physics and scaled timers; unpausing sets 1, not the minimum
-            // scale ResetVars uses.
+            // A time scale of 0 stops physics and scaled timers; unpausing restores the scale from
+            // before the pause.
+            timeScaleBeforePause = Time.timeScale;
             Time.timeScale = 0f;
         }
         else
         {
-            Time.timeScale = 1f;
+            Time.timeScale = timeScaleBeforePause;
         }
     }
 

@@ -15,9 +15,14 @@ public class BootTests : GameTest
 
 		game.DebitBalance(Const.CurrencyType.Coins, 100);
 		game.CreditBalance(Const.CurrencyType.Diamonds, 3);
+		// the last round of a 20-round ladder won, as Game.OnGameOver raises it
+		Add<OpponentLadder>(l => { l.opponentsList = new Const.OpponentType[20]; l.numOpponentsList = new int[20]; });
+		game.RoundId = 20;
 		Restart();
 		game = Add<GlobalVars>();
 		Engine.Run(0.5f);
+		Assert.Equal(19, (int)game.RoundId);
+		Assert.Equal(19, (int)game.ReachedRoundId);
 		Assert.Equal(Const.InitialCoins - 100, game.GetCurrency(Const.CurrencyType.Coins));
 		Assert.Equal(Const.InitialDiamonds + 3, game.GetCurrency(Const.CurrencyType.Diamonds));
 	}

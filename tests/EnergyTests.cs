@@ -131,6 +131,7 @@ public class EnergyTests : GameTest
 		Assert.Equal(3, game.EnergyBarsCount);
 
 		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
+		game.EnergyUsedTime = game.CurrentTime.AddSeconds(-300.5);
 		banner.OnFillEnergy();
 		Assert.Equal(6, game.EnergyBarsCount);
 		Assert.Equal(diamonds - 1, game.GetCurrency(Const.CurrencyType.Diamonds));
@@ -139,6 +140,10 @@ public class EnergyTests : GameTest
 		Assert.Equal(Text("Button.BatteryIsFull"), refillLabel.text);
 		Assert.False(refillLabel.transform.parent.GetComponent<UIButton>().isEnabled);
 		Assert.Equal(Text("Button.GoFight"), waitLabel.text);
+		// a full battery idles the timer: the next bar taken waits a whole period
+		game.RemoveBars(1);
+		Engine.Run(1.1f);
+		Assert.Equal(Text("Button.Wait") + ": 7 " + Text("Button.Min") + " 0 " + Text("Button.Sec"), waitLabel.text);
 	}
 
 	static UILabel Label<T>(Component screen) where T : Component { return screen.GetComponentInChildren<T>().GetComponent<UILabel>(); }
@@ -372,5 +377,24 @@ public class EnergyTests : GameTest
 		Engine.Run(1.1f);
 		Assert.False(game.CapsuleMachineLocked);
 		Assert.Equal(0, (int)machine.NumSpins);
+
+		// locked and reopened for diamonds, it stays open after a restart
+		machine.NumSpins = Const.CapsuleMachineMaxSpins - 1;
+		popup.OnOK();
+		popup.OnOK();
+		Restart();
+		Boot();
+		Assert.False(game.CapsuleMachineLocked);
+
+		// locked again, the wait passes while the game is closed: it opens at 0 spins
+		machine = Capsule(Const.CapsuleRandomItemType.Coins);
+		Engine.Run(0.2f);
+		machine.NumSpins = Const.CapsuleMachineMaxSpins - 1;
+		UIWeAreOpenClosed.Instance.OnOK();
+		game.CapsuleMachineLockedTime = game.CurrentTime.AddSeconds(-721);
+		Restart();
+		Boot();
+		Assert.False(game.CapsuleMachineLocked);
+		Assert.Equal(0, (int)game.CapsuleMachineNumSpins);
 	}
 }

@@ -143,6 +143,9 @@ public class RunnerTests : GameTest
 		player.SendMessage("OnTriggerEnter", obstacle.transform.Find("trigger").GetComponent<Collider>());
 		Assert.Equal(1, mg.RunnerScore);
 		Assert.Equal(Const.RunnerMinTimeScale * Const.RunnerFasterMultiplier, Time.timeScale, 4);
+		hud.SendMessage("OnTogglePause");
+		hud.SendMessage("OnTogglePause");
+		Assert.Equal(Const.RunnerMinTimeScale * Const.RunnerFasterMultiplier, Time.timeScale, 4);
 		Assert.True(obstacle.transform.Find("wall").GetComponent<Animator>().GetBool("Break"));
 		player.SendMessage("OnEndAttack");
 		Engine.Step(0.05f);
@@ -225,6 +228,13 @@ public class RunnerTests : GameTest
 		Assert.Contains("Toy_Shark", ScheduledIds());
 		game.DeliverNowTB(toy);
 		Assert.Equal(reminders, ScheduledIds());
+
+		// two parts of one toy on their way: delivering one now keeps the other's reminder
+		UpgradeData helmet = Add<UpgradeData>(u => { u.champion = Const.Champion.Shark; u.levelId = 2; }), torso = Add<UpgradeData>(u => { u.champion = Const.Champion.Shark; u.levelId = 2; u.upgradePart = Const.UpgradePart.Torso; });
+		game.BuyUpgradePart(helmet);
+		game.BuyUpgradePart(torso);
+		game.DeliverNowAndEquipUP(helmet);
+		Assert.Contains(BOTNotifications.GetDeliveryId(torso), ScheduledIds());
 	}
 
 	[Fact]

@@ -133,8 +133,8 @@ public class StoreTests : GameTest
 		GlobalVars game = Boot();
 		game.RoundId = 3;
 		game.GetTBDataByChampion(Const.Champion.Viking).priceCoins = 500;
-		Banner();
 		MainMenuListener menu = Menu();
+		Banner();
 		Stage(Const.Champion.Aztec, Const.Champion.Viking);
 		GameObject screen = menu.MyToysGO;
 		MyToysInfo[] infos = { InfoButton(Const.Champion.Aztec), InfoButton(Const.Champion.Viking) };
@@ -170,6 +170,17 @@ public class StoreTests : GameTest
 		Assert.False(bottomBar.activeSelf);
 		listener.SendMessage("OnToyInfoSelect", infos[1]);
 		Assert.False(panel.activeSelf);
+		// Escape, with the Facebook popups and the currency store closed, does nothing during the tutorial
+		Add<FacebookMenuListener>(f => { foreach (FieldInfo fi in typeof(FacebookMenuListener).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) if (fi.FieldType == typeof(GameObject)) fi.SetValue(f, Child(f.gameObject, fi.Name)); }).gameObject.SetActive(false);
+		GameObject shop = Child(null, "CurrencyStore");
+		Child(shop, "Packs", typeof(CurrencyStoreController));
+		shop.SetActive(false);
+		Set(menu, "_currencyStoreGO", shop);
+		Set(menu, "_settingsGO", shop);
+		Engine.SetKey(KeyCode.Escape, true);
+		Engine.Step(0.1f);
+		Engine.SetKey(KeyCode.Escape, false);
+		Assert.True(screen.activeSelf);
 		Engine.Run(4.5f);
 		Assert.False(tutorial.IsShowingTutorial);
 		Assert.True(bottomBar.activeSelf);
