@@ -6,6 +6,7 @@ public class MGRunner : MonoBehaviour
     [SerializeField]
     Vector2 handDistRange = new Vector2(3f, 6.2f);
     public bool paused;
+    float timeScaleBeforePause;
 
     public float Speed = -6.25f;
 
@@ -192,7 +193,6 @@ public class MGRunner : MonoBehaviour
         yield break;
     }
 
-    float timeScaleBeforePause;
     public void TogglePause()
     {
         paused = !paused;
