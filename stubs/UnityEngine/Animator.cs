@@ -9,20 +9,15 @@ namespace UnityEngine
 	{
 		int hash;
 		float time;
-		float len;
 
-		internal AnimatorStateInfo(int nameHash, float normalizedTime, float length)
+		internal AnimatorStateInfo(int nameHash, float normalizedTime)
 		{
 			hash = nameHash;
 			time = normalizedTime;
-			len = length;
 		}
 
 		public int nameHash { get { return hash; } }
 		public float normalizedTime { get { return time; } }
-		public float length { get { return len; } }
-
-		public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
 	}
 
 	// No clips exist: every state lasts one second. Time runs with the scaled game time times speed,
@@ -98,9 +93,7 @@ namespace UnityEngine
 		public bool GetBool(string name) { return GetBool(StringToHash(name)); }
 		public bool GetBool(int id) { bool v; return bools.TryGetValue(id, out v) && v; }
 
-		public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
 		public void SetFloat(int id, float value) { floats[id] = value; }
-		public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
 		public float GetFloat(int id) { float v; return floats.TryGetValue(id, out v) ? v : 0f; }
 
 		public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { Play(StringToHash(stateName), layer, normalizedTime); }
@@ -111,8 +104,6 @@ namespace UnityEngine
 			next = 0;
 			stateStart = Clock() - (float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * StateLength);
 		}
-
-		public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity) { CrossFade(StringToHash(stateName), transitionDuration, layer, normalizedTime); }
 
 		public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = float.NegativeInfinity)
 		{
@@ -132,13 +123,13 @@ namespace UnityEngine
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
 			Settle();
-			return new AnimatorStateInfo(state, (Clock() - stateStart) / StateLength, StateLength);
+			return new AnimatorStateInfo(state, (Clock() - stateStart) / StateLength);
 		}
 
 		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
 		{
 			Settle();
-			return next == 0 ? new AnimatorStateInfo() : new AnimatorStateInfo(next, (Clock() - nextStart) / StateLength, StateLength);
+			return next == 0 ? new AnimatorStateInfo() : new AnimatorStateInfo(next, (Clock() - nextStart) / StateLength);
 		}
 
 		// Host hook (not Unity API): attaches a state machine behaviour, as the controller asset would.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Application, SystemLanguage and RuntimePlatform (UnityEngine): levels are recorded, not loaded.
+// Stand-in for Unity's Application and SystemLanguage (UnityEngine): levels are recorded, not loaded.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,13 +14,10 @@ namespace UnityEngine
 
 		public static string persistentDataPath { get; internal set; } = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "unity-stand-in");
 		public static SystemLanguage systemLanguage { get; set; }
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static int loadedLevel { get { return level; } }
 		public static string loadedLevelName { get { return levelName; } }
 
 		public static string LastOpenedURL { get; private set; }
-		public static bool Quitted { get; private set; }
 
 		public static void OpenURL(string url)
 		{
@@ -33,7 +30,6 @@ namespace UnityEngine
 			foreach (Component c in Object.components.ToArray())
 				if (!c.destroyed && c.awoken) Component.Call(c, "OnApplicationQuit");
 			PlayerPrefs.Save();
-			Quitted = true;
 		}
 
 		public static void LoadLevel(int index) { Load(index, null, false, true); }
@@ -78,7 +74,7 @@ namespace UnityEngine
 				loads.Remove(op);
 				if (!op.additive)
 					foreach (GameObject go in Object.gameObjects.ToArray())
-						if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad && (go.hideFlags & HideFlags.DontSave) == 0)
+						if (!go.destroyed && go.transform.parent == null && !go.dontDestroyOnLoad && go.hideFlags != HideFlags.HideAndDontSave)
 							Object.DestroyNow(go);
 				level = op.index;
 				levelName = op.name;
@@ -96,11 +92,8 @@ namespace UnityEngine
 			level = 0;
 			levelName = "";
 			LastOpenedURL = null;
-			Quitted = false;
 		}
 	}
-
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
 	public enum SystemLanguage
 	{

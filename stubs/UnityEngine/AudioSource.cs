@@ -15,7 +15,6 @@ namespace UnityEngine
 		float startedAt;
 
 		public bool loop;
-		public bool mute;
 		public bool playOnAwake = true;
 		public bool ignoreListenerVolume;
 
@@ -91,8 +90,6 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { PlayClipAtPoint(clip, position, 1f); }
-
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
 		{
 			if (clip == null) return;
@@ -115,7 +112,5 @@ namespace UnityEngine
 			get { return volumeF; }
 			set { volumeF = Mathf.Clamp01(value); }
 		}
-
-		public static bool pause;
 	}
 }

@@ -4,9 +4,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60f;
-		public bool orthographic;
-		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
 
 		// first enabled camera tagged "MainCamera" on an active object
 		public static Camera main
@@ -24,7 +21,7 @@ namespace UnityEngine
 		// half width and half height of the view at the given depth
 		Vector2 HalfSize(float depth)
 		{
-			float h = orthographic ? orthographicSize : depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float h = depth * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 			return new Vector2(h * aspect, h);
 		}
 
@@ -50,10 +47,10 @@ namespace UnityEngine
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
-			Vector3 v = new Vector3(Screen.width > 0 ? position.x / Screen.width : 0.5f, Screen.height > 0 ? position.y / Screen.height : 0.5f, nearClipPlane);
+			// from the near plane, 0.3 in front of the camera
+			Vector3 v = new Vector3(Screen.width > 0 ? position.x / Screen.width : 0.5f, Screen.height > 0 ? position.y / Screen.height : 0.5f, 0.3f);
 			Vector3 origin = ViewportToWorldPoint(v);
-			Vector3 dir = orthographic ? transform.rotation * Vector3.forward : origin - transform.position;
-			return new Ray(origin, dir);
+			return new Ray(origin, origin - transform.position);
 		}
 	}
 }

@@ -15,21 +15,16 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-
 		public override Bounds bounds
 		{
-			get { return new Bounds(transform.TransformPoint(center), Abs(Vector3.Scale(size, transform.lossyScale))); }
+			get { return new Bounds(transform.position, Abs(transform.lossyScale)); }
 		}
 	}
 
 	public class CapsuleCollider : Collider
 	{
-		public Vector3 center;
 		public float radius = 0.5f;
 		public float height = 2f;
-		public int direction = 1;
 
 		public override Bounds bounds
 		{
@@ -37,9 +32,7 @@ namespace UnityEngine
 			{
 				Vector3 s = Abs(transform.lossyScale);
 				float r = radius, half = Math.Max(height * 0.5f, radius);
-				Vector3 ext = new Vector3(r, r, r);
-				ext[direction] = half;
-				return new Bounds(transform.TransformPoint(center), Vector3.Scale(ext * 2f, s));
+				return new Bounds(transform.position, Vector3.Scale(new Vector3(r, half, r) * 2f, s));
 			}
 		}
 	}

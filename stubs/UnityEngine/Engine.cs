@@ -73,7 +73,7 @@ namespace UnityEngine
 		public static void SetScreen(int width, int height) { Screen.w = width; Screen.h = height; }
 
 		// what NGUI's UICamera does on a tap of the object
-		public static void Click(GameObject go) { go.Send("OnClick", null, false, SendMessageOptions.DontRequireReceiver); }
-		public static void Press(GameObject go, bool pressed) { go.Send("OnPress", pressed, true, SendMessageOptions.DontRequireReceiver); }
+		public static void Click(GameObject go) { go.Send("OnClick", null, false, false); }
+		public static void Press(GameObject go, bool pressed) { go.Send("OnPress", pressed, true, false); }
 	}
 }

@@ -17,11 +17,6 @@ namespace UnityEngine
 
 		public GameObject(string name) : this(name, true) { }
 
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
-
 		internal GameObject(string name, bool register)
 		{
 			this.name = name;
@@ -32,7 +27,6 @@ namespace UnityEngine
 			if (register) gameObjects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Transform transform { get { return tr; } }
 
 		public bool activeSelf { get { return active; } internal set { active = value; } }
@@ -94,8 +88,6 @@ namespace UnityEngine
 			if (tr.parentT != null) { tr.parentT.children.Remove(tr); tr.parentT = null; }
 		}
 
-		public bool CompareTag(string tag) { return this.tag == tag; }
-
 		// components
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -104,8 +96,7 @@ namespace UnityEngine
 		{
 			if (type == typeof(Transform)) return tr;
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type r in new Type[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (r != null && GetComponent(r) == null) AddComponent(r);
+				if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			comps.Add(c);
@@ -161,8 +152,6 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>(bool includeInactive) { return (T)(object)GetComponentInChildren(typeof(T), includeInactive); }
 
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
 		{
 			List<Component> r = new List<Component>();
@@ -202,8 +191,6 @@ namespace UnityEngine
 			return r.ToArray();
 		}
 
-		public T[] GetComponentsInParent<T>() { return Cast<T>(GetComponentsInParent(typeof(T), false)); }
-
 		public T[] GetComponentsInParent<T>(bool includeInactive) { return Cast<T>(GetComponentsInParent(typeof(T), includeInactive)); }
 
 		internal static T[] Cast<T>(Component[] a)
@@ -230,12 +217,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> r = new List<GameObject>();
@@ -246,37 +227,13 @@ namespace UnityEngine
 
 		// messages
 
-		public void SendMessage(string methodName) { Send(methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { Send(methodName, value, true, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { Send(methodName, value, true, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { Send(methodName, null, false, options); }
+		public void SendMessage(string methodName) { Send(methodName, null, false, true); }
+		public void SendMessage(string methodName, object value) { Send(methodName, value, true, true); }
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		internal void Send(string methodName, object value, bool hasValue, bool requireReceiver)
 		{
-			List<GameObject> tree = new List<GameObject>();
-			Collect(tree);
-			bool found = false;
-			foreach (GameObject g in tree) found |= g.Deliver(methodName, value, value != null);
-			if (!found && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
+			if (!Deliver(methodName, value, hasValue) && requireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool found = false;
-			for (Transform t = tr; t != null; t = t.parentT) found |= t.go.Deliver(methodName, value, value != null);
-			if (!found && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
-		}
-
-		internal void Send(string methodName, object value, bool hasValue, SendMessageOptions options)
-		{
-			if (!Deliver(methodName, value, hasValue) && options == SendMessageOptions.RequireReceiver) NoReceiver(methodName);
-		}
-
-		void NoReceiver(string methodName) { Debug.LogError("SendMessage " + methodName + " has no receiver!"); }
 
 		// calls the method on every component of this (active) object; true if any had it
 		bool Deliver(string methodName, object value, bool hasValue)

@@ -9,13 +9,7 @@ namespace UnityEngine
 			"Gui", "FloorCollider", "Enemy"
 		};
 
-		int mask;
-
-		public int value { get { return mask; } set { mask = value; } }
-
-		public static implicit operator int(LayerMask m) { return m.mask; }
-
-		public static implicit operator LayerMask(int intVal) { LayerMask m; m.mask = intVal; return m; }
+		public static implicit operator LayerMask(int intVal) { return new LayerMask(); }
 
 		public static int NameToLayer(string layerName)
 		{

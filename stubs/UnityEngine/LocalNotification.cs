@@ -10,7 +10,6 @@ namespace UnityEngine
 		public DateTime fireDate { get; set; }
 		public string alertBody { get; set; }
 		public string alertAction { get; set; }
-		public bool hasAction { get; set; } = true;
 		public string alertLaunchImage { get; set; }
 		public int applicationIconBadgeNumber { get; set; }
 		public string soundName { get; set; }

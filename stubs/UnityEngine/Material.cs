@@ -8,7 +8,6 @@ namespace UnityEngine
 		public Shader shader;
 		internal Renderer owner;
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		Dictionary<string, float> floats = new Dictionary<string, float>();
 
 		public Material(Shader shader)
 		{
@@ -20,7 +19,6 @@ namespace UnityEngine
 			shader = source.shader;
 			name = source.name;
 			colors = new Dictionary<string, Color>(source.colors);
-			floats = new Dictionary<string, float>(source.floats);
 		}
 
 		public Color color
@@ -34,9 +32,7 @@ namespace UnityEngine
 		// an unset colour reads as the usual shader default, white
 		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : Color.white; }
 
-		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
-
-		public float GetFloat(string propertyName) { float v; return floats.TryGetValue(propertyName, out v) ? v : 0f; }
+		public void SetFloat(string propertyName, float value) { }
 	}
 
 	// No shader assets exist: Find hands out one shader object per name.

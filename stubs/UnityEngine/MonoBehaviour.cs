@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class MonoBehaviour : Behaviour
 	{
-		internal class Pending { public MonoBehaviour owner; public string method; public float time, rate; public bool repeat; public int stamp; }
+		internal class Pending { public MonoBehaviour owner; public string method; public float time; public int stamp; }
 
 		internal static List<Coroutine> running = new List<Coroutine>();
 		internal static List<Pending> invokes = new List<Pending>();
@@ -18,7 +18,7 @@ namespace UnityEngine
 
 		// coroutines
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -28,13 +28,13 @@ namespace UnityEngine
 			{
 				if (!typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) continue;
 				object[] args = m.GetParameters().Length == 0 ? null : new object[] { value };
-				return Begin((IEnumerator)m.Invoke(this, args), methodName);
+				return Begin((IEnumerator)m.Invoke(this, args));
 			}
 			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 			return null;
 		}
 
-		Coroutine Begin(IEnumerator routine, string methodName)
+		Coroutine Begin(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
 			if (destroyed || go == null || !go.activeInHierarchy)
@@ -45,17 +45,12 @@ namespace UnityEngine
 			Coroutine co = new Coroutine();
 			co.owner = this;
 			co.routine = routine;
-			co.method = methodName;
 			running.Add(co);
 			co.Advance();
 			return co;
 		}
 
 		public void StopCoroutine(IEnumerator routine) { Stop(co => co.routine == routine); }
-
-		public void StopCoroutine(Coroutine routine) { Stop(co => co == routine); }
-
-		public void StopCoroutine(string methodName) { Stop(co => co.method == methodName); }
 
 		public void StopAllCoroutines() { Stop(co => true); }
 
@@ -78,29 +73,17 @@ namespace UnityEngine
 
 		// Invoke
 
-		public void Invoke(string methodName, float time) { AddInvoke(methodName, time, 0f, false); }
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { AddInvoke(methodName, time, repeatRate, true); }
-
-		void AddInvoke(string methodName, float time, float rate, bool repeat)
+		public void Invoke(string methodName, float time)
 		{
 			Pending p = new Pending();
 			p.owner = this;
 			p.method = methodName;
 			p.time = Time.time + time;
-			p.rate = rate;
-			p.repeat = repeat;
 			p.stamp = ++serial;
 			invokes.Add(p);
 		}
 
 		public void CancelInvoke() { invokes.RemoveAll(p => p.owner == (object)this); }
-
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(p => p.owner == (object)this && p.method == methodName); }
-
-		public bool IsInvoking() { return invokes.Exists(p => p.owner == (object)this); }
-
-		public bool IsInvoking(string methodName) { return invokes.Exists(p => p.owner == (object)this && p.method == methodName); }
 
 		internal static void RunInvokes()
 		{
@@ -108,8 +91,7 @@ namespace UnityEngine
 			foreach (Pending p in invokes.ToArray())
 			{
 				if (p.stamp > since || p.time > Time.time || !invokes.Contains(p)) continue;
-				if (p.repeat && p.rate > 0f) p.time += p.rate;
-				else invokes.Remove(p);
+				invokes.Remove(p);
 				bool found = false;
 				foreach (MethodInfo m in Component.Find(p.owner.GetType(), p.method))
 					if (m.GetParameters().Length == 0) { Component.Invoke(p.owner, m, null); found = true; break; }

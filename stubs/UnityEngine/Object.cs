@@ -24,8 +24,6 @@ namespace UnityEngine
 			set { Component c = this as Component; if (c != null) { if (c.go != null) c.go.name = value; } else objName = value; }
 		}
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public override bool Equals(object other) { return other == null ? IsNull(this) : (other is Object && this == (Object)other); }
@@ -56,8 +54,6 @@ namespace UnityEngine
 		}
 
 		public static void DestroyImmediate(Object obj) { DestroyNow(obj); }
-
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyNow(obj); }
 
 		internal static void DestroyNow(Object obj)
 		{

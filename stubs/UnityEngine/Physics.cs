@@ -14,10 +14,8 @@ namespace UnityEngine
 			d = direction.normalized;
 		}
 
-		public Vector3 origin { get { return o; } set { o = value; } }
-		public Vector3 direction { get { return d; } set { d = value.normalized; } }
-
-		public Vector3 GetPoint(float distance) { return o + d * distance; }
+		public Vector3 origin { get { return o; } }
+		public Vector3 direction { get { return d; } }
 
 		public override string ToString() { return "Origin: " + o + ", Dir: " + d; }
 	}
@@ -25,12 +23,9 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		internal Collider col;
-		internal Vector3 p;
 		internal float dist;
 
 		public Collider collider { get { return col; } }
-		public Vector3 point { get { return p; } }
-		public float distance { get { return dist; } }
 		public Transform transform { get { return col != null ? col.transform : null; } }
 	}
 
@@ -41,8 +36,6 @@ namespace UnityEngine
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers); }
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
-
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
@@ -51,8 +44,6 @@ namespace UnityEngine
 		}
 
 		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers); }
-
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return RaycastAll(ray, maxDistance, DefaultRaycastLayers); }
 
 		// nearest first; a ray that starts inside a collider does not hit it
 		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance, int layerMask)
@@ -66,7 +57,6 @@ namespace UnityEngine
 				RaycastHit h = new RaycastHit();
 				h.col = c;
 				h.dist = t;
-				h.p = ray.GetPoint(t);
 				hits.Add(h);
 			}
 			hits.Sort((a, b) => a.dist.CompareTo(b.dist));

@@ -5,8 +5,6 @@ namespace UnityEngine
 	{
 		static System.Random rng = new System.Random();
 
-		public static float value { get { return (float)rng.NextDouble(); } }
-
 		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
 
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }

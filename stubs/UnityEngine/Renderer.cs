@@ -22,18 +22,6 @@ namespace UnityEngine
 			return copy;
 		}
 
-		public Material sharedMaterial
-		{
-			get { return mats.Length > 0 ? mats[0] : null; }
-			set
-			{
-				Material[] a = new Material[Math.Max(1, mats.Length)];
-				Array.Copy(mats, a, mats.Length);
-				a[0] = value;
-				mats = a;
-			}
-		}
-
 		public Material[] sharedMaterials
 		{
 			get { return (Material[])mats.Clone(); }
@@ -43,7 +31,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { return mats.Length > 0 ? Own(0) : null; }
-			set { sharedMaterial = value; }
 		}
 
 		public Material[] materials

@@ -15,9 +15,6 @@ namespace UnityEngine
 
 	public static class QualitySettings
 	{
-		static int level = 2;
-
-		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+		public static void SetQualityLevel(int index) { }
 	}
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get { return unscaledDt; } }
 		public static float smoothDeltaTime { get { return smoothDt; } }
 		public static float realtimeSinceStartup { get { return realtime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static int frameCount { get { return frames; } }
 
 		public static float timeScale
@@ -37,7 +36,6 @@ namespace UnityEngine
 			t = unscaledT = dt = unscaledDt = smoothDt = realtime = 0f;
 			frames = 0;
 			scale = 1f;
-			fixedDeltaTime = 0.02f;
 		}
 	}
 }

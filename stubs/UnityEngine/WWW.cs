@@ -45,11 +45,8 @@ namespace UnityEngine
 			done = true;
 		}
 
-		public string url { get { return urlF; } }
-		public bool isDone { get { return done; } }
 		public override bool keepWaiting { get { return !done; } }
 		public string error { get { return done ? errorF : null; } }
-		public byte[] bytes { get { return done ? data : new byte[0]; } }
 
 		public string text
 		{
