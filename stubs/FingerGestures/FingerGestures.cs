@@ -1,16 +1,9 @@
-// Stand-in for the FingerGestures input library: add this component to one GameObject; each Update it reads UnityEngine.Input (touches, else mouse button 0) and raises the gesture events.
+// Stand-in for the FingerGestures input library: add this component to one GameObject; each Update it reads UnityEngine.Input (mouse button 0: one finger, so no pinch) and raises the gesture events.
 using UnityEngine;
 
 public class FingerGestures : MonoBehaviour
 {
-	public enum SwipeDirection
-	{
-		None = 0,
-		Right = 1 << 0,
-		Left = 1 << 1,
-		Up = 1 << 2,
-		Down = 1 << 3
-	}
+	public enum SwipeDirection { None, Right, Left, Up, Down }
 
 	public delegate void TapEventHandler(Vector2 fingerPos, int tapCount);
 	public delegate void FingerSwipeEventHandler(int fingerIndex, Vector2 startPos, SwipeDirection direction, float velocity);
@@ -26,18 +19,18 @@ public class FingerGestures : MonoBehaviour
 	public static event PinchEventHandler OnPinchEnd;
 
 	// Distances in pixels, times in unscaled seconds.
-	public float moveTolerance = 10f;
-	public float tapMaxDuration = 0.5f;
-	public float doubleTapInterval = 0.3f;
-	public float swipeMinDistance = 50f;
-	public float swipeMaxDuration = 1f;
+	const float moveTolerance = 10f;
+	const float tapMaxDuration = 0.5f;
+	const float doubleTapInterval = 0.3f;
+	const float swipeMinDistance = 50f;
+	const float swipeMaxDuration = 1f;
 
 	static FingerGestures instance;
 
 	float clock;
-	bool down, ignore, moved, pinching;
-	Vector2 startPos, lastPos, pinchPos1, pinchPos2;
-	float startTime, pinchDist;
+	bool down, moved;
+	Vector2 startPos, lastPos;
+	float startTime;
 	int tapCount;
 	float lastTapTime = -100f;
 	Vector2 lastTapPos;
@@ -57,77 +50,32 @@ public class FingerGestures : MonoBehaviour
 	{
 		clock += Time.unscaledDeltaTime;
 
-		int count = 0;
-		Vector2 p1 = Vector2.zero, p2 = Vector2.zero, releasePos = lastPos;
-		if (Input.touchCount > 0)
+		Vector2 releasePos = lastPos;
+		if (Input.GetMouseButton(0))
 		{
-			for (int i = 0; i < Input.touchCount; i++)
-			{
-				Touch t = Input.GetTouch(i);
-				if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
-				{
-					releasePos = t.position;
-					continue;
-				}
-				if (count == 0) p1 = t.position;
-				else if (count == 1) p2 = t.position;
-				count++;
-			}
-		}
-		else if (Input.GetMouseButton(0))
-		{
-			count = 1;
-			p1 = Input.mousePosition;
-		}
-		else if (Input.GetMouseButtonUp(0))
-			releasePos = Input.mousePosition;
-
-		if (count >= 2)
-		{
-			float dist = Vector2.Distance(p1, p2);
-			if (!pinching)
-			{
-				pinching = true;
-				if (OnPinchBegin != null) OnPinchBegin(p1, p2);
-			}
-			else if (dist != pinchDist && OnPinchMove != null)
-				OnPinchMove(p1, p2, dist - pinchDist);
-			pinchDist = dist;
-			pinchPos1 = p1;
-			pinchPos2 = p2;
-			down = true;
-			ignore = true;
-			return;
-		}
-
-		if (pinching)
-		{
-			pinching = false;
-			if (OnPinchEnd != null) OnPinchEnd(pinchPos1, pinchPos2);
-		}
-
-		if (count == 1)
-		{
+			Vector2 p1 = Input.mousePosition;
 			if (!down)
 			{
 				down = true;
-				ignore = false;
 				moved = false;
 				startPos = lastPos = p1;
 				startTime = clock;
 			}
-			else if (!ignore)
+			else
 			{
 				Vector2 delta = p1 - lastPos;
 				if (!moved && (p1 - startPos).magnitude > moveTolerance) moved = true;
 				if (moved && delta != Vector2.zero && OnDragMove != null) OnDragMove(p1, delta);
 				lastPos = p1;
 			}
+			return;
 		}
-		else if (down)
+		if (Input.GetMouseButtonUp(0))
+			releasePos = Input.mousePosition;
+		if (down)
 		{
 			down = false;
-			if (!ignore) Release(releasePos);
+			Release(releasePos);
 		}
 	}
 

@@ -65,11 +65,10 @@ namespace UnityEngine
 			for (float t = 0f; t < seconds - dt * 0.001f; t += dt) Step(dt);
 		}
 
-		public static void SetKey(KeyCode key, bool pressed) { Input.Set(Input.keys, Input.keysDown, Input.keysUp, key, pressed); }
-		public static void SetButton(string buttonName, bool pressed) { Input.Set(Input.buttons, Input.buttonsDown, Input.buttonsUp, buttonName, pressed); }
-		public static void SetMouseButton(int button, bool pressed) { Input.Set(Input.mouse, Input.mouseDown, Input.mouseUp, button, pressed); }
+		public static void SetKey(KeyCode key, bool pressed) { Input.Set(Input.keys, Input.keysDown, null, key, pressed); }
+		public static void SetButton(string buttonName, bool pressed) { Input.Set(Input.buttons, Input.buttonsDown, null, buttonName, pressed); }
+		public static void SetMouseButton(int button, bool pressed) { Input.Set(Input.mouse, null, Input.mouseUp, button, pressed); }
 		public static void SetMousePosition(Vector3 position) { Input.mousePos = position; }
-		public static void SetTouches(params Touch[] touches) { Input.touchList = touches ?? new Touch[0]; }
 		public static void SetScreen(int width, int height) { Screen.w = width; Screen.h = height; }
 
 		// what NGUI's UICamera does on a tap of the object

@@ -1,40 +1,36 @@
-// Stand-in for Unity's Input with Touch, TouchPhase and KeyCode (UnityEngine): the device state that Engine sets.
+// Stand-in for Unity's Input with Touch and KeyCode (UnityEngine): the device state that Engine sets; the device has no touch screen.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public static class Input
 	{
-		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
-		internal static HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>();
-		internal static HashSet<int> mouse = new HashSet<int>(), mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
+		internal static HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
+		internal static HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>();
+		internal static HashSet<int> mouse = new HashSet<int>(), mouseUp = new HashSet<int>();
 		internal static Vector3 mousePos;
-		internal static Touch[] touchList = new Touch[0];
 
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
 		public static bool GetButton(string buttonName) { return buttons.Contains(buttonName); }
 		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return buttonsUp.Contains(buttonName); }
 		public static bool GetMouseButton(int button) { return mouse.Contains(button); }
-		public static bool GetMouseButtonDown(int button) { return mouseDown.Contains(button); }
 		public static bool GetMouseButtonUp(int button) { return mouseUp.Contains(button); }
 		public static Vector3 mousePosition { get { return mousePos; } }
-		public static int touchCount { get { return touchList.Length; } }
-		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
+		public static int touchCount { get { return 0; } }
+		public static Touch GetTouch(int index) { throw new System.IndexOutOfRangeException(); }
 
+		// pressed: held, and down for this frame; released: up for this frame (a null set is not kept)
 		internal static void Set<T>(HashSet<T> held, HashSet<T> down, HashSet<T> up, T key, bool pressed)
 		{
-			if (pressed) { if (held.Add(key)) down.Add(key); }
-			else if (held.Remove(key)) up.Add(key);
+			if (pressed) { if (held.Add(key) && down != null) down.Add(key); }
+			else if (held.Remove(key) && up != null) up.Add(key);
 		}
 
 		// the frame is over: "down" and "up" last one frame
 		internal static void EndFrame()
 		{
-			keysDown.Clear(); keysUp.Clear(); buttonsDown.Clear(); buttonsUp.Clear(); mouseDown.Clear(); mouseUp.Clear();
+			keysDown.Clear(); buttonsDown.Clear(); mouseUp.Clear();
 		}
 
 		internal static void Clear()
@@ -42,20 +38,12 @@ namespace UnityEngine
 			EndFrame();
 			keys.Clear(); buttons.Clear(); mouse.Clear();
 			mousePos = Vector3.zero;
-			touchList = new Touch[0];
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
-		public TouchPhase phase { get; set; }
+		public Vector2 position { get { return Vector2.zero; } }
 	}
 
 	public enum KeyCode
