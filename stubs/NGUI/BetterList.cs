@@ -3,13 +3,12 @@ using System.Collections.Generic;
 
 public class BetterList<T>
 {
-	public T[] buffer;
+	T[] buffer;
 	public int size = 0;
 
 	public T this[int i]
 	{
 		get { return buffer[i]; }
-		set { buffer[i] = value; }
 	}
 
 	public IEnumerator<T> GetEnumerator()
@@ -23,6 +22,4 @@ public class BetterList<T>
 		else if (size == buffer.Length) System.Array.Resize(ref buffer, size * 2);
 		buffer[size++] = item;
 	}
-
-	public void Clear() { size = 0; }
 }

@@ -3,17 +3,6 @@ using UnityEngine;
 
 public static class NGUIMath
 {
-	// (0,0) is bottom-left, (1,1) top-right.
-	public static Vector2 GetPivotOffset(UIWidget.Pivot pv)
-	{
-		Vector2 v = Vector2.zero;
-		if (pv == UIWidget.Pivot.Top || pv == UIWidget.Pivot.Center || pv == UIWidget.Pivot.Bottom) v.x = 0.5f;
-		else if (pv == UIWidget.Pivot.TopRight || pv == UIWidget.Pivot.Right || pv == UIWidget.Pivot.BottomRight) v.x = 1f;
-		if (pv == UIWidget.Pivot.Left || pv == UIWidget.Pivot.Center || pv == UIWidget.Pivot.Right) v.y = 0.5f;
-		else if (pv == UIWidget.Pivot.TopLeft || pv == UIWidget.Pivot.Top || pv == UIWidget.Pivot.TopRight) v.y = 1f;
-		return v;
-	}
-
 	// Bounds of the active widgets under trans (itself included), in trans's local space.
 	public static Bounds CalculateRelativeWidgetBounds(Transform trans)
 	{

@@ -16,12 +16,9 @@ public static class NGUITools
 
 	public static UISprite AddSprite(GameObject go, UIAtlas atlas, string spriteName)
 	{
-		int depth = CalculateNextDepth(go);
 		GameObject child = new GameObject("Sprite");
 		Attach(go, child);
 		UISprite sprite = child.AddComponent<UISprite>();
-		sprite.depth = depth;
-		sprite.atlas = atlas;
 		sprite.spriteName = spriteName;
 		return sprite;
 	}
@@ -61,13 +58,5 @@ public static class NGUITools
 		t.localRotation = Quaternion.identity;
 		t.localScale = Vector3.one;
 		go.layer = parent.layer;
-	}
-
-	static int CalculateNextDepth(GameObject go)
-	{
-		int depth = -1;
-		UIWidget[] widgets = go.GetComponentsInChildren<UIWidget>(true);
-		for (int i = 0; i < widgets.Length; i++) depth = Mathf.Max(depth, widgets[i].depth);
-		return depth + 1;
 	}
 }

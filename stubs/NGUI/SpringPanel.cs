@@ -1,33 +1,24 @@
-// Stand-in for NGUI's SpringPanel: springs a panel towards a target position over the frames, then reports.
+// Stand-in for NGUI's SpringPanel: moves a panel towards a target position over the frames, slowing as it nears.
 using UnityEngine;
 
 [RequireComponent(typeof(UIPanel))]
 public class SpringPanel : MonoBehaviour
 {
-	public delegate void OnFinished();
-
 	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
-	public OnFinished onFinished;
+	float strength = 10f;
 
+	// Each frame the panel covers strength * (unscaled) deltaTime of the distance left.
 	void Update()
 	{
-		float delta = Mathf.Min(Time.unscaledDeltaTime, 1f);
 		Vector3 before = transform.localPosition;
-		// Per millisecond the spring closes strength/1000 of the remaining distance.
-		float keep = (float)System.Math.Pow(1f - Mathf.Clamp01(0.001f * strength), Mathf.RoundToInt(delta * 1000f));
-		Vector3 after = target + (before - target) * keep;
+		Vector3 after = Vector3.Lerp(before, target, strength * Time.unscaledDeltaTime);
 		bool done = (after - target).sqrMagnitude < 0.01f;
 		if (done) after = target;
 		transform.localPosition = after;
 		UIPanel panel = GetComponent<UIPanel>();
 		Vector3 moved = after - before;
 		panel.clipOffset = new Vector2(panel.clipOffset.x - moved.x, panel.clipOffset.y - moved.y);
-		if (done)
-		{
-			enabled = false;
-			if (onFinished != null) onFinished();
-		}
+		if (done) enabled = false;
 	}
 
 	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
@@ -36,7 +27,6 @@ public class SpringPanel : MonoBehaviour
 		if (sp == null) sp = go.AddComponent<SpringPanel>();
 		sp.target = pos;
 		sp.strength = strength;
-		sp.onFinished = null;
 		sp.enabled = true;
 		return sp;
 	}

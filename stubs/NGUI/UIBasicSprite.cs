@@ -3,20 +3,15 @@ using UnityEngine;
 
 public abstract class UIBasicSprite : UIWidget
 {
-	public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
+	public enum Type { Tiled }
 
-	[SerializeField] protected Type mType = Type.Simple;
-	[SerializeField] protected float mFillAmount = 1f;
+	float fill = 1f;
 
-	public Type type
-	{
-		get { return mType; }
-		set { mType = value; }
-	}
+	public Type type { get; set; }
 
 	public float fillAmount
 	{
-		get { return mFillAmount; }
-		set { mFillAmount = Mathf.Clamp01(value); }
+		get { return fill; }
+		set { fill = Mathf.Clamp01(value); }
 	}
 }

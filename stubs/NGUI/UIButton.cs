@@ -1,11 +1,8 @@
-// Stand-in for NGUI's UIButton: enabled state (through the collider) and the colors it gives its target widget.
+// Stand-in for NGUI's UIButton: enabled state (through the collider) and the colors it gives its widget.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	public GameObject tweenTarget;
-	public Color disabledColor = Color.grey;
-
 	Color mDefaultColor;
 	bool mInitDone;
 
@@ -15,8 +12,7 @@ public class UIButton : MonoBehaviour
 	{
 		if (mInitDone) return;
 		mInitDone = true;
-		if (tweenTarget == null) tweenTarget = gameObject;
-		UIWidget w = tweenTarget.GetComponent<UIWidget>();
+		UIWidget w = GetComponent<UIWidget>();
 		mDefaultColor = (w != null) ? w.color : Color.white;
 	}
 
@@ -45,10 +41,11 @@ public class UIButton : MonoBehaviour
 		}
 	}
 
+	// a disabled button shows grey
 	void ApplyColor()
 	{
 		Init();
-		UIWidget w = (tweenTarget != null) ? tweenTarget.GetComponent<UIWidget>() : null;
-		if (w != null) w.color = isEnabled ? mDefaultColor : disabledColor;
+		UIWidget w = GetComponent<UIWidget>();
+		if (w != null) w.color = isEnabled ? mDefaultColor : Color.grey;
 	}
 }

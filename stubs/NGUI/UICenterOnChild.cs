@@ -1,27 +1,16 @@
-// Stand-in for NGUI's UICenterOnChild: springs the scroll view so a given child sits in the middle of the view.
+// Stand-in for NGUI's UICenterOnChild: springs the scroll view sideways so a given child sits in the middle of the view.
 using UnityEngine;
 
 public class UICenterOnChild : MonoBehaviour
 {
-	public float springStrength = 8f;
-
+	// Moves the panel by the target's distance from the view's center.
 	public void CenterOn(Transform target)
 	{
 		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
-		if (sv != null && target != null) Center(sv.panel, sv, target, springStrength);
-	}
-
-	// Shared with UICenterOnClick: moves the panel by the target's distance from the view's center.
-	internal static void Center(UIPanel panel, UIScrollView sv, Transform target, float strength)
-	{
+		if (sv == null || target == null) return;
+		UIPanel panel = sv.panel;
 		Transform pt = panel.cachedTransform;
-		Vector3 offset = NGUIMath.ToAncestorSpace(target, pt, Vector3.zero);
-		Vector4 clip = panel.finalClipRegion;
-		offset.x -= clip.x;
-		offset.y -= clip.y;
-		offset.z = 0f;
-		if (sv != null && !sv.canMoveHorizontally) offset.x = 0f;
-		if (sv != null && !sv.canMoveVertically) offset.y = 0f;
-		SpringPanel.Begin(panel.cachedGameObject, pt.localPosition - offset, strength);
+		float offset = NGUIMath.ToAncestorSpace(target, pt, Vector3.zero).x - panel.finalClipRegion.x;
+		SpringPanel.Begin(panel.cachedGameObject, pt.localPosition - new Vector3(offset, 0f, 0f), 8f);
 	}
 }

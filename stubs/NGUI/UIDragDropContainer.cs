@@ -3,5 +3,4 @@ using UnityEngine;
 
 public class UIDragDropContainer : MonoBehaviour
 {
-	public Transform reparentTarget;
 }

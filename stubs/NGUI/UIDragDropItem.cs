@@ -1,36 +1,17 @@
-// Stand-in for NGUI's UIDragDropItem: follows the drag and, on release, moves into the container under the touch.
+// Stand-in for NGUI's UIDragDropItem: on release, moves into the container under the touch.
 using UnityEngine;
 
 public class UIDragDropItem : MonoBehaviour
 {
-	protected Transform mParent;
-
-	protected virtual void OnDragStart()
-	{
-		mParent = transform.parent;
-	}
-
-	protected virtual void OnDrag(Vector2 delta)
-	{
-		transform.localPosition += new Vector3(delta.x, delta.y, 0f);
-	}
-
-	protected virtual void OnDragEnd()
-	{
-		OnDragDropRelease(UICamera.hoveredObject);
-	}
-
-	// Dropped on a container: becomes its child; anywhere else: goes back where it came from. Grids re-lay out.
+	// Dropped on a container: becomes its child; anywhere else: stays where it is. Grids re-lay out.
 	protected virtual void OnDragDropRelease(GameObject surface)
 	{
-		if (mParent == null) mParent = transform.parent;
+		Transform from = transform.parent;
 		UIDragDropContainer container = NGUITools.FindInParents<UIDragDropContainer>(surface);
-		Transform target = mParent;
-		if (container != null) target = (container.reparentTarget != null) ? container.reparentTarget : container.transform;
+		Transform target = (container != null) ? container.transform : from;
 		transform.parent = target;
-		RepositionGrid(mParent);
-		if (target != mParent) RepositionGrid(target);
-		mParent = null;
+		RepositionGrid(from);
+		if (target != from) RepositionGrid(target);
 	}
 
 	static void RepositionGrid(Transform t)

@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIDrawCall; only its clipping modes are used.
+// Stand-in for NGUI's UIDrawCall; only its clipping mode None is named.
 public class UIDrawCall
 {
-	public enum Clipping { None = 0, TextureMask = 1, SoftClip = 3, ConstrainButDontClip = 4 }
+	public enum Clipping { None }
 }

@@ -1,33 +1,17 @@
-// Stand-in for NGUI's UIGrid: lays its children out in fixed-size cells.
+// Stand-in for NGUI's UIGrid: lays its children out in one row of fixed-width cells.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool hideInactive = false;
-	public bool repositionNow = false;
 
 	void Start() { Reposition(); }
-
-	void Update()
-	{
-		if (repositionNow) Reposition();
-	}
 
 	public BetterList<Transform> GetChildList()
 	{
 		BetterList<Transform> list = new BetterList<Transform>();
 		Transform t = transform;
-		for (int i = 0; i < t.childCount; i++)
-		{
-			Transform child = t.GetChild(i);
-			if (!hideInactive || child.gameObject.activeSelf) list.Add(child);
-		}
+		for (int i = 0; i < t.childCount; i++) list.Add(t.GetChild(i));
 		return list;
 	}
 
@@ -37,24 +21,14 @@ public class UIGrid : MonoBehaviour
 		return (index < list.size) ? list[index] : null;
 	}
 
-	// Row-major for Horizontal (x grows right, rows go down), column-major for Vertical.
+	// Child i goes i cells to the right of the grid's origin.
 	public void Reposition()
 	{
-		repositionNow = false;
 		BetterList<Transform> list = GetChildList();
-		int x = 0, y = 0;
 		for (int i = 0; i < list.size; i++)
 		{
 			Transform t = list[i];
-			float z = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal)
-				? new Vector3(cellWidth * x, -cellHeight * y, z)
-				: new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				y++;
-			}
+			t.localPosition = new Vector3(cellWidth * i, 0f, t.localPosition.z);
 		}
 	}
 }

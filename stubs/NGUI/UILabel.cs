@@ -3,18 +3,13 @@ using UnityEngine;
 
 public class UILabel : UIWidget
 {
-	[SerializeField] string mText = "";
-	[SerializeField] Color mEffectColor = Color.black;
+	string textF = "";
 
 	public string text
 	{
-		get { return mText; }
-		set { mText = value ?? ""; }
+		get { return textF; }
+		set { textF = value ?? ""; }
 	}
 
-	public Color effectColor
-	{
-		get { return mEffectColor; }
-		set { mEffectColor = value; }
-	}
+	public Color effectColor { get; set; } = Color.black;
 }

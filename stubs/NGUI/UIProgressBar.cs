@@ -5,18 +5,13 @@ public class UIProgressBar : MonoBehaviour
 {
 	public Transform thumb;
 
-	[SerializeField] protected UIWidget mFG;
-	[SerializeField] protected float mValue = 1f;
+	float valueF = 1f;
 
-	public UIWidget foregroundWidget
-	{
-		get { return mFG; }
-		set { mFG = value; }
-	}
+	public UIWidget foregroundWidget { get; set; }
 
 	public float value
 	{
-		get { return mValue; }
-		set { mValue = Mathf.Clamp01(value); }
+		get { return valueF; }
+		set { valueF = Mathf.Clamp01(value); }
 	}
 }

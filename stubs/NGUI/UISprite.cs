@@ -1,20 +1,5 @@
-// Stand-in for NGUI's UISprite: a widget showing a named sprite of an atlas.
-using UnityEngine;
-
+// Stand-in for NGUI's UISprite: a widget showing a named sprite (of an atlas, which is not kept).
 public class UISprite : UIBasicSprite
 {
-	[SerializeField] UIAtlas mAtlas;
-	[SerializeField] string mSpriteName;
-
-	public UIAtlas atlas
-	{
-		get { return mAtlas; }
-		set { mAtlas = value; }
-	}
-
-	public string spriteName
-	{
-		get { return mSpriteName; }
-		set { mSpriteName = value; }
-	}
+	public string spriteName { get; set; }
 }

@@ -3,25 +3,13 @@ using UnityEngine;
 
 public class UITexture : UIBasicSprite
 {
-	[SerializeField] Texture mTexture;
-	[SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
-
-	public Texture mainTexture
-	{
-		get { return mTexture; }
-		set { mTexture = value; }
-	}
-
-	public Rect uvRect
-	{
-		get { return mRect; }
-		set { mRect = value; }
-	}
+	public Texture mainTexture { get; set; }
+	public Rect uvRect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 
 	// Pixel perfect: the widget takes the size of the shown part of its texture.
 	public override void MakePixelPerfect()
 	{
-		if (mTexture == null) return;
-		SetDimensions(Mathf.RoundToInt(mTexture.width * mRect.width), Mathf.RoundToInt(mTexture.height * mRect.height));
+		if (mainTexture == null) return;
+		SetDimensions(Mathf.RoundToInt(mainTexture.width * uvRect.width), Mathf.RoundToInt(mainTexture.height * uvRect.height));
 	}
 }

@@ -1,36 +1,31 @@
-// Stand-in for NGUI's UITweener: advances tweenFactor from 0 to 1 (or back) over its duration; subclasses apply the value.
+// Stand-in for NGUI's UITweener: advances tweenFactor from 0 to 1 (or back) over one second of unscaled time; subclasses apply the value.
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public float duration = 1f;
-	public bool ignoreTimeScale = true;
-
-	float mFactor = 0f;
-	float mDirection = 1f;
+	float factor = 0f;
+	float direction = 1f;
 
 	public float tweenFactor
 	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
+		get { return factor; }
 	}
 
 	void Update()
 	{
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-		mFactor += (duration > 0f ? delta / duration : 1f) * mDirection;
-		if ((mDirection > 0f && mFactor >= 1f) || (mDirection < 0f && mFactor <= 0f))
+		factor += Time.unscaledDeltaTime * direction;
+		if ((direction > 0f && factor >= 1f) || (direction < 0f && factor <= 0f))
 		{
-			mFactor = Mathf.Clamp01(mFactor);
-			Sample(mFactor, true);
+			factor = Mathf.Clamp01(factor);
+			Sample(factor, true);
 			enabled = false;
 		}
-		else Sample(mFactor, false);
+		else Sample(factor, false);
 	}
 
 	public void Play(bool forward)
 	{
-		mDirection = forward ? 1f : -1f;
+		direction = forward ? 1f : -1f;
 		enabled = true;
 	}
 
@@ -38,8 +33,8 @@ public abstract class UITweener : MonoBehaviour
 
 	public void ResetToBeginning()
 	{
-		mFactor = (mDirection < 0f) ? 1f : 0f;
-		Sample(mFactor, false);
+		factor = (direction < 0f) ? 1f : 0f;
+		Sample(factor, false);
 	}
 
 	public void Sample(float factor, bool isFinished)

@@ -3,51 +3,21 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { Center, Left }
 
-	[SerializeField] protected Color mColor = Color.white;
-	[SerializeField] protected Pivot mPivot = Pivot.Center;
-	[SerializeField] protected int mWidth = 100;
-	[SerializeField] protected int mHeight = 100;
-	[SerializeField] protected int mDepth = 0;
-
-	public Color color
-	{
-		get { return mColor; }
-		set { mColor = value; }
-	}
+	public Color color { get; set; } = Color.white;
+	public Pivot pivot { get; set; }
+	public int width { get; set; } = 100;
+	public int height { get; set; } = 100;
+	public int depth { get; set; }
 
 	public float alpha
 	{
-		get { return mColor.a; }
-		set { mColor.a = value; }
+		get { return color.a; }
+		set { Color c = color; c.a = value; color = c; }
 	}
 
-	public Pivot pivot
-	{
-		get { return mPivot; }
-		set { mPivot = value; }
-	}
-
-	public int width
-	{
-		get { return mWidth; }
-		set { mWidth = Mathf.Max(value, 2); }
-	}
-
-	public int height
-	{
-		get { return mHeight; }
-		set { mHeight = Mathf.Max(value, 2); }
-	}
-
-	public int depth
-	{
-		get { return mDepth; }
-		set { mDepth = value; }
-	}
-
-	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
+	public Vector2 localSize { get { return new Vector2(width, height); } }
 
 	// Bottom-left, top-left, top-right, bottom-right.
 	public Vector3[] worldCorners
@@ -60,11 +30,11 @@ public class UIWidget : MonoBehaviour
 		}
 	}
 
+	// The pivot (the middle, or the middle of the left edge) sits at the transform.
 	internal Vector3[] GetLocalCorners()
 	{
-		Vector2 po = NGUIMath.GetPivotOffset(mPivot);
-		float x0 = -po.x * mWidth, y0 = -po.y * mHeight;
-		float x1 = x0 + mWidth, y1 = y0 + mHeight;
+		float x0 = (pivot == Pivot.Left) ? 0f : -0.5f * width, y0 = -0.5f * height;
+		float x1 = x0 + width, y1 = y0 + height;
 		return new Vector3[] { new Vector3(x0, y0), new Vector3(x0, y1), new Vector3(x1, y1), new Vector3(x1, y0) };
 	}
 
