@@ -1,4 +1,4 @@
-// Stand-in for Anti-Cheat Toolkit's ObscuredBool (CodeStage.AntiCheat.ObscuredTypes).
+// Stand-in for Anti-Cheat Toolkit's ObscuredBool (CodeStage.AntiCheat.ObscuredTypes): holds the plain value.
 using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
@@ -6,21 +6,16 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	[Serializable]
 	public struct ObscuredBool : IEquatable<ObscuredBool>
 	{
-		static byte nextKey = 0xA7;
-
-		byte currentCryptoKey;
-		byte hiddenValue;
+		bool value;
 
 		ObscuredBool(bool value)
 		{
-			nextKey = (byte)(nextKey * 5 + 1);
-			currentCryptoKey = nextKey;
-			hiddenValue = (byte)((value ? 1 : 0) ^ currentCryptoKey);
+			this.value = value;
 		}
 
 		public bool GetDecrypted()
 		{
-			return (hiddenValue ^ currentCryptoKey) != 0;
+			return value;
 		}
 
 		public static implicit operator ObscuredBool(bool value) { return new ObscuredBool(value); }

@@ -1,4 +1,4 @@
-// Stand-in for Anti-Cheat Toolkit's ObscuredInt (CodeStage.AntiCheat.ObscuredTypes).
+// Stand-in for Anti-Cheat Toolkit's ObscuredInt (CodeStage.AntiCheat.ObscuredTypes): holds the plain value.
 using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
@@ -6,28 +6,22 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 	[Serializable]
 	public struct ObscuredInt : IEquatable<ObscuredInt>, IComparable<ObscuredInt>, IComparable, IFormattable
 	{
-		static int nextKey = 0x2F4B1D;
-
-		int currentCryptoKey;
-		int hiddenValue;
+		int value;
 
 		ObscuredInt(int value)
 		{
-			nextKey = nextKey * 1103515245 + 12345;
-			currentCryptoKey = nextKey;
-			hiddenValue = value ^ currentCryptoKey;
+			this.value = value;
 		}
 
 		public int GetDecrypted()
 		{
-			return hiddenValue ^ currentCryptoKey;
+			return value;
 		}
 
 		public static implicit operator ObscuredInt(int value) { return new ObscuredInt(value); }
 		public static implicit operator int(ObscuredInt value) { return value.GetDecrypted(); }
 
 		public static ObscuredInt operator ++(ObscuredInt input) { return new ObscuredInt(input.GetDecrypted() + 1); }
-		public static ObscuredInt operator --(ObscuredInt input) { return new ObscuredInt(input.GetDecrypted() - 1); }
 
 		public bool Equals(ObscuredInt other) { return GetDecrypted() == other.GetDecrypted(); }
 		public override bool Equals(object obj) { return obj is ObscuredInt && Equals((ObscuredInt)obj); }

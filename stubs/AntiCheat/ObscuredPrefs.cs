@@ -14,11 +14,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 {
 	public static class ObscuredPrefs
 	{
-		static string cryptoKey = "e806f6";
+		// the game sets its key before any read or write
+		static string cryptoKey;
 
 		public static void SetNewCryptoKey(string newKey)
 		{
-			cryptoKey = string.IsNullOrEmpty(newKey) ? "e806f6" : newKey;
+			cryptoKey = newKey;
 		}
 
 		public static void SetInt(string key, int value) { Write(key, 'i', value.ToString(CultureInfo.InvariantCulture)); }

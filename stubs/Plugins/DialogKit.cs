@@ -17,7 +17,6 @@ namespace NativeToolbox
 			public string dialogId;
 			public string title;
 			public string message;
-			public DialogIconType icon;
 			public string[] buttons;
 		}
 
@@ -35,12 +34,12 @@ namespace NativeToolbox
 			List<string> buttons = new List<string>();
 			foreach (string b in new string[] { button1, button2, button3 })
 				if (b != null) buttons.Add(b);
-			Show(new Dialog { kind = "MessageBox", dialogId = dialogId, title = title, message = message, icon = icon, buttons = buttons.ToArray() });
+			Show(new Dialog { kind = "MessageBox", dialogId = dialogId, title = title, message = message, buttons = buttons.ToArray() });
 		}
 
 		public static void CreateTextInputDialog(string dialogId, string title, string message, DialogIconType icon)
 		{
-			Show(new Dialog { kind = "TextInput", dialogId = dialogId, title = title, message = message, icon = icon, buttons = new string[] { "OK", "Cancel" } });
+			Show(new Dialog { kind = "TextInput", dialogId = dialogId, title = title, message = message, buttons = new string[] { "OK", "Cancel" } });
 		}
 
 		public static void CreateMessageBalloon(string message, BalloonDuration duration, UILayout layout, int offsetX, int offsetY)
@@ -69,13 +68,6 @@ namespace NativeToolbox
 				NativePluginAgent.Deliver("OnTextInputDialogClosed", d.dialogId, button == "OK", inputText ?? "");
 			else
 				NativePluginAgent.Deliver("OnMessageBoxButtonClicked", d.dialogId, button);
-		}
-
-		public static void Answer(int buttonIndex, string inputText = null)
-		{
-			if (Open.Count == 0)
-				throw new InvalidOperationException("DialogKit: no dialog is open");
-			Answer(Open[Open.Count - 1].buttons[buttonIndex], inputText);
 		}
 	}
 }

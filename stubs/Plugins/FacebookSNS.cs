@@ -45,8 +45,6 @@ public class FacebookSNS
 	public List<string> likedPages = new List<string>();
 	public List<string> posts = new List<string>();
 	public bool loggedIn;
-	// When set, Login fails with this error.
-	public string loginError;
 
 	public void DetectSSOLoginStatus()
 	{
@@ -55,11 +53,6 @@ public class FacebookSNS
 
 	public void Login()
 	{
-		if (loginError != null)
-		{
-			NativePluginAgent.Send("CallBackLoginOnFacebook", false, loginError);
-			return;
-		}
 		loggedIn = true;
 		NativePluginAgent.Send("CallBackLoginOnFacebook", true, "none");
 		NativePluginAgent.Send("CallBackUserInfoArrived", player);

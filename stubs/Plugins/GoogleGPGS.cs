@@ -1,4 +1,4 @@
-// Stand-in for the Google Play Games (GoogleGPGS) native plug-in: a local player account; achievements and best scores kept in memory.
+// Stand-in for the Google Play Games (GoogleGPGS) native plug-in: a local player account; achievements kept in memory.
 using System.Collections.Generic;
 
 public class GoogleGPGS
@@ -16,9 +16,8 @@ public class GoogleGPGS
 		instance = null;
 	}
 
-	public bool loggedIn;
+	bool loggedIn;
 	public Dictionary<string, int> achievements = new Dictionary<string, int>();
-	public Dictionary<string, long> leaderboards = new Dictionary<string, long>();
 	// What the last Show* call opened: "achievements" or "leaderboards".
 	public string shownUI;
 
@@ -41,12 +40,9 @@ public class GoogleGPGS
 		achievements[achievementId] = value + steps;
 	}
 
+	// nothing reads the scores back
 	public void SubmitScore(string leaderboardId, long score)
 	{
-		long best;
-		if (!loggedIn || (leaderboards.TryGetValue(leaderboardId, out best) && best >= score))
-			return;
-		leaderboards[leaderboardId] = score;
 	}
 
 	public void ShowAchievements()

@@ -7,7 +7,7 @@ namespace NativeToolbox
 	{
 		public class Email
 		{
-			public string to, cc, bcc, subject, body, attachmentFilePath;
+			public string body;
 		}
 
 		public static Email LastEmail;
@@ -19,7 +19,7 @@ namespace NativeToolbox
 
 		public static void ShowEmailComposer(string to, string cc, string bcc, string subject, string body, string attachmentFilePath = null)
 		{
-			LastEmail = new Email { to = to, cc = cc, bcc = bcc, subject = subject, body = body, attachmentFilePath = attachmentFilePath };
+			LastEmail = new Email { body = body };
 			Debug.Log("MessagingKit e-mail composer: to " + to + ", subject " + subject);
 		}
 	}

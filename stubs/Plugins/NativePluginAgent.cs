@@ -97,7 +97,6 @@ public class NativePluginAgent : MonoBehaviour
 		AdmobAd.Reset();
 		ChartboostAd.Reset();
 		VungleAd.Reset();
-		UnityAdsHelper.Reset();
 	}
 
 	void Update()

@@ -1,6 +1,4 @@
 // Stand-in for the SmartIAP billing plug-in: every purchase comes back unpaid, OnPurchaseFailed(string sku, string error), unless a test called SucceedNextPurchase(): then OnPurchaseCompleted(string sku); on the next frame.
-using System.Collections.Generic;
-
 public class SmartIAP
 {
 	static SmartIAP instance;
@@ -16,7 +14,6 @@ public class SmartIAP
 		instance = null;
 	}
 
-	public List<string> requested = new List<string>();
 	bool succeedNext;
 
 	// Only a test's own call may make a purchase paid: the next Purchase succeeds, once.
@@ -27,7 +24,6 @@ public class SmartIAP
 
 	public void Purchase(string sku)
 	{
-		requested.Add(sku);
 		if (succeedNext)
 		{
 			succeedNext = false;

@@ -3,13 +3,6 @@ using System;
 
 public static class UnityAdsHelper
 {
-	public static int adsShown;
-
-	public static void Reset()
-	{
-		adsShown = 0;
-	}
-
 	public static bool IsReady()
 	{
 		return true;
@@ -17,7 +10,6 @@ public static class UnityAdsHelper
 
 	public static void ShowAd(string zoneId, Action handleFinished, Action handleSkipped, Action handleFailed, Action onContinue)
 	{
-		adsShown++;
 		NativePluginAgent.Post(() =>
 		{
 			if (handleFinished != null) handleFinished();

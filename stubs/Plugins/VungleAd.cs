@@ -22,8 +22,6 @@ public class VungleAd
 		instance = null;
 	}
 
-	public int adsPlayed;
-
 	public bool IsAdCached()
 	{
 		return true;
@@ -31,7 +29,6 @@ public class VungleAd
 
 	public void PlayAd()
 	{
-		adsPlayed++;
 		NativePluginAgent.Post(VungleAdAgent.PlayToEnd);
 	}
 }

@@ -1,27 +1,14 @@
-// Stand-in for the Xft weapon trail renderer (Xft): keeps whether the trail is on.
+// Stand-in for the Xft weapon trail renderer (Xft): the game switches the trail on and off; nothing is drawn.
 using UnityEngine;
 
 namespace Xft
 {
 	public class XWeaponTrail : MonoBehaviour
 	{
-		bool activated;
+		public void Init(GameObject owner) { }
 
-		public bool Activated { get { return activated; } }
+		public void Activate() { }
 
-		public void Init(GameObject owner)
-		{
-			activated = false;
-		}
-
-		public void Activate()
-		{
-			activated = true;
-		}
-
-		public void Deactivate()
-		{
-			activated = false;
-		}
+		public void Deactivate() { }
 	}
 }
