@@ -296,11 +296,11 @@ public class FacebookMenuListener : MonoBehaviour
 
 	private void TryShowFacebookNotSignedOnResultScreens(bool bWin)
 	{
-		int roundCompleted = GlobalVars.Instance.ProgressionSelectedRound;
+		int roundCompleted = Game.Instance.LastRoundId;
 		int stars = GlobalVars.Instance.GetStars(roundCompleted);
 
 		_facebookNotSigned_Post.SetActive(true);
-		FacebookNotSignedUIDynamicTitle.Instance.SetDynamicTitle(false, false);
+		FacebookNotSignedUIDynamicTitle.Instance.SetDynamicTitle(true, bWin);
 		FacebookNotSignedStarsController.Instance.SetStars(stars);
 	}
 
@@ -586,6 +586,12 @@ public class FacebookMenuListener : MonoBehaviour
 		/* Stating */
 		bOpeningHelpInvite = true;
 
+		/* Let the friends lists arrive */
+		for (int i = 0; (i < 10) && ((!FriendInvitesListValid()) || (!FriendHelpListValid())); i++)
+		{
+			yield return new WaitForSeconds(0.5f);
+		}
+
 		/* Invite */
 		bool fListValid = FriendInvitesListValid();
 		/* Help */
@@ -594,6 +600,7 @@ public class FacebookMenuListener : MonoBehaviour
 		/* Check values */
 		if ((!fListValid) || (!fHelpListValid))
 		{
+			bOpeningHelpInvite = false;
 		}
 		/* Feeling good */
 		else
@@ -683,6 +690,7 @@ public class FacebookMenuListener : MonoBehaviour
 	public void OnFacebookClaimReward3Diamonds()
 	{
 		GlobalVars.Instance.CreditBalance(Const.CurrencyType.Diamonds, 3);
+		GlobalVars.Instance.FBPostLastTime = GlobalVars.Instance.CurrentTime;
 		_facebookGift3Diamonds.SetActive(false);
 
 		/* Avoid showing the energy banner twice */

@@ -50,7 +50,7 @@ public class FacebookNotSignedUIDynamicTitle : MonoBehaviour
                 typeOfGame = LocalizationMgr.Instance.GetTextValue(key);
             }
 
-            string round = "Round " + GlobalVars.Instance.SelectedRound;
+            string round = "Round " + ((int)Game.Instance.LastRoundId - (Const.TutorialNodesCount-1));
             uiLabel.text = round + " - " + typeOfGame;
         }
 	}

@@ -2191,7 +2191,9 @@ public class GlobalVars : MonoBehaviour
 	
 	public string GetLastScoreMsg()
 	{
-		return string.Empty;
+		string msg = "I just scored " + LastScore + " points. Come join me!";
+		msg += " " + GooglePlayUrlTiny;
+		return msg;
 	}
 
 	bool _FBMsgPostFlagFreeCoins = false;
@@ -2252,7 +2254,7 @@ public class GlobalVars : MonoBehaviour
 	public void OnFacebookLike()
 	{
 		_FBMsgPostFlagFreeDiamonds = true;
-		FacebookSNS.Instance().Login();
+		if (!FacebookMgr.Instance.GetFacebookLoginStatus()) FacebookMenuListener.Instance.OnFacebookLogin();
 		FacebookSNS.Instance().CheckIfPageLiked(FacebookPageId);
 	}
 

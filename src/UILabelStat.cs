@@ -353,7 +353,7 @@ public class UILabelStat : MonoBehaviour
                 {
                     FacebookMgr.Instance.CacheMyLastScore(currentLevelResult2);
                     bool isLoggedIn = FacebookMgr.Instance.GetFacebookLoginStatus();
-                    if (Game.Instance.IsWinner && isLoggedIn &&
+                    if (Game.Instance.IsWinner && isLoggedIn && FacebookMgr.Instance.friendsToHelpList != null &&
                         FacebookMgr.Instance.friendsToHelpList.Count > 0)
                     {
                         // The score is posted only after a win, with a Facebook login and a

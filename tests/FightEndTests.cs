@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -214,6 +215,25 @@ public class FightEndTests : GameTest
 		return Child(parent, name).AddComponent<UILabel>();
 	}
 
+	/// <summary>The menu's Facebook part, as the persistent menu scene holds it, with the results' sign-in nag: title and three stars.</summary>
+	static FacebookMenuListener Facebook()
+	{
+		Add<LocalizationMgr>();
+		Add<FacebookRandomUsers>(r => r._facebookNamesNum = 8); // the faces the 10-round ladder holds
+		Add<FacebookSaveData>();
+		Add<FacebookMgr>();
+		FacebookMenuListener menu = Add<FacebookMenuListener>(m =>
+		{
+			foreach (FieldInfo f in typeof(FacebookMenuListener).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (f.FieldType == typeof(GameObject)) f.SetValue(m, Child(m.gameObject, f.Name, false));
+		});
+		Label(menu.FacebookNotSigned_Post, "Title").gameObject.AddComponent<FacebookNotSignedUIDynamicTitle>();
+		FacebookNotSignedStarsController stars = Child(menu.FacebookNotSigned_Post, "Stars").AddComponent<FacebookNotSignedStarsController>();
+		stars.starsGOs = new[] { Child(stars.gameObject, "Star1"), Child(stars.gameObject, "Star2"), Child(stars.gameObject, "Star3") };
+		Engine.Step(0.1f);
+		return menu;
+	}
+
 
 	[Fact]
 	public void PauseStopsTimeAndResumesItRestartCostsABarFromRound2AndWithoutEnergyShowsThePanel()
@@ -309,6 +329,8 @@ public class FightEndTests : GameTest
 		dialogBox.textures = new UITexture[0];
 		dialogBox.labels = new[] { Label(Child(dialogBox.gameObject, "Page"), "Text") };
 		Add<DialogController>(d => { d.dialogComponentList = new List<DialogComponent> { dialogBox }; Set(d, "dialogsList", new List<DialogData> { upgradesDialog }); }, dialogs);
+		FacebookMenuListener menu = Facebook();
+		for (int i = 0; i < 3; i++) menu.OnEnterResultScreens(false);
 		StartRound();
 		int coins = gv.GetCurrency(Const.CurrencyType.Coins);
 
@@ -326,10 +348,36 @@ public class FightEndTests : GameTest
 		Assert.Equal(coins + gv.LastScore, gv.GetCurrency(Const.CurrencyType.Coins));
 		Assert.Equal(2, gv.Level);
 		Assert.Equal(0.1f, gv.LevelProgress, 3);
+		// the fourth signed-out result brings the sign-in nag, for the round just won
+		Assert.True(menu.FacebookNotSigned_Post.activeSelf);
+		Assert.Equal("Round 1 - You Win", menu.FacebookNotSigned_Post.GetComponentInChildren<UILabel>().text);
+		Assert.True(menu.FacebookNotSigned_Post.transform.Find("Stars/Star1").gameObject.activeSelf);
+		Assert.False(menu.FacebookNotSigned_Post.transform.Find("Stars/Star2").gameObject.activeSelf);
 
 		hud.OnNext();
 		Assert.False(gameRoot.activeSelf);
 		Assert.True(DialogController.Instance.ShowingDialog(Const.DialogType.D03_SeeUpgradesIncreaseStats));
+	}
+
+	[Fact]
+	public void ASignedInWinnerWhoseFriendsHaveNotAnsweredGetsTheGameServicesScoresAndPostsNoFacebookScore()
+	{
+		Fight(6, Const.OpponentType.Aldebaran, 1, new[] { Const.Champion.Viking }, Const.Champion.Aldebaran);
+		UILabelStat total = Child(Child(results, "Rows"), "Total").AddComponent<UILabelStat>();
+		total.statType = Const.ResultsStatType.Total;
+		total.labelPrice = Label(total.gameObject, "Price");
+		gv.GPGSTopRewardsLBId = "top"; gv.GPGSMostCumulativeCurrencyLBId = "coins"; gv.GPGSMostConsecutiveWinsLBId = "wins"; gv.GPGSBestWinTimeLBId = "time";
+		GoogleGPGS.Instance().loggedIn = true;
+		Facebook().OnFacebookLogin();
+		StartRound();
+		game.Player.Attack(Const.AttackType.Combo);
+		for (int i = 0; i < 200 && !game.IsGameOver; i++)
+			game.Player.SendMessage("OnComboAttack");
+		Engine.Run(5f);
+
+		Assert.True(game.IsWinner && FacebookMgr.Instance.GetFacebookLoginStatus());
+		Assert.Equal(gv.LastScore, GoogleGPGS.Instance().leaderboards["top"]);
+		Assert.Empty(FacebookSNS.Instance().scores);
 	}
 
 	[Fact]

@@ -95,6 +95,23 @@ public class ServicesTests : GameTest
 		return tab;
 	}
 
+	// The invite/help screen of the menu: two tabs, a friend row in each.
+	static FacebookInviteHelpController InviteHelp(FacebookMenuListener menu)
+	{
+		FacebookInviteHelpController help = menu.FacebookInviteHelp.AddComponent<FacebookInviteHelpController>();
+		help.btnInviteFriends = Child(menu.FacebookInviteHelp, "InviteTab");
+		help.btnInviteFriends.AddComponent<UISprite>();
+		help.btnHelpFriends = Child(menu.FacebookInviteHelp, "HelpTab");
+		help.btnHelpFriends.AddComponent<UISprite>();
+		help.scrollViewInviteFriends = Child(menu.FacebookInviteHelp, "Invite");
+		help.scrollViewInviteFriends.AddComponent<UIScrollView>();
+		help.scrollViewHelpFriends = Child(menu.FacebookInviteHelp, "Help");
+		help.scrollViewHelpFriends.AddComponent<UIScrollView>();
+		help.friendsToInviteTabs.Add(Row<FacebookUserTabController>(help.scrollViewInviteFriends).gameObject);
+		help.friendsToHelpTabs.Add(Row<FacebookUserTabController>(help.scrollViewHelpFriends).gameObject);
+		return help;
+	}
+
 	// The battery display: 6 small bars and 10 big ones.
 	static EnergyBarsController Bars()
 	{
@@ -216,8 +233,8 @@ public class ServicesTests : GameTest
 		GlobalVars game = Boot();
 		EnergyBannerListener banner = Banner(out _, out _);
 		game.FacebookPageId = "page";
-		FacebookSNS.Instance().Login();
-		Engine.Step(0.1f);
+		FacebookSNS.Instance().loggedIn = true;
+		Facebook();
 		int coins = game.GetCurrency(Const.CurrencyType.Coins);
 
 		game.OnFacebookShareLevelUp();
@@ -226,10 +243,12 @@ public class ServicesTests : GameTest
 		Assert.Equal("Look " + game.GetLevelUpMsg() + " " + game.FacebookUrl, FacebookSNS.Instance().posts[0]);
 		Assert.Equal(coins + Const.SharePrizeCoins, game.GetCurrency(Const.CurrencyType.Coins));
 		Assert.False(game.CanPostFB());
+		game.LastScore = 1234;
 		game.OnFacebookShareLastScore();
 		DialogKit.Answer("OK", "Again");
 		Engine.Step(0.1f);
-		Assert.Equal(2, FacebookSNS.Instance().posts.Count);
+		Assert.Equal("Again " + game.GetLastScoreMsg() + " " + game.FacebookUrl, FacebookSNS.Instance().posts[1]);
+		Assert.Contains("1234", game.GetLastScoreMsg());
 		Assert.Equal(coins + Const.SharePrizeCoins, game.GetCurrency(Const.CurrencyType.Coins));
 
 		banner.OnSendTwitter();
@@ -267,24 +286,39 @@ public class ServicesTests : GameTest
 	public void SignInGivesTheFirstConnectionRewardOnceAndSignOutRestoresTheButtons()
 	{
 		GlobalVars game = Boot();
+		Add<LocalizationMgr>();
+		EnergyBannerListener banner = Banner(out _, out _);
 		FacebookMenuListener menu = Facebook();
+		InviteHelp(menu);
 		Assert.True(menu.FacebookBtn.activeSelf);
 		Assert.True(menu.FacebookIncentivizedBtn.activeSelf);
 		Assert.False(menu.FacebookLogoutBtn.activeSelf);
 		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
 		ReskinInfo gold = menu.fighterAztec.GetComponent<MaterialChanger>().reskins[3];
 
-		menu.OnFacebookLogin();
+		// a like while signed out signs in as the menu's button does
+		banner.OnSendFacebookLike();
 		Assert.True(menu.FacebookStatusConnecting.activeSelf);
 		Engine.Step(0.1f);
 		Assert.True(menu.FacebookStatusSuccess.activeSelf);
 		Assert.True(FacebookMgr.Instance.GetFacebookLoginStatus());
+		Assert.True(menu.FacebookLogoutBtn.activeSelf);
+		Assert.False(menu.FacebookBtn.activeSelf);
 		menu.OnFacebookStatusAcceptSuccess();
 		Assert.True(menu.FacebookGift.activeSelf);
 		menu.OnFacebookClaimReward();
 		Assert.Equal(diamonds + 10, game.GetCurrency(Const.CurrencyType.Diamonds));
 		Assert.True(game.IsReskinOwned(Const.Champion.Aztec, gold));
 		Assert.True(FacebookSaveData.Instance.GetFacebookFirstConnection());
+
+		// with no friends the invite screen waits, then gives up; the button tries again and waits for the friends
+		Engine.Run(6f);
+		Assert.False(menu.FacebookInviteHelp.activeSelf);
+		menu.OnFacebookInviteHelpPressed();
+		FacebookSNS.Instance().friends.Add(new FacebookUserInfo { id = "7", firstName = "Ann", lastName = "Friend" });
+		FacebookSNS.Instance().GetUserFriends();
+		Engine.Run(1f);
+		Assert.True(menu.FacebookInviteHelp.activeSelf);
 
 		menu.OnFacebookLogout();
 		Engine.Step(0.1f);
@@ -368,17 +402,7 @@ public class ServicesTests : GameTest
 		FacebookMenuListener menu = Facebook();
 		Assert.Single(FacebookMgr.Instance.friendsToHelpList);
 
-		FacebookInviteHelpController help = menu.FacebookInviteHelp.AddComponent<FacebookInviteHelpController>();
-		help.btnInviteFriends = Child(menu.FacebookInviteHelp, "InviteTab");
-		help.btnInviteFriends.AddComponent<UISprite>();
-		help.btnHelpFriends = Child(menu.FacebookInviteHelp, "HelpTab");
-		help.btnHelpFriends.AddComponent<UISprite>();
-		help.scrollViewInviteFriends = Child(menu.FacebookInviteHelp, "Invite");
-		help.scrollViewInviteFriends.AddComponent<UIScrollView>();
-		help.scrollViewHelpFriends = Child(menu.FacebookInviteHelp, "Help");
-		help.scrollViewHelpFriends.AddComponent<UIScrollView>();
-		help.friendsToInviteTabs.Add(Row<FacebookUserTabController>(help.scrollViewInviteFriends).gameObject);
-		help.friendsToHelpTabs.Add(Row<FacebookUserTabController>(help.scrollViewHelpFriends).gameObject);
+		FacebookInviteHelpController help = InviteHelp(menu);
 		int diamonds = game.GetCurrency(Const.CurrencyType.Diamonds);
 
 		banner.OnSendFacebook();
@@ -390,6 +414,7 @@ public class ServicesTests : GameTest
 		Assert.True(menu.FacebookGift3Diamonds.activeSelf);
 		menu.OnFacebookClaimReward3Diamonds();
 		Assert.Equal(diamonds + 3, game.GetCurrency(Const.CurrencyType.Diamonds));
+		Assert.False(game.CanPostFB());
 
 		FacebookInboxController inbox = menu.FacebookInbox.AddComponent<FacebookInboxController>();
 		inbox.ScrollView = Child(menu.FacebookInbox, "Scroll");
