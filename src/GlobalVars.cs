@@ -2200,7 +2200,9 @@ public class GlobalVars : MonoBehaviour
 	
 	public string GetLastScoreMsg()
 	{
-		return string.Empty;
+		string msg = "I just scored " + LastScore + " points. Come join me!";
+		msg += " " + GooglePlayUrlTiny;
+		return msg;
 	}
 
 	bool _FBMsgPostFlagFreeCoins = false;
@@ -2261,7 +2263,8 @@ public class GlobalVars : MonoBehaviour
 	public void OnFacebookLike()
 	{
 		_FBMsgPostFlagFreeDiamonds = true;
-		FacebookSNS.Instance().Login();
+		if(!FacebookMgr.Instance.GetFacebookLoginStatus())
+			FacebookMenuListener.Instance.OnFacebookLogin();
 		FacebookSNS.Instance().CheckIfPageLiked(FacebookPageId);
 	}
 
