@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -214,11 +213,7 @@ public class FightEndTests : GameTest
 		Add<FacebookRandomUsers>(r => r._facebookNamesNum = 8); // the faces the 10-round ladder holds
 		Add<FacebookSaveData>();
 		Add<FacebookMgr>();
-		FacebookMenuListener menu = Add<FacebookMenuListener>(m =>
-		{
-			foreach (FieldInfo f in typeof(FacebookMenuListener).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (f.FieldType == typeof(GameObject)) f.SetValue(m, Child(m.gameObject, f.Name, false));
-		});
+		FacebookMenuListener menu = FacebookMenu();
 		Label(menu.FacebookNotSigned_Post, "Title").gameObject.AddComponent<FacebookNotSignedUIDynamicTitle>();
 		FacebookNotSignedStarsController stars = Child(menu.FacebookNotSigned_Post, "Stars").AddComponent<FacebookNotSignedStarsController>();
 		stars.starsGOs = new[] { Child(stars.gameObject, "Star1"), Child(stars.gameObject, "Star2"), Child(stars.gameObject, "Star3") };

@@ -64,6 +64,18 @@ public abstract class GameTest : IDisposable
 		return go;
 	}
 
+	/// <summary>The menu's Facebook part, its popups and buttons inactive children of it, woken once the caller's values are set.</summary>
+	protected static FacebookMenuListener FacebookMenu(Action<FacebookMenuListener> inspector = null)
+	{
+		return Add<FacebookMenuListener>(m =>
+		{
+			foreach (FieldInfo f in typeof(FacebookMenuListener).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (f.FieldType == typeof(GameObject)) f.SetValue(m, Child(m.gameObject, f.Name, false));
+			if (inspector != null)
+				inspector(m);
+		});
+	}
+
 	/// <summary>The boot objects (billing, a toy of each champion, the ladder, GlobalVars) with the save loaded.</summary>
 	protected static GlobalVars Boot()
 	{

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using NativeToolbox;
 using UnityEngine;
 using Xunit;
@@ -50,12 +49,7 @@ public class ServicesTests : GameTest
 		Engine.Step(0.1f);
 		GameObject aztec = Child(null, "Aztec", false);
 		aztec.AddComponent<MaterialChanger>().reskins = new ReskinInfo[] { new ReskinInfo(), new ReskinInfo(), new ReskinInfo(), new ReskinInfo { name = "Gold", priceDiamonds = 50 } };
-		FacebookMenuListener menu = Add<FacebookMenuListener>(m =>
-		{
-			foreach (FieldInfo f in typeof(FacebookMenuListener).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (f.FieldType == typeof(GameObject)) f.SetValue(m, Child(null, f.Name, false));
-			m.fighterAztec = aztec;
-		});
+		FacebookMenuListener menu = FacebookMenu(m => m.fighterAztec = aztec);
 		for (int i = 0; i < 3; i++) Engine.Step(0.1f);
 		return menu;
 	}

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -121,12 +120,7 @@ public class StageTests : GameTest
 		map.SetActive(false);
 		loader = Go("Loading");
 		Add<MultiSceneLoader>(l => { l.scenes = new[] { "game" }; l.startEnabled = false; }, loader);
-		GameObject fb = Go("Facebook", null, false);
-		FacebookMenuListener fbl = fb.AddComponent<FacebookMenuListener>();
-		foreach (var f in fbl.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
-			if (f.FieldType == typeof(GameObject))
-				f.SetValue(fbl, Go(f.Name, fb, false));
-		fb.SetActive(true);
+		FacebookMenu();
 
 		GameObject bannerRoot = Go("Banner");
 		banner = Add<EnergyBannerListener>(b =>

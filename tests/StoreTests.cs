@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -171,7 +170,7 @@ public class StoreTests : GameTest
 		listener.SendMessage("OnToyInfoSelect", infos[1]);
 		Assert.False(panel.activeSelf);
 		// Escape, with the Facebook popups and the currency store closed, does nothing during the tutorial
-		Add<FacebookMenuListener>(f => { foreach (FieldInfo fi in typeof(FacebookMenuListener).GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) if (fi.FieldType == typeof(GameObject)) fi.SetValue(f, Child(f.gameObject, fi.Name)); }).gameObject.SetActive(false);
+		FacebookMenu().gameObject.SetActive(false);
 		GameObject shop = Child(null, "CurrencyStore");
 		Child(shop, "Packs", typeof(CurrencyStoreController));
 		shop.SetActive(false);
