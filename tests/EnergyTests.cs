@@ -60,9 +60,12 @@ public class EnergyTests : GameTest
 		Add<EventSelectController>(c =>
 		{
 			GameObject view = Child(c.gameObject, "view", typeof(UIPanel), typeof(UIScrollView));
+			view.GetComponent<UIPanel>().clipping = UIDrawCall.Clipping.SoftClip;
+			view.GetComponent<UIPanel>().baseClipRegion = new Vector4(0f, 0f, 400f, 300f);
 			for (int i = 0; i < nodes; i++)
 			{
 				GameObject node = Child(view, "node", typeof(UISprite), typeof(UICenterOnClickRestricted));
+				node.transform.localPosition = new Vector3(300f * i, 0f, 0f);
 				node.SetActive(false);
 				EventSelectNode n = node.AddComponent<EventSelectNode>();
 				n.nodeId = Const.TutorialNodesCount + i;
@@ -147,9 +150,13 @@ public class EnergyTests : GameTest
 		game.RoundId = Const.TutorialNodesCount + 1;
 		Engine.Run(0.1f);
 		List<EventSelectNode> nodes = EventSelectController.Instance.NodeList;
+		Transform view = nodes[0].transform.parent;
+		// the clipped map brings the current node to the middle, the first node only as far as the map's edge
+		Assert.Equal(-300f, view.GetComponent<SpringPanel>().target.x);
 		Engine.Click(nodes[2].gameObject);
 		Engine.Click(nodes[0].gameObject);
-		Engine.Step(0.1f);
+		Engine.Run(1f);
+		Assert.InRange(view.localPosition.x, -151f, -149f);
 		Assert.Equal(Const.TutorialNodesCount, (int)game.RoundId);
 		Assert.Equal("01", nodes[0].GetComponentInChildren<UILabel>().text);
 		Assert.Equal("", nodes[2].GetComponentInChildren<UILabel>().text);

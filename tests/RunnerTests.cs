@@ -278,6 +278,7 @@ public class RunnerTests : GameTest
 		assets.SetActive(false);
 		GameObject supplyPrefab = Child(assets, "supply");
 		UISupply prefabSupply = supplyPrefab.AddComponent<UISupply>();
+		supplyPrefab.AddComponent<BOTDragDropItem>();
 		prefabSupply._typeTexture = Child(supplyPrefab, "icon").AddComponent<UITexture>();
 		prefabSupply._levelLabel = Child(supplyPrefab, "level").AddComponent<UILabel>();
 		Texture burger = new Texture2D(64, 64);
@@ -285,7 +286,7 @@ public class RunnerTests : GameTest
 		UISuppliesFiller filler = Add<UISuppliesFiller>(f =>
 		{
 			f.gameObject.AddComponent<UIScrollView>();
-			Child(f.gameObject, "grid").AddComponent<UIGrid>();
+			Child(f.gameObject, "grid", typeof(UIGrid), typeof(UIDragDropContainer));
 			f.supplyPrefab = supplyPrefab;
 			f.suppliesTextures[(int)Const.SupplyTypes.Burger] = burger;
 			foreach (Const.SupplyTypes type in new[] { Const.SupplyTypes.Burger, Const.SupplyTypes.Burger, Const.SupplyTypes.HotDog, Const.SupplyTypes.Burger })
@@ -296,7 +297,7 @@ public class RunnerTests : GameTest
 			Child(r.gameObject, "result").AddComponent<UILabel>();
 			r.ingredients = new UIGrid[3];
 			for (int i = 0; i < 3; i++)
-				r.ingredients[i] = Child(r.gameObject, "slot" + i).AddComponent<UIGrid>();
+				r.ingredients[i] = Child(r.gameObject, "slot" + i, typeof(UIGrid), typeof(UIDragDropContainer)).GetComponent<UIGrid>();
 		});
 		Engine.Step(0.1f);
 
@@ -308,14 +309,22 @@ public class RunnerTests : GameTest
 		UILabel label = result.GetComponentInChildren<UILabel>();
 		Assert.Equal("?", label.text);
 
-		// dropping supplies into the three slots, as the drag and drop does
+		// supplies dragged from the list onto the three slots, and the hot dog back
 		for (int i = 0; i < 3; i++)
-			grid.GetChild(0).SetParent(result.ingredients[i].transform, false);
+			DragOnto(grid.GetChild(0), result.ingredients[i]);
 		Engine.Step(0.1f);
+		Assert.Equal(1, grid.GetChildList().size);
 		Assert.Equal("...", label.text);
-		result.ingredients[2].GetChild(0).SetParent(grid.transform, false);
-		grid.GetChild(0).SetParent(result.ingredients[2].transform, false);
+		DragOnto(result.ingredients[2].GetChild(0), grid);
+		DragOnto(grid.GetChild(0), result.ingredients[2]);
 		Engine.Step(0.1f);
 		Assert.Equal("B", label.text);
+	}
+
+	// the event camera ends a drag with the surface under the touch as its hovered object
+	static void DragOnto(Transform row, UIGrid surface)
+	{
+		UICamera.hoveredObject = surface.gameObject;
+		row.gameObject.SendMessage("OnDragEnd");
 	}
 }

@@ -153,6 +153,8 @@ public class StageTests : GameTest
 
 		reskinPanel = Go("Reskin", stage);
 		reskinView = Go("View", reskinPanel).AddComponent<UIScrollView>();
+		reskinView.panel.clipping = UIDrawCall.Clipping.SoftClip;
+		reskinView.panel.baseClipRegion = new Vector4(0f, 0f, 100f, 100f);
 		reskinView.gameObject.AddComponent<NGUISpringPanelLimits>();
 		reskinView.gameObject.AddComponent<AudioSource>();
 		reskinView.gameObject.AddComponent<UIScrollViewSelected>();

@@ -1,5 +1,5 @@
-// Stand-in for NGUI's UIDrawCall; only its clipping mode None is named.
+// Stand-in for NGUI's UIDrawCall; only its clipping modes None and SoftClip are named.
 public class UIDrawCall
 {
-	public enum Clipping { None }
+	public enum Clipping { None, SoftClip }
 }

@@ -21,7 +21,7 @@ public class UIScrollView : MonoBehaviour
 		Vector3 pos = transform.localPosition;
 		pos.x += clip.x - ox;
 		transform.localPosition = pos;
-		p.clipOffset = new Vector2(ox, clip.y);
+		p.clipOffset = new Vector2(p.clipOffset.x + ox - clip.x, p.clipOffset.y);
 	}
 
 	public void MoveRelative(Vector3 relative)
