@@ -15,13 +15,8 @@ public class UIScrollView : MonoBehaviour
 		if (!gameObject.activeInHierarchy) return;
 		Bounds b = NGUIMath.CalculateRelativeWidgetBounds(transform);
 		if (b.min.x == b.max.x || b.min.y == b.max.y) return;
-		UIPanel p = panel;
-		Vector4 clip = p.finalClipRegion;
-		float ox = b.min.x + clip.z * 0.5f;
-		Vector3 pos = transform.localPosition;
-		pos.x += clip.x - ox;
-		transform.localPosition = pos;
-		p.clipOffset = new Vector2(p.clipOffset.x + ox - clip.x, p.clipOffset.y);
+		Vector4 clip = panel.finalClipRegion;
+		MoveRelative(new Vector3(clip.x - (b.min.x + clip.z * 0.5f), 0f, 0f));
 	}
 
 	public void MoveRelative(Vector3 relative)
