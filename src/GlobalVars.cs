@@ -4,6 +4,7 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using NativeToolbox;
 using System.Linq;
+using System.Globalization;
 
 public class GlobalVars : MonoBehaviour
 {
@@ -551,7 +552,7 @@ public class GlobalVars : MonoBehaviour
 		set
 		{ 
 			_capsuleMachineLockedTime = value;
-			ObscuredPrefs.SetString(Const.PlayerPrefs_CapsuleMachineLockedTime, value.ToString());
+			ObscuredPrefs.SetString(Const.PlayerPrefs_CapsuleMachineLockedTime, value.ToString(CultureInfo.InvariantCulture));
 			ObscuredPrefs.Save();
 		}
 	}
@@ -922,7 +923,7 @@ public class GlobalVars : MonoBehaviour
 	{
 		upgradePartsPurchaseTime[(int)uData.champion, (int)uData.upgradePart] = purchaseTime;
 		var pref = GetPlayerPref_UpgradePartsPurchaseTime(uData.champion, uData.upgradePart);
-		ObscuredPrefs.SetString(pref, purchaseTime.ToString());
+		ObscuredPrefs.SetString(pref, purchaseTime.ToString(CultureInfo.InvariantCulture));
 		ObscuredPrefs.Save();
 	}
 
@@ -1085,7 +1086,7 @@ public class GlobalVars : MonoBehaviour
 	{
 		tbPurchaseTime[(int)tbData.champion] = purchaseTime;
 		var pref = GetPlayerPref_ToyBoxPurchaseTime(tbData.champion);
-		ObscuredPrefs.SetString(pref, purchaseTime.ToString());
+		ObscuredPrefs.SetString(pref, purchaseTime.ToString(CultureInfo.InvariantCulture));
 		ObscuredPrefs.Save();
 	}
 	
@@ -1116,7 +1117,7 @@ public class GlobalVars : MonoBehaviour
 		set
 		{
 			_FBPostLastTime = value; 
-			ObscuredPrefs.SetString(Const.PlayerPrefs_FBPostLastTime, value.ToString());
+			ObscuredPrefs.SetString(Const.PlayerPrefs_FBPostLastTime, value.ToString(CultureInfo.InvariantCulture));
 			ObscuredPrefs.Save();
 		}
 	}
@@ -1128,7 +1129,7 @@ public class GlobalVars : MonoBehaviour
 		set
 		{
 			_TWPostLastTime = value; 
-			ObscuredPrefs.SetString(Const.PlayerPrefs_TWPostLastTime, value.ToString());
+			ObscuredPrefs.SetString(Const.PlayerPrefs_TWPostLastTime, value.ToString(CultureInfo.InvariantCulture));
 			ObscuredPrefs.Save();
 		}
 	}
@@ -1177,7 +1178,7 @@ public class GlobalVars : MonoBehaviour
 		set
 		{
 			_energyUsedTime = value; 
-			ObscuredPrefs.SetString(Const.PlayerPrefs_EnergyUsedTime, value.ToString());
+			ObscuredPrefs.SetString(Const.PlayerPrefs_EnergyUsedTime, value.ToString(CultureInfo.InvariantCulture));
 			ObscuredPrefs.Save();
 		}
 	}
@@ -1669,25 +1670,25 @@ public class GlobalVars : MonoBehaviour
 			_energyBarsCount = ObscuredPrefs.GetInt(Const.PlayerPrefs_EnergyBarsCount);
 		
 		// Dates are saved with DateTime.ToString and read back with DateTime.Parse. Both use the
-		// current culture, so the stored format depends on the device locale.
+		// invariant culture, so the stored format does not depend on the device locale.
 		if(ObscuredPrefs.HasKey(Const.PlayerPrefs_EnergyUsedTime))
-			_energyUsedTime = DateTime.Parse(ObscuredPrefs.GetString(Const.PlayerPrefs_EnergyUsedTime));
+			_energyUsedTime = DateTime.Parse(ObscuredPrefs.GetString(Const.PlayerPrefs_EnergyUsedTime), CultureInfo.InvariantCulture);
 
 		if(ObscuredPrefs.HasKey(Const.PlayerPrefs_FBLiked))
 			_FBLiked = ObscuredPrefs.GetInt(Const.PlayerPrefs_FBLiked) > 0 ? true : false;
 
 		if(ObscuredPrefs.HasKey(Const.PlayerPrefs_FBPostLastTime))
-			_FBPostLastTime = DateTime.Parse(ObscuredPrefs.GetString(Const.PlayerPrefs_FBPostLastTime));
+			_FBPostLastTime = DateTime.Parse(ObscuredPrefs.GetString(Const.PlayerPrefs_FBPostLastTime), CultureInfo.InvariantCulture);
 
 		if(ObscuredPrefs.HasKey(Const.PlayerPrefs_TWPostLastTime))
-			_TWPostLastTime = DateTime.Parse(ObscuredPrefs.GetString(Const.PlayerPrefs_TWPostLastTime));
+			_TWPostLastTime = DateTime.Parse(ObscuredPrefs.GetString(Const.PlayerPrefs_TWPostLastTime), CultureInfo.InvariantCulture);
 
 		// The lock flag itself is not saved. It is worked out again from the saved lock time. For
 		// example, with a wait time of 3600 s and a lock 1000 s ago, 2600 s remain, so the machine
 		// stays locked.
 		if(ObscuredPrefs.HasKey(Const.PlayerPrefs_CapsuleMachineLockedTime))
 		{
-			_capsuleMachineLockedTime = DateTime.Parse(ObscuredPrefs.GetString(Const.PlayerPrefs_CapsuleMachineLockedTime));
+			_capsuleMachineLockedTime = DateTime.Parse(ObscuredPrefs.GetString(Const.PlayerPrefs_CapsuleMachineLockedTime), CultureInfo.InvariantCulture);
 			var waitTime = (int)Const.CapsuleMachineWaitTime;
 			// The time is read through Instance because the load runs on the registered instance.
 			var elapsedSecs = Instance.CurrentTime - Instance.CapsuleMachineLockedTime;
@@ -1769,7 +1770,7 @@ public class GlobalVars : MonoBehaviour
 					var prefStr = ObscuredPrefs.GetString(prefName);
 					if(prefStr.Length > 0)
 					{
-						DateTime val = DateTime.Parse(prefStr);
+						DateTime val = DateTime.Parse(prefStr, CultureInfo.InvariantCulture);
 						upgradePartsPurchaseTime[championId, upgradePartId] = val;
 						
 						//add missing upgrades to delivery list
@@ -1862,7 +1863,7 @@ public class GlobalVars : MonoBehaviour
 					var prefStr = ObscuredPrefs.GetString(prefName);
 					if(prefStr.Length > 0)
 					{
-						DateTime val = DateTime.Parse(prefStr);
+						DateTime val = DateTime.Parse(prefStr, CultureInfo.InvariantCulture);
 						tbPurchaseTime[championId] = val;
 						// A toy purchase time other than IdleTime means a delivery was pending.
 						// The toy is put back on the delivery list so the timer goes on from the

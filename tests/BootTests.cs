@@ -1,3 +1,5 @@
+using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -25,5 +27,30 @@ public class BootTests : GameTest
 		Assert.Equal(19, (int)game.ReachedRoundId);
 		Assert.Equal(Const.InitialCoins - 100, game.GetCurrency(Const.CurrencyType.Coins));
 		Assert.Equal(Const.InitialDiamonds + 3, game.GetCurrency(Const.CurrencyType.Diamonds));
+	}
+
+	[Fact]
+	public void DatesSavedUnderOneDeviceLocaleReadBackUnderAnother()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			GlobalVars game = Add<GlobalVars>();
+			Engine.Run(0.5f);
+			game.FBPostLastTime = new DateTime(2026, 12, 14, 10, 41, 24);
+			Add<OpponentLadder>(l => { l.opponentsList = new Const.OpponentType[20]; l.numOpponentsList = new int[20]; });
+			game.RoundId = 7;
+			Restart();
+			CultureInfo.CurrentCulture = new CultureInfo("en-US");
+			game = Add<GlobalVars>();
+			Engine.Run(0.5f);
+			Assert.Equal(new DateTime(2026, 12, 14, 10, 41, 24), game.FBPostLastTime);
+			Assert.Equal(7, (int)game.RoundId);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
 	}
 }
