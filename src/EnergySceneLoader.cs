@@ -39,6 +39,7 @@ public class EnergySceneLoader : MonoBehaviour {
 	}
 
 	public void ForceLoad(){
+		transform.parent.gameObject.SetActive(true);
 		startEnabled = true;
 		StartCoroutine (StartLoadingCoroutine());
 	}

@@ -152,7 +152,7 @@ public class MultiSceneLoader : MonoBehaviour {
             {
 				float progress = 0;
 				// use the furthest progress
-				for (int i = 0; i < scenes.Length; i++)
+				for (int i = 0; i < asyncOp.Length; i++)
 				{
 					if (progress < asyncOp[i].progress)
 					{
@@ -182,13 +182,13 @@ public class MultiSceneLoader : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// True only when every listed operation reports 1; an empty scenes list makes it true at once.
+	/// True only when every started operation reports 1, the next build scene's too when scenes is empty.
 	/// </summary>
 	private bool HasFinishedLoading
 	{
 		get 
         {
-			for (int i = 0; i < scenes.Length; i++)
+			for (int i = 0; i < asyncOp.Length; i++)
 			{
 				if (asyncOp[i].progress < 1)
 				{

@@ -46,9 +46,10 @@ public class SceneLoader : MonoBehaviour
 	
 	public void ForceLoad()
 	{
-		// Cleared so Update cannot read the finished operation before StartLoading assigns a new
-		// one after waitTime.
+		// Cleared, and loading stopped, so Update does not read an operation before StartLoading
+		// assigns a new one after waitTime.
 		asyncOp = null;
+		isLoading = false;
 		transform.parent.gameObject.SetActive(true);
 		startEnabled = true;
 		StartCoroutine(StartLoadingCoroutine());

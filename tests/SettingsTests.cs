@@ -189,6 +189,54 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
+	public void ASceneLoaderForcedAgainWaitsWithoutErrorsAndLoadsTheFollowingScene()
+	{
+		GameObject parent = new GameObject("loading");
+		SceneLoader loader = Child<SceneLoader>(parent, l => { l.scene = ""; l.waitTime = 0.5f; });
+		Engine.Run(0.7f);
+		Assert.Equal(1, Application.loadedLevel);
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			loader.ForceLoad();
+			Engine.Run(0.7f);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.DoesNotContain("NullReferenceException", log.ToString());
+		Assert.Equal(2, Application.loadedLevel);
+	}
+
+	[Fact]
+	public void AnEnergySceneLoaderStartedDisabledLoadsItsSceneWhenForced()
+	{
+		GameObject parent = new GameObject("energy");
+		EnergySceneLoader loader = Child<EnergySceneLoader>(parent, l => { l.scene = "event map"; l.startEnabled = false; });
+		Engine.Run(0.2f);
+		Assert.False(parent.activeSelf);
+
+		loader.ForceLoad();
+		Engine.Run(0.2f);
+		Assert.Equal("event map", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void AMultiSceneLoaderWithoutScenesFinishesWithTheNextBuildScene()
+	{
+		Add<LevelMgr>(m => m.levelTypes = new[] { Const.LevelType.Desk });
+		GameObject loading = new GameObject("loading");
+		UISlider slider = Child<UISlider>(loading);
+		Child<MultiSceneLoader>(loading, l => { l.scenes = new string[0]; l.slider = slider; });
+		Engine.Run(0.2f);
+		Assert.Equal(1, Application.loadedLevel);
+		Assert.Equal(1f, slider.value);
+	}
+
+	[Fact]
 	public void EachScreenAndTheFightSetTheirMusicAGameplayTrackIsPickedAndMuteHolds()
 	{
 		AudioClip menu = new AudioClip(), prelude = new AudioClip();
