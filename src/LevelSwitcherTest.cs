@@ -37,8 +37,8 @@ public class LevelSwitcherTest : MonoBehaviour
 	
 	void OnEnable()
 	{
-		// Re-enabling while a load is still running shows nothing new; the pending load finishes
-		// and adds its level.
+		// A load still running shows nothing new; OnDisable clears the flag, as deactivation stops
+		// that load.
 		if (alreadyLoading)
 		{
 			print("OnEnable> loading level, skip...");
@@ -54,6 +54,8 @@ public class LevelSwitcherTest : MonoBehaviour
 	
 	void OnDisable()
 	{
+		// Deactivation stops the load coroutine, so the next OnEnable loads again.
+		alreadyLoading = false;
 		HideAllLevels();
 	}
 	
@@ -97,6 +99,7 @@ public class LevelSwitcherTest : MonoBehaviour
         if (async != null && !async.isDone)
         {
             print("still processing AsyncOperation, skipping LoadLevelAsync...");
+            alreadyLoading = false;
             yield break;
         }
 		

@@ -237,6 +237,25 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
+	public void ALevelSwitcherDeactivatedMidLoadLoadsTheLevelWhenActiveAgain()
+	{
+		Add<LevelMgr>(m => m.levelTypes = new[] { Const.LevelType.Desk });
+		Level desk = Add<Level>(l => l.levelType = Const.LevelType.Desk);
+		desk.gameObject.name = "level_desk";
+		LevelSwitcherTest switcher = Add<LevelSwitcherTest>(s =>
+		{
+			s.levelTypes = new[] { Const.LevelType.Desk };
+			s.startWithRandomLevel = false;
+		});
+		switcher.gameObject.SetActive(false);
+		Engine.Run(0.2f);
+
+		switcher.gameObject.SetActive(true);
+		Engine.Run(0.2f);
+		Assert.Contains(desk, switcher.loadedLevelsList);
+	}
+
+	[Fact]
 	public void EachScreenAndTheFightSetTheirMusicAGameplayTrackIsPickedAndMuteHolds()
 	{
 		AudioClip menu = new AudioClip(), prelude = new AudioClip();
