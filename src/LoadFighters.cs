@@ -51,9 +51,9 @@ public class LoadFighters : MonoBehaviour
 		//load
 		if(AssetBundleFighterLoader.Instance)
 		{
-			// The bundle loader's list is used as-is, so these objects are shared with it and
-			// cloned below when duplicate is set.
-			loadedFightersGOList = AssetBundleFighterLoader.Instance.fighters;
+			// The bundle loader's list is used as-is, so these objects are shared with it; when
+			// duplicate is set a copy is taken instead, and the clones made below replace them in it.
+			loadedFightersGOList = duplicate ? new List<GameObject>(AssetBundleFighterLoader.Instance.fighters) : AssetBundleFighterLoader.Instance.fighters;
 		}else
 		{
 			for (int i = 0; i < fighterPrefabs.Count;i++) 
@@ -77,6 +77,7 @@ public class LoadFighters : MonoBehaviour
 			{
 				obj = Instantiate(loadedFightersGOList[i]) as GameObject;
 				obj.name = loadedFightersGOList[i].name;
+				loadedFightersGOList[i] = obj;
 			}
 			
 			// Enemy side fighters get the Enemy tag and layer on every child.

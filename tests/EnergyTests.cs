@@ -395,4 +395,19 @@ public class EnergyTests : GameTest
 		Assert.False(game.CapsuleMachineLocked);
 		Assert.Equal(0, (int)game.CapsuleMachineNumSpins);
 	}
+
+	[Fact]
+	public void AnUnkeptLoaderOfDuplicatedBundleFightersRemovesItsClonesAndLeavesTheBundlesOwn()
+	{
+		GameObject original = new GameObject("Spartan");
+		AssetBundleFighterLoader bundle = Add<AssetBundleFighterLoader>(b => b.fighters.Add(original));
+		LoadFighters fighters = Add<LoadFighters>(l => { Set(l, "duplicate", true); l.persistent = false; });
+		Assert.Equal(1, fighters.transform.childCount);
+
+		fighters.gameObject.SetActive(false);
+		Engine.Step(0.1f);
+		Assert.Equal(0, fighters.transform.childCount);
+		Assert.Equal(new[] { original }, bundle.fighters);
+		Assert.False(original == null);
+	}
 }
