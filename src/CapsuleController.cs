@@ -599,6 +599,12 @@ public class CapsuleController : MonoBehaviour {
 					continue;
 				}
 
+				//no upgrade data for the next level, it cannot be awarded
+				if (GetUpgradeData(champion, upgradePart, currentLevel + 1) == null)
+				{
+					continue;
+				}
+
 				//found candidate upgrade
 				UpgradeInfo candidate = new UpgradeInfo(champion, upgradePart, currentLevel + 1);
 				
