@@ -86,9 +86,7 @@ public class DotConnectLineDrawer : MonoBehaviour
 
 				sprite.gameObject.name = "line" + lineId.ToString("00");
 				
-				// On first build the sprite starts 50 units right of node1, but rebuilds put it at
-				// node1 itself.
-				sprite.gameObject.transform.localPosition = node1.transform.localPosition + new Vector3(50, 0f, 0f);
+				sprite.gameObject.transform.localPosition = node1.transform.localPosition;
 				sprite.gameObject.transform.localScale = Vector3.one * scale;
 				
 				sprite.pivot = UIWidget.Pivot.Left;

@@ -139,7 +139,8 @@ public class DotConnectMgr : MonoBehaviour
 	public void ShowRandomPattern()
 	{
 		// Any pattern in the list can be picked; Range on ints excludes the upper bound.
-		activePatternId = UnityEngine.Random.Range(0, patternsList.Count);
+		if(!IsShowing)
+			activePatternId = UnityEngine.Random.Range(0, patternsList.Count);
 
 		Show(true);
 	}
@@ -147,7 +148,8 @@ public class DotConnectMgr : MonoBehaviour
 	public void ShowPattern(Const.DotConnectType type)
 	{
 		// Assumes patternsList is ordered to match DotConnectType.
-		this.activePatternId = (int)type;
+		if(!IsShowing)
+			this.activePatternId = (int)type;
 		
 		Show(true);
 	}

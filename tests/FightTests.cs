@@ -432,4 +432,35 @@ public class FightTests : GameTest
 		}
 		Assert.True(player.IsIdle());
 	}
+
+	[Fact]
+	public void TheDotLinesStartAtTheirFirstNodes()
+	{
+		Scene(6);
+		DotConnect dots = DotConnectMgr.Instance.patternsList[0];
+		foreach (DotConnectNode node in dots.NodesList)
+			node.transform.localPosition = new Vector3(node.nodeId * 100, node.nodeId * 50, 0);
+		DotConnectMgr.Instance.ShowPattern(Const.DotConnectType.Tri);
+		Transform lines = dots.GetComponentInChildren<DotConnectLineDrawer>().transform;
+		foreach (DotConnectNode node in dots.NodesList.Where(n => n.nodeId < 2))
+			Assert.Equal(node.transform.localPosition, lines.Find("line0" + node.nodeId).localPosition);
+	}
+
+	[Fact]
+	public void ADotsRequestWhileAPatternShowsIsIgnoredAndTheTimeoutHidesTheShownOne()
+	{
+		Scene(6);
+		StartRound();
+		DotConnect tri = DotConnectMgr.Instance.patternsList[0];
+		GameObject quad = (GameObject)UnityEngine.Object.Instantiate(tri.gameObject);
+		quad.transform.SetParent(tri.transform.parent, false);
+		DotConnectMgr.Instance.patternsList.Add(quad.GetComponent<DotConnect>());
+		DotConnectMgr.Instance.ShowPattern(Const.DotConnectType.Tri);
+		DotConnectMgr.Instance.ShowPattern(Const.DotConnectType.Quad);
+		Assert.Same(tri, DotConnectMgr.Instance.CurrentPattern);
+
+		Engine.Run(DotConnectMgr.Instance.duration + 0.5f);
+		Assert.False(DotConnectMgr.Instance.IsShowing);
+		Assert.False(tri.gameObject.activeSelf);
+	}
 }
