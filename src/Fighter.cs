@@ -451,7 +451,7 @@ public class Fighter : MonoBehaviour
 
 		if(op.bIsGrabbed)
 		{
-			OnGrabRelease();
+			op.OnGrabRelease();
 		}
 
 		bCanGrab = false;

@@ -76,13 +76,12 @@ public class ProjectileShooter : MonoBehaviour {
             if (onGame && Game.Instance.GetOpponent(gameObject.GetComponent<Fighter>()))
             {
                 Fighter opponent = Game.Instance.GetOpponent(gameObject.GetComponent<Fighter>());
-                // Not normalized, so speed grows with distance; this also needs bone to be set.
-                projVel = opponent.ProjectileTargetBone.position + new Vector3(targetOffset.x, targetOffset.y, 0) - bone.transform.position;
+                // Not normalized, so speed grows with distance.
+                projVel = opponent.ProjectileTargetBone.position + new Vector3(targetOffset.x, targetOffset.y, 0) - gO.transform.position;
             }
             else
             {
-                // A world position used as a direction, so it depends on where the shooter stands.
-                projVel = transform.position + transform.forward * 5;
+                projVel = transform.forward * 5;
             }
 
             gO.GetComponent<Rigidbody>().velocity = projVel * speed;

@@ -366,6 +366,41 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void TheGrabbersEndOfGrabReleasesTheGrabbedEnemy()
+	{
+		Scene(6);
+		StartRound();
+		player.SendMessage("CanGrabTrue");
+		player.GetComponent<Animator>().Play("SMSpecialAttack.SpecialAttackBT");
+		GameObject grabber = Go("Grabber", player.gameObject);
+		grabber.AddComponent<GrabberCollider>();
+		enemy.SendMessage("OnTriggerEnter", grabber.AddComponent<BoxCollider>());
+		Assert.True(enemy.IsGrabbed);
+
+		player.SendMessage("CanGrabFalse"); // the grab clip's end event
+		Assert.False(enemy.IsGrabbed);
+	}
+
+	[Fact]
+	public void AShooterWithoutABoneFiresAtTheOpponentFromItsSpawnPoint()
+	{
+		Scene(6);
+		StartRound();
+		GameObject projectile = Go("Projectile", prefabs);
+		projectile.AddComponent<Rigidbody>();
+		Child<Destructible>(projectile);
+		ProjectileShooter shooter = player.gameObject.AddComponent<ProjectileShooter>();
+		shooter.projectilePrefab = projectile;
+		shooter.side = Const.ShooterSide.Center;
+		player.gameObject.AddComponent<ProjectileShooterListener>();
+		enemy.ProjectileTargetBone.position = player.transform.position + new Vector3(4, 1, 0);
+
+		player.SendMessage("OnShootCenter"); // the throw clip's event
+		Rigidbody shot = GameObject.Find("_tmp_projectile_" + player.name + "_0").GetComponent<Rigidbody>();
+		Assert.Equal(new Vector3(4, 1, 0) * shooter.speed, shot.velocity);
+	}
+
+	[Fact]
 	public void AFullSwipeAfterAPerfectMoveChargesItsDamage()
 	{
 		Scene(4);
