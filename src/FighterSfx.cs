@@ -51,6 +51,7 @@ public class FighterSfx : MonoBehaviour
 	public float timeOffset = 0.29f; // 16 frames at 55fps
 
 	private float prevTimeScale;
+	private bool bPaused;
 	private AudioSource audioSrc;
 	
 	void Awake()
@@ -60,13 +61,15 @@ public class FighterSfx : MonoBehaviour
 
 	void Update()
 	{
-		// Pauses the voice while time is frozen and resumes once on the first frame timeScale
-		// comes back above zero.
+		// Pauses the voice while time is frozen and resumes a paused one once on the first frame
+		// timeScale comes back above zero.
 		if(Time.timeScale <= float.Epsilon)
 		{
+			bPaused |= audioSrc.isPlaying;
 			audioSrc.Pause();
-		}else if(prevTimeScale <= float.Epsilon)
+		}else if(prevTimeScale <= float.Epsilon && bPaused)
 		{
+			bPaused = false;
 			audioSrc.Play();
 		}
 

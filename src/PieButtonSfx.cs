@@ -9,6 +9,7 @@ public class PieButtonSfx : MonoBehaviour
 	[SerializeField] private AudioClip 	 perfectClip;
 
 	private float prevTimeScale;
+	private bool bPaused;
 	private AudioSource audioSrc;
 	private TimingMechanicAction timingMechanicAction;
 
@@ -27,12 +28,18 @@ public class PieButtonSfx : MonoBehaviour
 		if (Game.Instance && Game.Instance.paused)
 			return;
 
-		// At time scale zero the source is paused; it resumes only on the frame the scale becomes
-		// non-zero, not every frame after.
+		// At time scale zero the source is paused; a paused clip resumes only on the frame the
+		// scale becomes non-zero, not every frame after.
 		if (Time.timeScale <= float.Epsilon)
+		{
+			bPaused |= audioSrc.isPlaying;
 			audioSrc.Pause();
-		else if (prevTimeScale <= float.Epsilon && Time.timeScale > float.Epsilon)// just became non-zero
+		}
+		else if (prevTimeScale <= float.Epsilon && Time.timeScale > float.Epsilon && bPaused)// just became non-zero
+		{
+			bPaused = false;
 			audioSrc.Play();
+		}
 
 		prevTimeScale = Time.timeScale;
 	}

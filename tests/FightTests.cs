@@ -401,6 +401,26 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void AVoiceLineThatHasEndedIsNotPlayedAgainWhenThePauseEnds()
+	{
+		Scene(6);
+		StartRound();
+		FighterSfx sfx = player.gameObject.AddComponent<FighterSfx>();
+		sfx.sfxList = new List<FighterSfx.AvatarSfx> { new FighterSfx.AvatarSfx { sfxType = FighterSfx.AvatarSfxType.Taunt01, clip = AudioClip.Create("taunt", 22050, 1, 44100, false) } };
+		AudioSource voice = player.GetComponent<AudioSource>();
+		sfx.PlaySfx("Taunt01"); // the taunt clip's event
+		Assert.True(voice.isPlaying);
+		Engine.Run(0.5f);
+		Assert.False(voice.isPlaying);
+
+		game.TogglePause();
+		Engine.Step(1f / 30f);
+		game.TogglePause();
+		Engine.Step(1f / 30f);
+		Assert.False(voice.isPlaying);
+	}
+
+	[Fact]
 	public void AFullSwipeAfterAPerfectMoveChargesItsDamage()
 	{
 		Scene(4);
