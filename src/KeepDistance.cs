@@ -69,6 +69,7 @@ public class KeepDistance : MonoBehaviour
 	void Update () 
 	{
 		minDist = GetMinDist();
+		if (Game.Instance.Enemy == null) return;
 		KeepAway(minDist * minDistFactor);
 		KeepNear(minDist * maxDistFactor);
 	}

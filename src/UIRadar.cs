@@ -134,7 +134,7 @@ public class UIRadar : MonoBehaviour
 		}
 
 		// Read at the end, so the tutorial state in the next frame is this frame's.
-		_isShowingTutorial = gestureTutorial.IsShowingTutorial();
+		_isShowingTutorial = gestureTutorial && gestureTutorial.IsShowingTutorial();
 	}
 
 	private void UpdateWidgets()

@@ -518,4 +518,21 @@ public class FightTests : GameTest
 		Assert.False(DotConnectMgr.Instance.IsShowing);
 		Assert.False(tri.gameObject.activeSelf);
 	}
+
+	[Fact]
+	public void ARadarWithoutATutorialTakesTheTaps()
+	{
+		Scene(6);
+		StartRound();
+		UIRadarMgr.Instance.uiRadar.gestureTutorial = null;
+		UIRadarMgr.Instance.ShowRadar(true);
+		for (int i = 0; i < 2; i++)
+		{
+			Engine.SetButton("Fire1", true);
+			Engine.Step(1f / 30f);
+			Engine.SetButton("Fire1", false);
+			Engine.Step(1f / 30f);
+		}
+		Assert.True(UIRadarMgr.Instance.uiRadar.IsCompleted);
+	}
 }
