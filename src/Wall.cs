@@ -24,7 +24,6 @@ public class Wall : MonoBehaviour
     public void ResetVars()
     {
         animator.Play(hash.idleState);
-        // Swiggle is not cleared here or in LateUpdate, so once set it stays true.
         animator.SetBool(hash.breakBool, false);
     }
 
@@ -40,8 +39,9 @@ public class Wall : MonoBehaviour
 
     void LateUpdate()
     {
-        // Break is a one-frame pulse, cleared after each frame.
+        // Break and Swiggle are one-frame pulses, cleared after each frame.
         animator.SetBool(hash.breakBool, false);
+        animator.SetBool(hash.swiggleBool, false);
     }
 
     public bool IsIdle()

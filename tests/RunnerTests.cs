@@ -154,6 +154,7 @@ public class RunnerTests : GameTest
 		Assert.True(player.IsDead());
 		Assert.Equal("gameover", runnerRoot.transform.Find("music").GetComponent<AudioSource>().clip.name);
 		Engine.Step(0.02f);
+		Assert.False(obstacle.transform.Find("wall").GetComponent<Animator>().GetBool("Swiggle"));
 		Assert.Equal("1", mg.transform.Find("labelNumHits").GetComponent<UILabel>().text);
 		Assert.True(tapToBegin.enabled);
 
