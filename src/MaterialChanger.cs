@@ -210,9 +210,9 @@ public class MaterialChanger : MonoBehaviour
 			smr.materials = mats;
 			
 			//force alpha while getting shader to work with alpha
-			Color col = smr.material.color;
+			Color col = mats[materialId].color;
 			col.a = 0.3f;
-			smr.material.color = col;
+			mats[materialId].color = col;
 		}
 		
 	}

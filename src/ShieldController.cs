@@ -96,7 +96,7 @@ public class ShieldController : MonoBehaviour
 					_alpha = Mathf.Lerp(_alpha, _targetAlpha, Time.unscaledDeltaTime * speedFactor);
 					SetAlpha(_alpha);
 					if(!meshRenderer.enabled)meshRenderer.enabled = true;
-				}else
+				}else if(!useBrightness || _brightness <= 0.1f)
 				{
 					if(meshRenderer.enabled)meshRenderer.enabled = false;
 				}

@@ -16,9 +16,9 @@ public class SmoothFollow : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if(!followTransform){
-			// Disabling stops Update, but the offset line below still runs and needs
-			// followTransform.
+			// Disabling stops Update; with nothing to follow there is no offset to keep.
 			enabled = false;
+			return;
 		}
 
 		// Keeps the scene-placed world offset rather than the serialized one.

@@ -287,6 +287,10 @@ public class UILabelStat : MonoBehaviour
                         uiLabelStats = transform.parent.GetComponentsInChildren<UILabelStat>();
                     
                         int currentLevelResult = 0;
+                        // The siblings are summed with StatsProcessed raised, so their events and
+                        // counters run only in their own refresh.
+                        bool statsProcessed = Game.Instance.StatsProcessed;
+                        Game.Instance.StatsProcessed = true;
                         for (int i = 0; i < uiLabelStats.Length; i++)
                         {
                             // Total and this row are skipped. Including either would call back
@@ -300,6 +304,7 @@ public class UILabelStat : MonoBehaviour
 
                             currentLevelResult += uiLabelStats[i].GetStatValue();
                         }
+                        Game.Instance.StatsProcessed = statsProcessed;
 
                         // The reward is the Samurai price, minus the other bonuses, minus the
                         // current coin balance, plus 10000. For example, a price of 50000 with

@@ -116,7 +116,7 @@ public abstract class UISwiperBase : MonoBehaviour {
 			string eventName = "Game-Swiper";
 
 			var flurryEvent = new System.Collections.Generic.Dictionary<string, string>();
-			flurryEvent.Add("Swipe" + swipeDirection, bDidSwipe.ToString());
+			flurryEvent.Add("Swipe" + swipeDirection, (charge > 0.0f).ToString());
 			flurryEvent.Add("SelectedPlayer", GlobalVars.Instance.SelectedTBData.champion.ToString());
 			flurryEvent.Add("SelectedSpecial", HudSpecialButtonListener.Instance.SelectedSpecial.ToString());
 			// Charge 0.5 is sent as "50"; the cast truncates toward zero.
