@@ -366,6 +366,61 @@ public class FightTests : GameTest
 	}
 
 	[Fact]
+	public void TheGrabbersEndOfGrabReleasesTheGrabbedEnemy()
+	{
+		Scene(6);
+		StartRound();
+		player.SendMessage("CanGrabTrue");
+		player.GetComponent<Animator>().Play("SMSpecialAttack.SpecialAttackBT");
+		GameObject grabber = Go("Grabber", player.gameObject);
+		grabber.AddComponent<GrabberCollider>();
+		enemy.SendMessage("OnTriggerEnter", grabber.AddComponent<BoxCollider>());
+		Assert.True(enemy.IsGrabbed);
+
+		player.SendMessage("CanGrabFalse"); // the grab clip's end event
+		Assert.False(enemy.IsGrabbed);
+	}
+
+	[Fact]
+	public void AShooterWithoutABoneFiresAtTheOpponentFromItsSpawnPoint()
+	{
+		Scene(6);
+		StartRound();
+		GameObject projectile = Go("Projectile", prefabs);
+		projectile.AddComponent<Rigidbody>();
+		Child<Destructible>(projectile);
+		ProjectileShooter shooter = player.gameObject.AddComponent<ProjectileShooter>();
+		shooter.projectilePrefab = projectile;
+		shooter.side = Const.ShooterSide.Center;
+		player.gameObject.AddComponent<ProjectileShooterListener>();
+		enemy.ProjectileTargetBone.position = player.transform.position + new Vector3(4, 1, 0);
+
+		player.SendMessage("OnShootCenter"); // the throw clip's event
+		Rigidbody shot = GameObject.Find("_tmp_projectile_" + player.name + "_0").GetComponent<Rigidbody>();
+		Assert.Equal(new Vector3(4, 1, 0) * shooter.speed, shot.velocity);
+	}
+
+	[Fact]
+	public void AVoiceLineThatHasEndedIsNotPlayedAgainWhenThePauseEnds()
+	{
+		Scene(6);
+		StartRound();
+		FighterSfx sfx = player.gameObject.AddComponent<FighterSfx>();
+		sfx.sfxList = new List<FighterSfx.AvatarSfx> { new FighterSfx.AvatarSfx { sfxType = FighterSfx.AvatarSfxType.Taunt01, clip = AudioClip.Create("taunt", 22050, 1, 44100, false) } };
+		AudioSource voice = player.GetComponent<AudioSource>();
+		sfx.PlaySfx("Taunt01"); // the taunt clip's event
+		Assert.True(voice.isPlaying);
+		Engine.Run(0.5f);
+		Assert.False(voice.isPlaying);
+
+		game.TogglePause();
+		Engine.Step(1f / 30f);
+		game.TogglePause();
+		Engine.Step(1f / 30f);
+		Assert.False(voice.isPlaying);
+	}
+
+	[Fact]
 	public void AFullSwipeAfterAPerfectMoveChargesItsDamage()
 	{
 		Scene(4);
@@ -431,5 +486,53 @@ public class FightTests : GameTest
 			Engine.Step(1f / 30f);
 		}
 		Assert.True(player.IsIdle());
+	}
+
+	[Fact]
+	public void TheDotLinesStartAtTheirFirstNodes()
+	{
+		Scene(6);
+		DotConnect dots = DotConnectMgr.Instance.patternsList[0];
+		foreach (DotConnectNode node in dots.NodesList)
+			node.transform.localPosition = new Vector3(node.nodeId * 100, node.nodeId * 50, 0);
+		DotConnectMgr.Instance.ShowPattern(Const.DotConnectType.Tri);
+		Transform lines = dots.GetComponentInChildren<DotConnectLineDrawer>().transform;
+		foreach (DotConnectNode node in dots.NodesList.Where(n => n.nodeId < 2))
+			Assert.Equal(node.transform.localPosition, lines.Find("line0" + node.nodeId).localPosition);
+	}
+
+	[Fact]
+	public void ADotsRequestWhileAPatternShowsIsIgnoredAndTheTimeoutHidesTheShownOne()
+	{
+		Scene(6);
+		StartRound();
+		DotConnect tri = DotConnectMgr.Instance.patternsList[0];
+		GameObject quad = (GameObject)UnityEngine.Object.Instantiate(tri.gameObject);
+		quad.transform.SetParent(tri.transform.parent, false);
+		DotConnectMgr.Instance.patternsList.Add(quad.GetComponent<DotConnect>());
+		DotConnectMgr.Instance.ShowPattern(Const.DotConnectType.Tri);
+		DotConnectMgr.Instance.ShowPattern(Const.DotConnectType.Quad);
+		Assert.Same(tri, DotConnectMgr.Instance.CurrentPattern);
+
+		Engine.Run(DotConnectMgr.Instance.duration + 0.5f);
+		Assert.False(DotConnectMgr.Instance.IsShowing);
+		Assert.False(tri.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ARadarWithoutATutorialTakesTheTaps()
+	{
+		Scene(6);
+		StartRound();
+		UIRadarMgr.Instance.uiRadar.gestureTutorial = null;
+		UIRadarMgr.Instance.ShowRadar(true);
+		for (int i = 0; i < 2; i++)
+		{
+			Engine.SetButton("Fire1", true);
+			Engine.Step(1f / 30f);
+			Engine.SetButton("Fire1", false);
+			Engine.Step(1f / 30f);
+		}
+		Assert.True(UIRadarMgr.Instance.uiRadar.IsCompleted);
 	}
 }
