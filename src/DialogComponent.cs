@@ -41,7 +41,7 @@ public class DialogComponent : MonoBehaviour
     {
         // update Textures
         for (int t = 0; t < textures.Length; t++) {
-            if (cardTexture.Length == 0 || cardTexture[t] == null) {
+            if (t >= cardTexture.Length || cardTexture[t] == null) {
                 break;
             }
             textures[t].mainTexture = cardTexture[t];
@@ -50,7 +50,7 @@ public class DialogComponent : MonoBehaviour
         // update dialogText
         for (int l = 0; l < labels.Length; l++) {
             // dialogText holds localization keys, not display text.
-            if (dialogText.Length == 0 || dialogText[l] == null) {
+            if (l >= dialogText.Length || dialogText[l] == null) {
                 break;
             }
 			labels[l].text = LocalizationMgr.Instance.GetTextValue(dialogText[l]); ;

@@ -9,6 +9,7 @@ using System.Linq;
 public class DialogController : MonoBehaviour
 {
     private int currentDialogId;
+    private Const.DialogStyle currentDialogStyle;
 
     public List<DialogComponent> dialogComponentList;
 
@@ -125,6 +126,7 @@ public class DialogController : MonoBehaviour
         }
         // Set before choosing a layout, because GetCurrentDialogComponent reads currentDialogId.
         currentDialogId = dialogId;
+        currentDialogStyle = dialogStyle;
 
         var dComponent = GetCurrentDialogComponent(dialogStyle);
 
@@ -134,13 +136,13 @@ public class DialogController : MonoBehaviour
 
     public bool FinishedSequence()
     {
-        var dComponent = GetCurrentDialogComponent();
+        var dComponent = GetCurrentDialogComponent(currentDialogStyle);
         return dComponent.FinishedSequence();
     }
 
     public void NextPage()
     {
-        var currentDialog = GetCurrentDialogComponent();
+        var currentDialog = GetCurrentDialogComponent(currentDialogStyle);
         currentDialog.NextPage();
     }
     

@@ -217,9 +217,9 @@ public class EnergyTests : GameTest
 		return layout;
 	}
 
-	static void Dialog(Const.DialogType type, params string[] keys)
+	static DialogData Dialog(Const.DialogType type, params string[] keys)
 	{
-		Add<DialogData>(d => { d.dialogType = type; d.dialogCardData = new DialogCardData[0]; d.dialogText = keys; });
+		return Add<DialogData>(d => { d.dialogType = type; d.dialogCardData = new DialogCardData[0]; d.dialogText = keys; });
 	}
 
 	[Fact]
@@ -262,6 +262,35 @@ public class EnergyTests : GameTest
 
 		ok.SendMessage("OnSHARELevelUp");
 		Assert.Equal(Const.FBShareLvlUpDialogId, DialogKit.Last.dialogId);
+	}
+
+	[Fact]
+	public void ADialogWithFewerCardsThanTheLayoutHasSlotsShowsItsCards()
+	{
+		Boot();
+		DialogComponent single = Layout(Const.DialogStyle.Single, 1);
+		single.textures = new[] { Child(single.gameObject, "card", typeof(UITexture)).GetComponent<UITexture>(), Child(single.gameObject, "card", typeof(UITexture)).GetComponent<UITexture>() };
+		Texture2D card = new Texture2D(4, 4);
+		Dialog(Const.DialogType.DXX_FightBB, "Dialog.FightBB").dialogCardData = new[] { new DialogCardData { cardTexture = card, dialogCardType = Const.DialogCardType.UseDialogCard } };
+		Engine.Step(0.1f);
+		DialogController.Instance.ShowDialog(Const.DialogType.DXX_FightBB);
+		Assert.Same(card, single.textures[0].mainTexture);
+	}
+
+	// the level-up dialog in its own layout, which has a page more than the dialog has texts
+	[Fact]
+	public void ADialogInAnExplicitStyleFillsAndPagesThatLayout()
+	{
+		Boot();
+		DialogComponent twoPages = Layout(Const.DialogStyle.Double, 2), levelUp = Layout(Const.DialogStyle.LevelUp, 3);
+		Dialog(Const.DialogType.D13_LevelUpFreeDiamonds, "Dialog.LevelUp.1", "Dialog.LevelUp.2");
+		DialogListener ok = Add<DialogListener>();
+		Engine.Step(0.1f);
+		DialogController.Instance.ShowDialog(Const.DialogType.D13_LevelUpFreeDiamonds, Const.DialogStyle.LevelUp);
+		Assert.Equal(Text("Dialog.LevelUp.2"), levelUp.labels[1].text);
+		ok.SendMessage("OnOK");
+		Assert.True(levelUp.labels[1].transform.parent.gameObject.activeSelf);
+		Assert.False(twoPages.gameObject.activeSelf);
 	}
 
 	// the capsule screen: the machine (animator with its Spin state script, a "Vending" box before the
