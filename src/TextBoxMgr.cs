@@ -34,6 +34,7 @@ public class TextBoxMgr : MonoBehaviour {
 			//destroy any existing instance
 			if (tbLastInstanceArray[(int)tbInfo.type] != null) {
 				Destroy(tbLastInstanceArray[(int)tbInfo.type]);
+				tbLastInstanceArray[(int)tbInfo.type] = null;
 			}
 
 		}

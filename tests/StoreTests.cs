@@ -234,6 +234,21 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
+	public void ASingleInstanceTextBoxShownAgainReplacesTheOldOne()
+	{
+		Boot();
+		GameObject prefab = new GameObject("TextBox");
+		Child(prefab, "Label", typeof(UILabel));
+		TextBoxMgr mgr = Add<TextBoxMgr>(t => t.tbInfoList = new List<TextBoxInfo> {
+			new TextBoxInfo { type = Const.TextBoxType.PR_Explanation, singleInstance = true, txtBoxPrefab = prefab, textKey = "TextBox.PR" } });
+		mgr.ShowTextBox(Const.TextBoxType.PR_Explanation);
+		mgr.ShowTextBox(Const.TextBoxType.PR_Explanation);
+		Engine.Step(0.1f);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<TextBoxData>());
+		Assert.True(mgr.IsShowing(Const.TextBoxType.PR_Explanation));
+	}
+
+	[Fact]
 	public void TheFightTutorialChainMovesOnWithATapAndAfterARestartStartsAtTheFirstUnseenBox()
 	{
 		Boot();
