@@ -80,7 +80,7 @@ public class EventSelectNode : MonoBehaviour
 
         // Only reached nodes show a number and stars; later nodes get the undiscovered sprite with
         // no label and no stars.
-        if (nodeId <= GlobalVars.Instance.ReachedRoundId)
+        if (GlobalVars.Instance && nodeId <= GlobalVars.Instance.ReachedRoundId)
         {
             // Numbering skips the tutorial nodes: with TutorialNodesCount 3, node 3 reads "01" and
             // node 12 reads "10".

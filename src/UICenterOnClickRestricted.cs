@@ -37,10 +37,10 @@ public class UICenterOnClickRestricted : MonoBehaviour
             // Axes the scroll view cannot move on keep the panel's current position, so the spring
             // moves along the allowed axis only.
             if (!scrollView.GetComponent<UIScrollView>().canMoveHorizontally)
-                objectCenteredPosAfterNudge.x = (scrollView.cachedTransform.localPosition.x);
+                objectCenteredPosAfterNudge.x = -(scrollView.cachedTransform.localPosition.x);
 
             if (!scrollView.GetComponent<UIScrollView>().canMoveVertically)
-                objectCenteredPosAfterNudge.y = (scrollView.cachedTransform.localPosition.y);
+                objectCenteredPosAfterNudge.y = -(scrollView.cachedTransform.localPosition.y);
 
             // The panel moves opposite to the target position so the node ends up centred; 8 is
             // the spring strength.

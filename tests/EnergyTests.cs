@@ -178,6 +178,34 @@ public class EnergyTests : GameTest
 	}
 
 	[Fact]
+	public void AClickedNodeScrollsTheMapOnlySideways()
+	{
+		Boot();
+		EventMap(3);
+		Engine.Run(0.1f);
+		Transform view = EventSelectController.Instance.NodeList[0].transform.parent;
+		view.localPosition = new Vector3(view.localPosition.x, 40f, 0f);
+		Engine.Click(EventSelectController.Instance.NodeList[1].gameObject);
+		Engine.Run(1f);
+		Assert.Equal(40f, view.localPosition.y);
+	}
+
+	// in the editor, outside play, there is no GlobalVars: a node shows as undiscovered
+	[Fact]
+	public void ANodeWithoutTheGameShowsUndiscovered()
+	{
+		EventSelectNode node = Add<EventSelectNode>(n =>
+		{
+			n.gameObject.AddComponent<UISprite>();
+			Child(n.gameObject, "number", typeof(UILabel));
+			Set(n, "starsSprite", Child(n.gameObject, "stars", typeof(UISprite)).GetComponent<UISprite>());
+			Set(n, "UnDiscoveredSpriteName", "undiscovered");
+		});
+		Engine.Step(0.1f);
+		Assert.Equal("undiscovered", node.GetComponent<UISprite>().spriteName);
+	}
+
+	[Fact]
 	public void ShortOfEnergyTheMapStillTakesClicksAndARefillCostsCoins()
 	{
 		Boot();
