@@ -21,11 +21,14 @@ public class UILabelLocalized : MonoBehaviour
     private void Awake()
     {
         label = GetComponent<UILabel>();
-        // Subscribes with no matching unsubscribe, so the manager keeps a reference to this label
-        // after it is destroyed.
         LocalizationMgr.Instance.OnChangeLanguage += Localize;
         bNeedsRefresh = true;
         Localize();
+    }
+
+    private void OnDestroy()
+    {
+        LocalizationMgr.Instance.OnChangeLanguage -= Localize;
     }
 
     private void OnEnable()
