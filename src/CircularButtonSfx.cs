@@ -18,6 +18,7 @@ public class CircularButtonSfx : MonoBehaviour {
 
 
     private float prevTimeScale = 0f;
+    private bool bPaused;
 
 	private AudioSource 	audioSrc;
     private CircularButtonAction    circularButtonAction;
@@ -35,14 +36,14 @@ public class CircularButtonSfx : MonoBehaviour {
         // unpaused frame resumes it.
         if ( Time.timeScale == 0.0f )
         {
+            bPaused |= audioSrc.isPlaying;
             audioSrc.Pause();
         }
-        else if ( prevTimeScale == 0.0f )
+        else if ( prevTimeScale == 0.0f && bPaused )
         {
-            // This restarts playback even if nothing was playing before the pause.
+            bPaused = false;
             audioSrc.Play();
         }
-        // Starts at zero, so the first unpaused frame also calls Play.
         prevTimeScale = Time.timeScale;
     }
     /// <summary>
