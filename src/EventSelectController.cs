@@ -196,6 +196,7 @@ public class EventSelectController : MonoBehaviour
 
     private bool bNeedsRefresh = false;
     private float touchCheatTimer = 0;
+    private float linesCheatTimer = 0;
     void Update()
     {
         if (bNeedsRefresh && GlobalVars.Instance && GlobalVars.Instance.LoadedPlayerPrefs)
@@ -207,8 +208,6 @@ public class EventSelectController : MonoBehaviour
         {
             //props...
             bool input1 = Input.GetKey(KeyCode.LeftAlt) && Input.GetKeyDown(KeyCode.P);
-            // Both cheats share one timer; holding three touches resets the timer in the lines
-            // block, so the timer only builds for two touches.
             bool input2 = Input.touchCount == 3;
             if (input2)
             {
@@ -233,16 +232,16 @@ public class EventSelectController : MonoBehaviour
             input2 = Input.touchCount == 2;
             if (input2)
             {
-                touchCheatTimer += Time.deltaTime;
+                linesCheatTimer += Time.deltaTime;
             }
             else
             {
-                touchCheatTimer = 0;
+                linesCheatTimer = 0;
             }
 
-            if (input1 || touchCheatTimer > 2.0f)
+            if (input1 || linesCheatTimer > 2.0f)
             {
-                touchCheatTimer = 0;
+                linesCheatTimer = 0;
                 ToggleLines();
             }
         }
