@@ -15,7 +15,10 @@ public class ButtonFeedback : MonoBehaviour
 
     void OnDestroy()
     {
-        ButtonFeedbackMgr.Instance.UnregisterFeedback(this);
+        // Looked up without Instance, which would create a new manager during teardown.
+        ButtonFeedbackMgr mgr = FindObjectOfType(typeof(ButtonFeedbackMgr)) as ButtonFeedbackMgr;
+        if (mgr)
+            mgr.UnregisterFeedback(this);
     }
 
     public void Show()

@@ -16,7 +16,10 @@ public class GameFeedback : MonoBehaviour
 
     void OnDestroy()
     {
-        GameFeedbackMgr.Instance.UnregisterFeedback(this);
+        // Looked up without Instance, which would create a new manager during teardown.
+        GameFeedbackMgr mgr = FindObjectOfType(typeof(GameFeedbackMgr)) as GameFeedbackMgr;
+        if (mgr)
+            mgr.UnregisterFeedback(this);
     }
 	
     public void Show()
