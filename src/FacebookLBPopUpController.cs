@@ -136,9 +136,8 @@ public class FacebookLBPopUpController : MonoBehaviour
 
         if ((FacebookMgr.Instance != null) && (FacebookMgr.Instance.facebookScores_fullLB != null))
         {
-            // Row 0 is not hidden here. If no score matches the round, it keeps its previous
-            // content.
-            for (int i = 1; i < 6; ++i)
+            // Every row is hidden here, so rows the round does not fill show nothing.
+            for (int i = 0; i < 6; ++i)
             {
                 friendsRankTab[i].SetActive(false);
             }

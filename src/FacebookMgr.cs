@@ -96,7 +96,10 @@ public class FacebookMgr : MonoBehaviour
     public void CallBackUserInfoArrived(FacebookUserInfo myUserInfo)
     {
         // The fake progression-map entries are taken from the fake full leaderboard by index, so
-        // the full leaderboard has to be built first.
+        // the full leaderboard has to be built first. Both start empty, so a second arrival does
+        // not stack new fakes on the old ones.
+        facebookScores_fullLB.Clear();
+        facebookScores_progMap.Clear();
         CreateFakeScores_fullLB();
         CreateFakeScores_progMap();
 
@@ -452,7 +455,7 @@ public class FacebookMgr : MonoBehaviour
                         UpdateFriendsUrlPicList(fs.userId);
                     }
                 }
-                else if ( groupCountNum > 6 && myDataIdx <=5 )
+                else if ( groupCountNum > 6 && myDataIdx <=6 )
                 {
                     for (int j = 0; j < 6; j++)
                     {

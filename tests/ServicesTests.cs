@@ -301,6 +301,8 @@ public class ServicesTests : GameTest
 
 		menu.OnFacebookLogin();
 		Engine.Step(0.1f);
+		Assert.Equal(6, FacebookMgr.Instance.facebookScores_fullLB.FindAll(f => f.round == 5).Count);
+		Assert.Equal(FacebookRandomUsers.Instance._facebookNamesNum, FacebookMgr.Instance.facebookScores_progMap.Count);
 		menu.OnFacebookStatusAcceptSuccess();
 		Assert.False(menu.FacebookGift.activeSelf);
 		Assert.Equal(diamonds + 10, game.GetCurrency(Const.CurrencyType.Diamonds));
@@ -361,6 +363,32 @@ public class ServicesTests : GameTest
 		Assert.Equal(game.GetFormattedNumber(2000), fifth.facebookGOPointsText.GetComponent<UILabel>().text);
 		Assert.Equal("Local Player", lb.friendsRankTab[5].GetComponent<FacebookUserTabLBController>().facebookGONameText.GetComponent<UILabel>().text);
 		Assert.True(lb.meBtn.activeSelf);
+
+		// a round with no scores shows no rows
+		game.RoundId = 28;
+		lb.OnChanged();
+		Assert.False(lb.friendsRankTab[0].activeSelf);
+		Assert.False(lb.meBtn.activeSelf);
+	}
+
+	[Fact]
+	public void APlayerSixthOfSevenInARoundSeesTheTopSix()
+	{
+		GlobalVars game = Boot();
+		for (int i = 0; i < 6; i++)
+		{
+			FacebookUserInfo friend = new FacebookUserInfo { id = "f" + i, firstName = "Friend", lastName = i.ToString() };
+			FacebookSNS.Instance().friends.Add(friend);
+			FacebookSNS.Instance().scores[friend.id] = (5 << 20) + 7000 - i * 1000;
+		}
+		FacebookSNS.Instance().loggedIn = true;
+		FacebookMenuListener menu = Facebook();
+		FacebookMgr.Instance.PostScoreOnFacebook(5, 2500);
+		game.RoundId = 10;
+		menu.OnEnterProgressionMap();
+		Engine.Step(0.1f);
+		List<FriendScore> board = FacebookMgr.Instance.facebookScores_fullLB.FindAll(f => f.round == 5);
+		Assert.Equal(new[] { "f0", "f1", "f2", "f3", "f4", FacebookSNS.Instance().player.id }, board.ConvertAll(f => f.userId));
 	}
 
 	[Fact]
