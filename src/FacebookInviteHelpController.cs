@@ -255,11 +255,10 @@ public class FacebookInviteHelpController : MonoBehaviour
 
         if (bIsInviteContext)
         {
-            // Hidden rows are also scanned, so a checked row that is hidden still contributes its
-            // old id.
+            // Hidden rows hold friends no longer in the list, so only shown rows are sent.
             for (int i = 0; i < friendsToInviteTabs.Count; ++i)
             {
-                if (friendsToInviteTabs[i].GetComponent<FacebookUserTabController>().GetCheckBoxValue())
+                if (friendsToInviteTabs[i].activeSelf && friendsToInviteTabs[i].GetComponent<FacebookUserTabController>().GetCheckBoxValue())
                 {
                     myFriendsId.Add( friendsToInviteTabs[i].GetComponent<FacebookUserTabController>().GetUserId());
                 }
@@ -274,7 +273,7 @@ public class FacebookInviteHelpController : MonoBehaviour
         {
             for (int i = 0; i < friendsToHelpTabs.Count; ++i)
             {
-                if (friendsToHelpTabs[i].GetComponent<FacebookUserTabController>().GetCheckBoxValue())
+                if (friendsToHelpTabs[i].activeSelf && friendsToHelpTabs[i].GetComponent<FacebookUserTabController>().GetCheckBoxValue())
                 {
                     myFriendsId.Add( friendsToHelpTabs[i].GetComponent<FacebookUserTabController>().GetUserId());
                 }

@@ -951,7 +951,7 @@ public class FacebookMgr : MonoBehaviour
     public void PrepareDataToInviteFriendCall()
     {
         friendsToInviteList = null;
-        string filter = "gender = 'male' and installed = 1";
+        string filter = "installed = 0";
         friendsToInviteList = FacebookSNS.Instance().QueryFriends(filter);
         RandomizeFriendInviteList();
     }
@@ -981,7 +981,7 @@ public class FacebookMgr : MonoBehaviour
     public void PrepareDataToHelpFriendCall()
     {
         friendsToHelpList = null;
-        string filter = "gender = 'male' and installed = 1";
+        string filter = "installed = 1";
         friendsToHelpList = FacebookSNS.Instance().QueryFriends(filter);
         RandomizeFriendHelpList();
     }

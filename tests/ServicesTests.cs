@@ -433,6 +433,32 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
+	public void AFriendGoneFromTheListGetsNoRequestFromItsHiddenRow()
+	{
+		Boot();
+		Add<LocalizationMgr>();
+		FacebookUserInfo bob = new FacebookUserInfo { id = "8", firstName = "Bob", lastName = "Friend" };
+		FacebookSNS.Instance().friends.Add(new FacebookUserInfo { id = "7", firstName = "Ann", lastName = "Friend" });
+		FacebookSNS.Instance().friends.Add(bob);
+		FacebookSNS.Instance().loggedIn = true;
+		FacebookMenuListener menu = Facebook();
+		FacebookInviteHelpController help = InviteHelp(menu);
+		menu.OnFacebookRecommend();
+		Assert.True(help.friendsToHelpTabs[1].activeSelf);
+		menu.OnFacebookInviteHelpClose();
+
+		FacebookSNS.Instance().friends.Remove(bob);
+		FacebookSNS.Instance().GetUserFriends();
+		Engine.Step(0.1f);
+		menu.OnFacebookRecommend();
+		Assert.False(help.friendsToHelpTabs[1].activeSelf);
+		help.friendsToHelpTabs[0].GetComponent<FacebookUserTabController>().SetCheckBoxValue(false);
+		menu.OnFacebookInviteHelpSend();
+		Engine.Step(0.1f);
+		Assert.False(menu.FacebookGift3Diamonds.activeSelf);
+	}
+
+	[Fact]
 	public void AchievementsAndLeaderboardsButtonsSignInThenShowAndStarsAndMovesAreCountedAndSaved()
 	{
 		GlobalVars game = Boot();
