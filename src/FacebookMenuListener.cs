@@ -477,14 +477,13 @@ public class FacebookMenuListener : MonoBehaviour
 	{
 		if (playerCardGO != null)
 		{
-			// When signed in the player card is hidden. The Facebook card is turned off in both
-			// cases.
+			// When signed in the Facebook card takes the player card's place.
 			playerCardGO.SetActive(!bValue);
 		}
 
 		if (facebookCardGO != null)
 		{
-			facebookCardGO.SetActive(false);
+			facebookCardGO.SetActive(bValue);
 		}
 	}
 

@@ -49,7 +49,7 @@ public class ServicesTests : GameTest
 		Engine.Step(0.1f);
 		GameObject aztec = Child(null, "Aztec", false);
 		aztec.AddComponent<MaterialChanger>().reskins = new ReskinInfo[] { new ReskinInfo(), new ReskinInfo(), new ReskinInfo(), new ReskinInfo { name = "Gold", priceDiamonds = 50 } };
-		FacebookMenuListener menu = FacebookMenu(m => m.fighterAztec = aztec);
+		FacebookMenuListener menu = FacebookMenu(m => { m.fighterAztec = aztec; m.playerCardGO = Child(m.gameObject, "PlayerCard"); m.facebookCardGO = Child(m.gameObject, "FacebookCard", false); });
 		for (int i = 0; i < 3; i++) Engine.Step(0.1f);
 		return menu;
 	}
@@ -279,6 +279,8 @@ public class ServicesTests : GameTest
 		Assert.False(menu.FacebookBtn.activeSelf);
 		menu.OnFacebookStatusAcceptSuccess();
 		Assert.True(menu.FacebookGift.activeSelf);
+		Assert.False(menu.playerCardGO.activeSelf);
+		Assert.True(menu.facebookCardGO.activeSelf);
 		menu.OnFacebookClaimReward();
 		Assert.Equal(diamonds + 10, game.GetCurrency(Const.CurrencyType.Diamonds));
 		Assert.True(game.IsReskinOwned(Const.Champion.Aztec, gold));
