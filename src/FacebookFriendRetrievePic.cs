@@ -61,9 +61,8 @@ public class FacebookFriendRetrievePic : MonoBehaviour
     {
         timesToCheck = 0;
 
-        // These stop calls get new enumerators, so they do not stop the running coroutines.
-        StopCoroutine(CheckForUrlPic());
-        StopCoroutine(SetFacebookImageOnTexture());
+        // Stops the checks and downloads for the previous user.
+        StopAllCoroutines();
 
         if(bIsFakeUser == 0)
         {
@@ -81,7 +80,7 @@ public class FacebookFriendRetrievePic : MonoBehaviour
 
     IEnumerator CheckForUrlPic()
     {
-        bool bSuccess = true;
+        bool bSuccess = false;
 
         bool bUserIdChecked = false;
         for(int i = 0; i < FacebookMgr.Instance.friendsUrlPicList.Count; i++)
@@ -111,7 +110,7 @@ public class FacebookFriendRetrievePic : MonoBehaviour
 
         yield return new WaitForSeconds(1.0f);
 
-        // A user id missing from the list counts as success with the previous URL.
+        // A user id missing from the list is not fetched yet either, so checking goes on.
         if (bSuccess == false && timesToCheck < timeOut)
         {
             timesToCheck++;
@@ -137,6 +136,7 @@ public class FacebookFriendRetrievePic : MonoBehaviour
         {   
             uiTexure.mainTexture = www.texture;
         }
+        www.Dispose();
     }
 
     void CheckForFakePic()

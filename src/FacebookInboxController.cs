@@ -67,10 +67,9 @@ public class FacebookInboxController : MonoBehaviour
 		//whatever the case activates the buttons according to the users
 		if (FacebookMgr.Instance != null && FacebookMgr.Instance.enqueueFacebookRequests != null)
 		{
-			//avoiding query with user 0 which is my friend card, set it to not active
-			for (int i = 1; i < maxFriendsNum ; i++)
+			for (int i = 0; i < maxFriendsNum ; i++)
 			{
-				// Tabs from 1 on are hidden first, so only tabs with a request stay visible.
+				// Every tab is hidden first, so only tabs with a request stay visible.
 				friendsInboxTab[i].SetActive(false);
 			}
 			

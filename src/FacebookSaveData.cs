@@ -334,19 +334,20 @@ public class FacebookSaveData : MonoBehaviour
     }
 
     /// <summary>
-    /// File.Create truncates any existing file. An exception during Serialize leaves the stream
-    /// unclosed and the file partial.
+    /// File.Create truncates any existing file. An exception during Serialize leaves the file
+    /// partial.
     /// </summary>
     public void Save()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "/facebookData.bot");
         FacebookData data = new FacebookData();
         data.facebookHistoricScores_me = saveData.facebookHistoricScores_me;
         data.facebookHistoricScores_all = saveData.facebookHistoricScores_all;
         data.facebookFirstConnection = saveData.facebookFirstConnection;
-        bf.Serialize(file, data);
-        file.Close();
+        using (FileStream file = File.Create(Application.persistentDataPath + "/facebookData.bot"))
+        {
+            bf.Serialize(file, data);
+        }
     }
 
     /// <summary>
@@ -359,9 +360,11 @@ public class FacebookSaveData : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new FacebookSaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/facebookData.bot", FileMode.Open);
-            FacebookData data = (FacebookData)bf.Deserialize(file);
-            file.Close();
+            FacebookData data;
+            using (FileStream file = File.Open(Application.persistentDataPath + "/facebookData.bot", FileMode.Open))
+            {
+                data = (FacebookData)bf.Deserialize(file);
+            }
 
             saveData.facebookHistoricScores_me = data.facebookHistoricScores_me;
             saveData.facebookHistoricScores_all = data.facebookHistoricScores_all;
@@ -376,24 +379,26 @@ public class FacebookSaveData : MonoBehaviour
     public void Reset()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "/facebookData.bot");
         FacebookData data = new FacebookData();
 
         saveData.facebookHistoricScores_me = data.facebookHistoricScores_me;
         saveData.facebookHistoricScores_all = data.facebookHistoricScores_all;
         saveData.facebookFirstConnection = data.facebookFirstConnection;
-        bf.Serialize(file, data);
-        file.Close();
+        using (FileStream file = File.Create(Application.persistentDataPath + "/facebookData.bot"))
+        {
+            bf.Serialize(file, data);
+        }
     }
 
     public void SaveVersion()
     {
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "/facebookDataVersion.bot");
         FacebookVersionData data = new FacebookVersionData();
         data.facebookDataVersion = facebookDataVersionNum; //INCREMENT THIS VALUE IF U R CHANGING THE DATA STRUCTURE!!!!!!!!!!
-        bf.Serialize(file, data);
-        file.Close();
+        using (FileStream file = File.Create(Application.persistentDataPath + "/facebookDataVersion.bot"))
+        {
+            bf.Serialize(file, data);
+        }
     }
 
     public void LoadVersion()
@@ -408,9 +413,11 @@ public class FacebookSaveData : MonoBehaviour
         {
             BinaryFormatter bf = new BinaryFormatter();
             bf.Binder = new FacebookSaveDataBinder();
-            FileStream file = File.Open(Application.persistentDataPath + "/facebookDataVersion.bot", FileMode.Open);
-            FacebookVersionData data = (FacebookVersionData)bf.Deserialize(file);
-            file.Close();
+            FacebookVersionData data;
+            using (FileStream file = File.Open(Application.persistentDataPath + "/facebookDataVersion.bot", FileMode.Open))
+            {
+                data = (FacebookVersionData)bf.Deserialize(file);
+            }
 
             if (data.facebookDataVersion != facebookDataVersionNum)
             {
