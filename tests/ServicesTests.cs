@@ -49,7 +49,7 @@ public class ServicesTests : GameTest
 		Engine.Step(0.1f);
 		GameObject aztec = Child(null, "Aztec", false);
 		aztec.AddComponent<MaterialChanger>().reskins = new ReskinInfo[] { new ReskinInfo(), new ReskinInfo(), new ReskinInfo(), new ReskinInfo { name = "Gold", priceDiamonds = 50 } };
-		FacebookMenuListener menu = FacebookMenu(m => m.fighterAztec = aztec);
+		FacebookMenuListener menu = FacebookMenu(m => { m.fighterAztec = aztec; m.playerCardGO = Child(m.gameObject, "PlayerCard"); m.facebookCardGO = Child(m.gameObject, "FacebookCard", false); });
 		for (int i = 0; i < 3; i++) Engine.Step(0.1f);
 		return menu;
 	}
@@ -279,6 +279,8 @@ public class ServicesTests : GameTest
 		Assert.False(menu.FacebookBtn.activeSelf);
 		menu.OnFacebookStatusAcceptSuccess();
 		Assert.True(menu.FacebookGift.activeSelf);
+		Assert.False(menu.playerCardGO.activeSelf);
+		Assert.True(menu.facebookCardGO.activeSelf);
 		menu.OnFacebookClaimReward();
 		Assert.Equal(diamonds + 10, game.GetCurrency(Const.CurrencyType.Diamonds));
 		Assert.True(game.IsReskinOwned(Const.Champion.Aztec, gold));
@@ -301,6 +303,8 @@ public class ServicesTests : GameTest
 
 		menu.OnFacebookLogin();
 		Engine.Step(0.1f);
+		Assert.Equal(6, FacebookMgr.Instance.facebookScores_fullLB.FindAll(f => f.round == 5).Count);
+		Assert.Equal(FacebookRandomUsers.Instance._facebookNamesNum, FacebookMgr.Instance.facebookScores_progMap.Count);
 		menu.OnFacebookStatusAcceptSuccess();
 		Assert.False(menu.FacebookGift.activeSelf);
 		Assert.Equal(diamonds + 10, game.GetCurrency(Const.CurrencyType.Diamonds));
@@ -361,6 +365,32 @@ public class ServicesTests : GameTest
 		Assert.Equal(game.GetFormattedNumber(2000), fifth.facebookGOPointsText.GetComponent<UILabel>().text);
 		Assert.Equal("Local Player", lb.friendsRankTab[5].GetComponent<FacebookUserTabLBController>().facebookGONameText.GetComponent<UILabel>().text);
 		Assert.True(lb.meBtn.activeSelf);
+
+		// a round with no scores shows no rows
+		game.RoundId = 28;
+		lb.OnChanged();
+		Assert.False(lb.friendsRankTab[0].activeSelf);
+		Assert.False(lb.meBtn.activeSelf);
+	}
+
+	[Fact]
+	public void APlayerSixthOfSevenInARoundSeesTheTopSix()
+	{
+		GlobalVars game = Boot();
+		for (int i = 0; i < 6; i++)
+		{
+			FacebookUserInfo friend = new FacebookUserInfo { id = "f" + i, firstName = "Friend", lastName = i.ToString() };
+			FacebookSNS.Instance().friends.Add(friend);
+			FacebookSNS.Instance().scores[friend.id] = (5 << 20) + 7000 - i * 1000;
+		}
+		FacebookSNS.Instance().loggedIn = true;
+		FacebookMenuListener menu = Facebook();
+		FacebookMgr.Instance.PostScoreOnFacebook(5, 2500);
+		game.RoundId = 10;
+		menu.OnEnterProgressionMap();
+		Engine.Step(0.1f);
+		List<FriendScore> board = FacebookMgr.Instance.facebookScores_fullLB.FindAll(f => f.round == 5);
+		Assert.Equal(new[] { "f0", "f1", "f2", "f3", "f4", FacebookSNS.Instance().player.id }, board.ConvertAll(f => f.userId));
 	}
 
 	[Fact]
@@ -402,6 +432,32 @@ public class ServicesTests : GameTest
 		inbox.OnFacebookInboxPopUpAccept();
 		Assert.Equal((int)Const.EnergyMaxBars, game.EnergyBarsCount);
 		Assert.Empty(FacebookMgr.Instance.enqueueFacebookRequests);
+	}
+
+	[Fact]
+	public void AFriendGoneFromTheListGetsNoRequestFromItsHiddenRow()
+	{
+		Boot();
+		Add<LocalizationMgr>();
+		FacebookUserInfo bob = new FacebookUserInfo { id = "8", firstName = "Bob", lastName = "Friend" };
+		FacebookSNS.Instance().friends.Add(new FacebookUserInfo { id = "7", firstName = "Ann", lastName = "Friend" });
+		FacebookSNS.Instance().friends.Add(bob);
+		FacebookSNS.Instance().loggedIn = true;
+		FacebookMenuListener menu = Facebook();
+		FacebookInviteHelpController help = InviteHelp(menu);
+		menu.OnFacebookRecommend();
+		Assert.True(help.friendsToHelpTabs[1].activeSelf);
+		menu.OnFacebookInviteHelpClose();
+
+		FacebookSNS.Instance().friends.Remove(bob);
+		FacebookSNS.Instance().GetUserFriends();
+		Engine.Step(0.1f);
+		menu.OnFacebookRecommend();
+		Assert.False(help.friendsToHelpTabs[1].activeSelf);
+		help.friendsToHelpTabs[0].GetComponent<FacebookUserTabController>().SetCheckBoxValue(false);
+		menu.OnFacebookInviteHelpSend();
+		Engine.Step(0.1f);
+		Assert.False(menu.FacebookGift3Diamonds.activeSelf);
 	}
 
 	[Fact]
