@@ -11,6 +11,23 @@ public class SettingsTests : GameTest
 		return target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 	}
 
+	/// <summary>What the game logs while the action runs.</summary>
+	static string Logged(Action action)
+	{
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			action();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
 	// the settings screen as the scene holds it: one button a setting, with its on and off images
 	static UISettingsButton[] SettingsScreen()
 	{
@@ -195,19 +212,12 @@ public class SettingsTests : GameTest
 		SceneLoader loader = Child<SceneLoader>(parent, l => { l.scene = ""; l.waitTime = 0.5f; });
 		Engine.Run(0.7f);
 		Assert.Equal(1, Application.loadedLevel);
-		System.IO.TextWriter console = Console.Out;
-		System.IO.StringWriter log = new System.IO.StringWriter();
-		Console.SetOut(log);
-		try
+		string log = Logged(() =>
 		{
 			loader.ForceLoad();
 			Engine.Run(0.7f);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.DoesNotContain("NullReferenceException", log.ToString());
+		});
+		Assert.DoesNotContain("NullReferenceException", log);
 		Assert.Equal(2, Application.loadedLevel);
 	}
 
@@ -297,10 +307,7 @@ public class SettingsTests : GameTest
 	public void RemoteConfigThatCannotBeFetchedLogsTheErrorAndFinishesLoading()
 	{
 		string missing = new Uri(System.IO.Path.Combine(saveFolder, "no-config.xml")).AbsoluteUri;
-		System.IO.TextWriter console = Console.Out;
-		System.IO.StringWriter log = new System.IO.StringWriter();
-		Console.SetOut(log);
-		try
+		string log = Logged(() =>
 		{
 			LoadXml config = Add<LoadXml>(x => Set(x, "url", missing));
 			for (int i = 0; i < 200 && !config.finishedLoading; i++)
@@ -309,12 +316,8 @@ public class SettingsTests : GameTest
 				System.Threading.Thread.Sleep(5);
 			}
 			Assert.True(config.finishedLoading);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Contains("There was a www error", log.ToString());
-		Assert.Contains("Flurry error: www: ", log.ToString());
+		});
+		Assert.Contains("There was a www error", log);
+		Assert.Contains("Flurry error: www: ", log);
 	}
 }
