@@ -5,7 +5,7 @@ using UnityEngine;
 using NativeToolbox;
 using Xunit;
 
-/// <summary>Energy (J2), capsule machine (J15), event map (J16) and dialogs (J17).</summary>
+/// <summary>Energy, capsule machine, event map and dialogs.</summary>
 public class EnergyTests : GameTest
 {
 	GlobalVars game;
