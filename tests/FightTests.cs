@@ -14,8 +14,6 @@ public class FightTests : GameTest
 	GameObject vsEnd, hudPanel;
 	readonly Dictionary<object, GameObject> shown = new Dictionary<object, GameObject>();
 
-	// a private [SerializeField] set as the inspector would
-
 	static GameObject Go(string name, GameObject parent = null)
 	{
 		GameObject go = new GameObject(name);

@@ -1,11 +1,8 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 public class RunnerTests : GameTest
 {
-	// sets an inspector field, private [SerializeField] ones included
-
 	static Material Mat(string name)
 	{
 		Material m = new Material(Shader.Find("Diffuse"));
