@@ -29,10 +29,10 @@ public class StringReplacer : MonoBehaviour
             case Const.ReplaceStringType.XXXPointsAway:
                 Const.Champion currentChampion = MyToysController.Instance.SelectedChampion;
                 int maxPR = GlobalVars.Instance.GetChampionMaxPR(currentChampion);
-                int getChampionPR = GlobalVars.Instance.GetChampionPR(currentChampion);
+                int championPR = GlobalVars.Instance.GetChampionPR(currentChampion);
                 // Points still needed to reach the champion's maximum; with max 100 and current 70
                 // this gives "30".
-                int remainingPoints = maxPR - getChampionPR;
+                int remainingPoints = maxPR - championPR;
                 str = remainingPoints.ToString();
                 break;
 
