@@ -207,9 +207,9 @@ public class EventSelectController : MonoBehaviour
         //CHEAT
         {
             //props...
-            bool input1 = Input.GetKey(KeyCode.LeftAlt) && Input.GetKeyDown(KeyCode.P);
-            bool input2 = Input.touchCount == 3;
-            if (input2)
+            bool keyPressed = Input.GetKey(KeyCode.LeftAlt) && Input.GetKeyDown(KeyCode.P);
+            bool fingersDown = Input.touchCount == 3;
+            if (fingersDown)
             {
                 touchCheatTimer += Time.deltaTime;
             }
@@ -220,7 +220,7 @@ public class EventSelectController : MonoBehaviour
 
             // Alt+P toggles on that key press; the touch path needs the hold to exceed two
             // seconds.
-            if (input1 || touchCheatTimer > 2.0f)
+            if (keyPressed || touchCheatTimer > 2.0f)
             {
                 touchCheatTimer = 0;
                 ToggleProps();
@@ -228,9 +228,9 @@ public class EventSelectController : MonoBehaviour
 
 
             //lines...
-            input1 = Input.GetKey(KeyCode.LeftAlt) && Input.GetKeyDown(KeyCode.L);
-            input2 = Input.touchCount == 2;
-            if (input2)
+            keyPressed = Input.GetKey(KeyCode.LeftAlt) && Input.GetKeyDown(KeyCode.L);
+            fingersDown = Input.touchCount == 2;
+            if (fingersDown)
             {
                 linesCheatTimer += Time.deltaTime;
             }
@@ -239,7 +239,7 @@ public class EventSelectController : MonoBehaviour
                 linesCheatTimer = 0;
             }
 
-            if (input1 || linesCheatTimer > 2.0f)
+            if (keyPressed || linesCheatTimer > 2.0f)
             {
                 linesCheatTimer = 0;
                 ToggleLines();
