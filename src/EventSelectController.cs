@@ -260,7 +260,7 @@ public class EventSelectController : MonoBehaviour
         if (!GlobalVars.Instance.GetShownTextBox(Const.TextBoxType.Skill_Level))
         {
             // The special attacks hint appears once, only after the free-attack rounds are past.
-            if ((int)GlobalVars.Instance.RoundId > Const.FreeSpecialAttacksRoundId)
+            if (GlobalVars.Instance.RoundId > Const.FreeSpecialAttacksRoundId)
             {
                 TextBoxMgr.Instance.ShowTextBox(Const.TextBoxType.Skill_Level);
             }

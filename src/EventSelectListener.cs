@@ -45,7 +45,7 @@ public class EventSelectListener : MonoBehaviour {
         UICharacterSwitcherBtn btn = caller.GetComponent<UICharacterSwitcherBtn>();
 
         //special cases... player try to pick a full character where he is already in the last bar
-        if (btn.switcherId == 0 || GlobalVars.Instance.GetLifeBar(btn.champion) == (float)Const.FightersLife)
+        if (btn.switcherId == 0 || GlobalVars.Instance.GetLifeBar(btn.champion) == Const.FightersLife)
         {
             // Each slot has its own hint; slot ids above 4 show nothing but still return.
             switch (btn.switcherId)
@@ -71,7 +71,7 @@ public class EventSelectListener : MonoBehaviour {
         }
 
         //early exit if not enough gold
-        if (GlobalVars.Instance.GetCurrency(Const.CurrencyType.Coins) < (int)GlobalVars.Instance.GetRefillLifeBarCost(Const.CurrencyType.Coins))
+        if (GlobalVars.Instance.GetCurrency(Const.CurrencyType.Coins) < GlobalVars.Instance.GetRefillLifeBarCost(Const.CurrencyType.Coins))
         {
             print("not enough coins");
             TextBoxMgr.Instance.ShowTextBox(Const.TextBoxType.NotEnoughCoins);   
@@ -79,8 +79,8 @@ public class EventSelectListener : MonoBehaviour {
         }
 
         // Life is set before debiting; both use the same refill cost query.
-        GlobalVars.Instance.SetLifeBar(btn.champion, (float)Const.FightersLife);
-        GlobalVars.Instance.DebitBalance(Const.CurrencyType.Coins, (int)GlobalVars.Instance.GetRefillLifeBarCost(Const.CurrencyType.Coins));
+        GlobalVars.Instance.SetLifeBar(btn.champion, Const.FightersLife);
+        GlobalVars.Instance.DebitBalance(Const.CurrencyType.Coins, GlobalVars.Instance.GetRefillLifeBarCost(Const.CurrencyType.Coins));
         btn.Refresh();
 
         //Flurry Analytics - Log Switch Character event
@@ -223,19 +223,19 @@ public class EventSelectListener : MonoBehaviour {
     {
         // Rounds 9, 12 and 70 each show their intro dialog once; returning true stops the start
         // for that tap.
-        if ((int)GlobalVars.Instance.RoundId == 9 && !DialogController.Instance.HasShownDialog(Const.DialogType.DXX_FightBB))
+        if (GlobalVars.Instance.RoundId == 9 && !DialogController.Instance.HasShownDialog(Const.DialogType.DXX_FightBB))
         {
             DialogController.Instance.ShowDialog(Const.DialogType.DXX_FightBB, Const.DialogStyle.AutoDetect);
             return true;
         }
 
-        if ((int)GlobalVars.Instance.RoundId == 12 && !DialogController.Instance.HasShownDialog(Const.DialogType.DXX_FightDuo))
+        if (GlobalVars.Instance.RoundId == 12 && !DialogController.Instance.HasShownDialog(Const.DialogType.DXX_FightDuo))
         {
             DialogController.Instance.ShowDialog(Const.DialogType.DXX_FightDuo, Const.DialogStyle.AutoDetect);
             return true;
         }
 
-        if ((int)GlobalVars.Instance.RoundId == 70 && !DialogController.Instance.HasShownDialog(Const.DialogType.DXX_FightQuad))
+        if (GlobalVars.Instance.RoundId == 70 && !DialogController.Instance.HasShownDialog(Const.DialogType.DXX_FightQuad))
         {
             DialogController.Instance.ShowDialog(Const.DialogType.DXX_FightQuad, Const.DialogStyle.AutoDetect);
             return true;
@@ -327,7 +327,7 @@ public class EventSelectListener : MonoBehaviour {
         // Set before the energy check; cleared again on both exits.
         bGameStartInitiated = true;
         // Early rounds are free and skip the energy charge and the delay.
-        if ((int)GlobalVars.Instance.RoundId >= Const.MinRoundToConsumeEnergy)
+        if (GlobalVars.Instance.RoundId >= Const.MinRoundToConsumeEnergy)
         {
             int energyCost = EventSelectController.Instance.GetSelectedEventEnergyCost();
 
@@ -342,7 +342,7 @@ public class EventSelectListener : MonoBehaviour {
 
             GlobalVars.Instance.RemoveBars(energyCost);
             // Paying energy also refills the player's champion life.
-            GlobalVars.Instance.SetLifeBar(GlobalVars.Instance.GetPlayerChampion(), (float)Const.FightersLife);
+            GlobalVars.Instance.SetLifeBar(GlobalVars.Instance.GetPlayerChampion(), Const.FightersLife);
 
             // The wait lets the energy removal show before the menu is hidden.
             yield return new WaitForSeconds(Const.EnergyRemoveBarWaitTime);
