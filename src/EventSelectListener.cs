@@ -123,7 +123,7 @@ public class EventSelectListener : MonoBehaviour {
         {
             // Difficulty 4 or higher shows a warning popup, limited to a maximum count in total;
             // each showing uses one.
-            if ((int)GlobalVars.Instance.Difficulty >= 4
+            if (GlobalVars.Instance.Difficulty >= Const.Difficulty.Extreme
                 && (GlobalVars.Instance.NumExtremeDifficultyPopups < Const.MaxExtremeDifficultyPopups))
             {
                 GlobalVars.Instance.NumExtremeDifficultyPopups++;
