@@ -41,8 +41,7 @@ public class UILabelLocalizedRandom : MonoBehaviour
                 string rawText = LocalizationMgr.Instance.GetTextValue(keys[id]);
 
                 // apply text style
-                string textStyled = Const.ApplyFormatStyle(rawText, formatStyle);
-                label.text = textStyled;
+                label.text = Const.ApplyFormatStyle(rawText, formatStyle);
             }
         }
     }

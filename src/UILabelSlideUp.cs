@@ -60,8 +60,7 @@ public class UILabelSlideUp : MonoBehaviour
 
 			if(cuiCam)
 			{
-				Vector3 gamePos = _overridenPos;
-				Vector3 viewportPos = Camera.main.WorldToViewportPoint(gamePos);
+				Vector3 viewportPos = Camera.main.WorldToViewportPoint(_overridenPos);
 				Vector3 newPos = cuiCam.ViewportToWorldPoint(viewportPos);
 				// Z is set to 0 so the text stays on the UI plane.
 				newPos = new Vector3(newPos.x, newPos.y, 0);

@@ -48,8 +48,7 @@ public class UIScrollViewSelected : MonoBehaviour {
 			}
 
 			// Only the centered button is white; every other button was just set to black.
-			GameObject selectedBtn = centeredGO;
-			selectedBtn.GetComponentInChildren<UISprite>().color = Color.white;
+			centeredGO.GetComponentInChildren<UISprite>().color = Color.white;
 			
 			PlayCenteredSfx();
 
