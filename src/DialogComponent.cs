@@ -53,7 +53,7 @@ public class DialogComponent : MonoBehaviour
             if (l >= dialogText.Length || dialogText[l] == null) {
                 break;
             }
-			labels[l].text = LocalizationMgr.Instance.GetTextValue(dialogText[l]); ;
+			labels[l].text = LocalizationMgr.Instance.GetTextValue(dialogText[l]);
         }
 
         // Always restarts on page 0.
