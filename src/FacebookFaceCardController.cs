@@ -77,8 +77,8 @@ public class FacebookFaceCardController : MonoBehaviour
             return;
         }
 
-        FacebookFriendRetrievePic myFrbinit = facebookGOPicRef.GetComponent<FacebookFriendRetrievePic>();
-        myFrbinit.OnUserIdSetted(FacebookMgr.Instance.GetUserInfo().id);
+        FacebookFriendRetrievePic retrievePic = facebookGOPicRef.GetComponent<FacebookFriendRetrievePic>();
+        retrievePic.OnUserIdSetted(FacebookMgr.Instance.GetUserInfo().id);
 
         
     }
