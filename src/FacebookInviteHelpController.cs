@@ -228,11 +228,11 @@ public class FacebookInviteHelpController : MonoBehaviour
     {
         if (selectAllGO == null) return;
 
-        UIToggle myGameControlsToggle = selectAllGO.GetComponent<UIToggle>();
+        UIToggle selectAllToggle = selectAllGO.GetComponent<UIToggle>();
 
         // The toggle's current value is pushed to every row of the active tab, including hidden
         // rows.
-        bSelectAllCheck = myGameControlsToggle.value;
+        bSelectAllCheck = selectAllToggle.value;
 
         if (bIsInviteContext)
         {
