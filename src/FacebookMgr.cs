@@ -876,17 +876,17 @@ public class FacebookMgr : MonoBehaviour
                     // Show Face On
                     GameObject tmpGO = mapNodes[j].GetFaceFriendsNodeRef();
                     tmpGO.SetActive(true);
-                    FacebookFriendsNodeController tmpFFNC = tmpGO.GetComponent<FacebookFriendsNodeController>();
-                    tmpFFNC.nodeIdRef = mapNodes[j].gameObject;
+                    FacebookFriendsNodeController nodeController = tmpGO.GetComponent<FacebookFriendsNodeController>();
+                    nodeController.nodeIdRef = mapNodes[j].gameObject;
 
                     int tmpFriendNum = mapFriendCount[facebookScores_progMap[i].round];
-                    tmpFFNC.friends[tmpFriendNum].SetActive(false);
-                    FacebookFriendRetrievePic tmpFFRP = tmpFFNC.friendsTex[tmpFriendNum].GetComponent<FacebookFriendRetrievePic>();
+                    nodeController.friends[tmpFriendNum].SetActive(false);
+                    FacebookFriendRetrievePic retrievePic = nodeController.friendsTex[tmpFriendNum].GetComponent<FacebookFriendRetrievePic>();
 
                     string myUserId = facebookScores_progMap[i].userId;
                     int myUserIdIsFake = facebookScores_progMap[i].bIsFake;
-                    tmpFFRP.OnUserIdSetted(myUserId, myUserIdIsFake);
-                    tmpFFNC.friends[tmpFriendNum].SetActive(true);
+                    retrievePic.OnUserIdSetted(myUserId, myUserIdIsFake);
+                    nodeController.friends[tmpFriendNum].SetActive(true);
 
                     // Hides face slots above the current one; lower ones were filled by earlier
                     // entries of the same round.
@@ -894,7 +894,7 @@ public class FacebookMgr : MonoBehaviour
                     {
                         if (k > tmpFriendNum)
                         {
-                            tmpFFNC.friends[k].SetActive(false);
+                            nodeController.friends[k].SetActive(false);
                         }
                     }
 
@@ -962,14 +962,14 @@ public class FacebookMgr : MonoBehaviour
     /// </summary>
     void RandomizeFriendInviteList()
     {
-        int tmpValue = friendsToInviteList.Count;
+        int shuffleCount = friendsToInviteList.Count;
 
-        if (tmpValue > maxFriendRequest)
+        if (shuffleCount > maxFriendRequest)
         {
-            tmpValue = maxFriendRequest;
+            shuffleCount = maxFriendRequest;
         }
 
-        for (int i = 0; i < tmpValue; i++)
+        for (int i = 0; i < shuffleCount; i++)
         {
             FacebookUserInfo auxUserInfo = friendsToInviteList[i];
             int rand = UnityEngine.Random.Range(i, friendsToInviteList.Count);
@@ -988,14 +988,14 @@ public class FacebookMgr : MonoBehaviour
 
     void RandomizeFriendHelpList()
     {
-        int tmpValue = friendsToHelpList.Count;
+        int shuffleCount = friendsToHelpList.Count;
 
-        if (tmpValue > maxFriendRequest)
+        if (shuffleCount > maxFriendRequest)
         {
-            tmpValue = maxFriendRequest;
+            shuffleCount = maxFriendRequest;
         }
 
-        for (int i = 0; i < tmpValue; i++)
+        for (int i = 0; i < shuffleCount; i++)
         {
             FacebookUserInfo auxUserInfo = friendsToHelpList[i];
             int rand = UnityEngine.Random.Range(i, friendsToHelpList.Count);
