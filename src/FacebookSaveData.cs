@@ -130,46 +130,46 @@ public class FacebookSaveData : MonoBehaviour
     /// </summary>
     public void UpdateMyHistoricScore(int myRound, int myScore)
     {
-        FriendScore tm = new FriendScore();
+        FriendScore ownScore = new FriendScore();
         // Before login the placeholder id "myUserId" is stored. UpdateHistoricFriendScore later
         // rewrites it to the real id once user info exists.
         if (FacebookMgr.Instance.GetUserInfo() == null)
         {
-            tm.userId = "myUserId";
-            tm.userName = "myUserName";
+            ownScore.userId = "myUserId";
+            ownScore.userName = "myUserName";
         }
         else
         {
-            tm.userId = FacebookMgr.Instance.GetUserInfo().id;
-            tm.userName = FacebookMgr.Instance.GetUserInfo().userName;
+            ownScore.userId = FacebookMgr.Instance.GetUserInfo().id;
+            ownScore.userName = FacebookMgr.Instance.GetUserInfo().userName;
         }
-        tm.round = myRound;
-        tm.score = myScore;
-        tm.bIsFake = 0;
-        tm.bOwnData = true;
+        ownScore.round = myRound;
+        ownScore.score = myScore;
+        ownScore.bIsFake = 0;
+        ownScore.bOwnData = true;
 
-        bool bFound = true;
-        bFound = true;
-        // If a row exists for this round, it is only raised, never lowered. bFound set to false
+        bool bNotFound = true;
+        bNotFound = true;
+        // If a row exists for this round, it is only raised, never lowered. bNotFound set to false
         // means "no append needed".
         for (int i = 0; i < saveData.facebookHistoricScores_all.Count; i++)
         {
-            if (tm.bOwnData == saveData.facebookHistoricScores_all[i].bOwnData)
+            if (ownScore.bOwnData == saveData.facebookHistoricScores_all[i].bOwnData)
             {
-                if (tm.round == saveData.facebookHistoricScores_all[i].round)
+                if (ownScore.round == saveData.facebookHistoricScores_all[i].round)
                 {
-                    if (tm.score > saveData.facebookHistoricScores_all[i].score)
+                    if (ownScore.score > saveData.facebookHistoricScores_all[i].score)
                     {
-                        saveData.facebookHistoricScores_all[i].score = tm.score;
+                        saveData.facebookHistoricScores_all[i].score = ownScore.score;
                     }
-                    bFound = false;
+                    bNotFound = false;
                     break;
                 }
             }
         }
-        if (bFound)
+        if (bNotFound)
         {
-            saveData.facebookHistoricScores_all.Add(tm);
+            saveData.facebookHistoricScores_all.Add(ownScore);
         }
 
         FriendScore tempScore = new FriendScore();
@@ -210,10 +210,10 @@ public class FacebookSaveData : MonoBehaviour
     /// </summary>
     public void UpdateHistoricFriendScore(List<FriendScore> facebookFriendScores_h)
     {
-        bool bFound = true;
+        bool bNotFound = true;
         for (int i = 0; i < facebookFriendScores_h.Count; i++)
         {
-            bFound = true;
+            bNotFound = true;
             for(int j = 0; j < saveData.facebookHistoricScores_all.Count; j++)
             {
                 // Runs inside the match loop, so the placeholder own entry is renamed to the real
@@ -232,11 +232,11 @@ public class FacebookSaveData : MonoBehaviour
                     {
                         saveData.facebookHistoricScores_all[j].score = facebookFriendScores_h[i].score;
                     }
-                    bFound = false;
+                    bNotFound = false;
                     break;
                 }
             }
-            if (bFound)
+            if (bNotFound)
             {
                 saveData.facebookHistoricScores_all.Add(facebookFriendScores_h[i]);
             }
