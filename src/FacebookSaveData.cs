@@ -149,7 +149,6 @@ public class FacebookSaveData : MonoBehaviour
         ownScore.bOwnData = true;
 
         bool bNotFound = true;
-        bNotFound = true;
         // If a row exists for this round, it is only raised, never lowered. bNotFound set to false
         // means "no append needed".
         for (int i = 0; i < saveData.facebookHistoricScores_all.Count; i++)
