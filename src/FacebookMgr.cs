@@ -753,7 +753,7 @@ public class FacebookMgr : MonoBehaviour
         int totalFakeFacesPerRound = FacebookRandomUsers.Instance._facebookNamesNum;
 
         // Rounds are drawn from 1 up to maxRound-1, so round 0 gets no fake face.
-        int[] tmpListNum = new int[maxRound];
+        int[] roundFaceCount = new int[maxRound];
 
         for (int i = 0; i < totalFakeFacesPerRound; i++)
         {
@@ -761,17 +761,17 @@ public class FacebookMgr : MonoBehaviour
 
             // The round is full with 4 faces: draw again without counting this try. If every round
             // is full before all names are placed, this never ends.
-            if (tmpListNum[randomRoundNum] == 4)
+            if (roundFaceCount[randomRoundNum] == 4)
             {// 4 faces per round
                 i--;
                 continue;
             }
 
             // Example: round 2, third face takes index 2*6+2 = 14, the third fake of round 2.
-            int actualIdx = (randomRoundNum * 6) + tmpListNum[randomRoundNum];
+            int actualIdx = (randomRoundNum * 6) + roundFaceCount[randomRoundNum];
             FriendScore tmpFriendScore = facebookScores_fullLB[actualIdx];
             facebookScores_progMap.Add(tmpFriendScore);
-            tmpListNum[randomRoundNum]++;
+            roundFaceCount[randomRoundNum]++;
         }
 
         facebookScores_progMap = SortFriendScoreList(facebookScores_progMap);
