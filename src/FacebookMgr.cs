@@ -523,7 +523,7 @@ public class FacebookMgr : MonoBehaviour
                 }
             }
 
-            // Filling up progression list with numListProgression faces or prog one without faces
+            // Filling up progression list with listNumProg faces or prog one without faces
             for (int i = 0; i < facebookScores_progMap.Count; i++)
             {
                 if (facebookScores_progMap[i].round < 0)
@@ -545,7 +545,7 @@ public class FacebookMgr : MonoBehaviour
             // Sorts by score, then by round.
             facebookScores_progMap = SortFriendScoreList(facebookScores_progMap);
 
-            // Filling up Leader Board with numListFullLeaderBoard faces or prog one without faces
+            // Filling up Leader Board with listNumFull faces or prog one without faces
             for (int i = 0; i < facebookScores_fullLB.Count; i++)
             {
                 if (facebookScores_fullLB[i].round < 0)
