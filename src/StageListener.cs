@@ -114,15 +114,15 @@ public class StageListener : MonoBehaviour
         eventParams.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
         FlurryAnalytics.Instance().LogEvent(eventName, eventParams);
 
-        ToyBoxData quizcData = GlobalVars.Instance.GetTBDataByChampion(GlobalVars.Instance.GetPlayerChampion());
+        ToyBoxData tbData = GlobalVars.Instance.GetTBDataByChampion(GlobalVars.Instance.GetPlayerChampion());
         // If the toy is not awaiting delivery, buy it here. Otherwise leave for the toy store
         // screen.
-        if (!GlobalVars.Instance.IsTBWaitingForDelivery(quizcData))
+        if (!GlobalVars.Instance.IsTBWaitingForDelivery(tbData))
         {
             //buy from store
             ToyStoreListener.Instance.OnBuyToy();
             // Only toys with no diamond price refresh the locked label right away.
-            if (quizcData.priceDiamonds == 0)
+            if (tbData.priceDiamonds == 0)
                 uiLocked.GetComponentInChildren<UILabelToyLocked>().Refresh();
         }
         else
