@@ -120,21 +120,21 @@ public class StageController : MonoBehaviour {
         
         // The arrow shows only after the skin dialog, while the skin panel is closed and the
         // default skin, id 0, is still worn.
-        bool b = DialogController.Instance.HasShownDialog(Const.DialogType.D06_TryANewSKin)
+        bool showArrow = DialogController.Instance.HasShownDialog(Const.DialogType.D06_TryANewSKin)
             && !_reskinContainerGO.activeInHierarchy && !reskined;
 
-        tutorialArrowReskinGO.SetActive(b);
+        tutorialArrowReskinGO.SetActive(showArrow);
     }
     // --------
 
     void UpdateUI() {
-        bool active = _reskinContainerGO.activeInHierarchy;
-        bool active2 = _upgradeContainerGO.activeInHierarchy;
+        bool reskinActive = _reskinContainerGO.activeInHierarchy;
+        bool upgradeActive = _upgradeContainerGO.activeInHierarchy;
         // Swipe arrows hide while the skin or upgrade panel is open.
-        bool b = GlobalVars.Instance.CanChangeCharacter() && !active && !active2;
+        bool showArrows = GlobalVars.Instance.CanChangeCharacter() && !reskinActive && !upgradeActive;
 
-        nextArrowGO.SetActive(b);
-        prevArrowGO.SetActive(b);
+        nextArrowGO.SetActive(showArrows);
+        prevArrowGO.SetActive(showArrows);
     }
 
     void Refresh() {
