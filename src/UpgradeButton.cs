@@ -29,8 +29,8 @@ public class UpgradeButton : MonoBehaviour {
 
     void Update() {
         // Follows the stage avatar each frame so the button stays on its bone.
-        AvatarUpgrade a = AvatarSwitcherStage.Instance.Player.GetComponent<AvatarUpgrade>();
-        transform.position = a.GetHelperPos(upgradePart);
+        AvatarUpgrade avatarUpgrade = AvatarSwitcherStage.Instance.Player.GetComponent<AvatarUpgrade>();
+        transform.position = avatarUpgrade.GetHelperPos(upgradePart);
 
         UpdateLvlSprites();
     }
