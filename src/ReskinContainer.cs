@@ -44,7 +44,7 @@ public class ReskinContainer : MonoBehaviour {
         bNeedsRefresh = false;
 
         UICenterOnClick[] reskinBtns = reskinCenterOnChild.GetComponentsInChildren<UICenterOnClick>();
-        int equippedReskinId = (int)GlobalVars.Instance.GetEquippedReskin(GlobalVars.Instance.GetPlayerChampion());
+        int equippedReskinId = GlobalVars.Instance.GetEquippedReskin(GlobalVars.Instance.GetPlayerChampion());
         // The equipped skin id is used as an index into the buttons, so it must lie below their
         // count.
         reskinCenterOnChild.CenterOn(reskinBtns[equippedReskinId].transform);
@@ -59,17 +59,17 @@ public class ReskinContainer : MonoBehaviour {
         }
 
         // Runs every frame even before the refresh.
-        MaterialChanger mg = AvatarSwitcherStage.Instance.Player.GetComponent<MaterialChanger>();
+        MaterialChanger materialChanger = AvatarSwitcherStage.Instance.Player.GetComponent<MaterialChanger>();
 
         ReskinInfo outReskinInfo;
-        bool found = mg.GetReskinInfoByIcon(UIScrollViewSelected.Instance.CenteredGO.GetComponentInChildren<UITexture>().mainTexture, out outReskinInfo);
+        bool found = materialChanger.GetReskinInfoByIcon(UIScrollViewSelected.Instance.CenteredGO.GetComponentInChildren<UITexture>().mainTexture, out outReskinInfo);
 
         if (found) {
             if (GlobalVars.Instance.IsReskinOwned(AvatarSwitcherStage.Instance.Player.champion, outReskinInfo)) {
                 NGUITools.SetActive(buy, false);
 
                 // Skins are matched by name, not by reference.
-                bool equipping = mg.CurrentReskin.name == outReskinInfo.name;
+                bool equipping = materialChanger.CurrentReskin.name == outReskinInfo.name;
 
                 if (equipping) {
                     NGUITools.SetActive(equip, false);
