@@ -109,19 +109,19 @@ public class UpgradeController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The selected id is the button's index in _upgradeButtons, since numSelected counts every
+	/// The selected id is the button's index in _upgradeButtons, since buttonIndex counts every
 	/// button. If two buttons share a part, the last one wins; if none match, selectedId stays -1.
 	/// </summary>
 	public void SetSelected(Const.UpgradePart upgradePart)
 	{
-		int numSelected = 0;
+		int buttonIndex = 0;
 		int id = -1;
 		for(int i = 0; i < _upgradeButtons.Count; i++)
 		{
 			UISprite sprite = _upgradeButtons[i].GetComponent<UISprite>();
 			if(_upgradeButtons[i].upgradePart == upgradePart)
 			{
-				id = numSelected;
+				id = buttonIndex;
 				selectedUpgradePart = _upgradeButtons[i].upgradePart;
 				sprite.spriteName = _upgradeButtons[i].pressedSpriteName;
 			}
@@ -129,7 +129,7 @@ public class UpgradeController : MonoBehaviour
 			{
 				sprite.spriteName = _upgradeButtons[i].normalSpriteName;
 			}
-			numSelected++;
+			buttonIndex++;
 		}
 		selectedId = id;
 		// SelectedUpgradePart must be set before this call, because the popup looks up the bone
