@@ -19,10 +19,10 @@ public class UILabelToyBuyButton : MonoBehaviour {
 		label = gameObject.GetComponent<UILabel>();
 
 		// priceGO ends up as the last sibling of this label under the same parent.
-		Transform[] _t = transform.parent.GetComponentsInChildren<Transform>();
-		for (int i=0; i<_t.Length; i++) {
-			if (_t[i].transform.parent == transform.parent && _t[i] != transform) {
-				priceGO = _t[i].gameObject;
+		Transform[] transforms = transform.parent.GetComponentsInChildren<Transform>();
+		for (int i=0; i<transforms.Length; i++) {
+			if (transforms[i].transform.parent == transform.parent && transforms[i] != transform) {
+				priceGO = transforms[i].gameObject;
 			}
 		}
 	}
