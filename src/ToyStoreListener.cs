@@ -99,13 +99,13 @@ public class ToyStoreListener : MonoBehaviour {
 				GlobalVars.Instance.DeliverNowTB( GlobalVars.Instance.SelectedTBData );
 
 				//Flurry log			
-				string femName = "TOYSTORE-OnDeliverToy";
-				var par = new System.Collections.Generic.Dictionary<string,string>();
+				string eventName = "TOYSTORE-OnDeliverToy";
+				var eventParams = new System.Collections.Generic.Dictionary<string,string>();
 				int purchaseCount = GlobalVars.Instance.GetPurchasedList().Count;
-				par.Add("PurchasedToysCount", purchaseCount.ToString() );
-				par.Add("ToyBox", selTB.name);
-				par.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
-				FlurryAnalytics.Instance().LogEvent(femName, par, false);
+				eventParams.Add("PurchasedToysCount", purchaseCount.ToString() );
+				eventParams.Add("ToyBox", selTB.name);
+				eventParams.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
+				FlurryAnalytics.Instance().LogEvent(eventName, eventParams, false);
 
 				ShowMyToysScreen();
 			}
@@ -124,13 +124,13 @@ public class ToyStoreListener : MonoBehaviour {
 
 
 				//Flurry log			
-				string femName = "TOYSTORE-OnBuyToy";
-				var par = new System.Collections.Generic.Dictionary<string,string>();
+				string eventName = "TOYSTORE-OnBuyToy";
+				var eventParams = new System.Collections.Generic.Dictionary<string,string>();
 				int purchaseCount = GlobalVars.Instance.GetPurchasedList().Count;
-				par.Add("PurchasedToysCount", purchaseCount.ToString() );
-				par.Add("ToyBox", selTB.name);
-				par.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
-				FlurryAnalytics.Instance().LogEvent(femName, par, false);
+				eventParams.Add("PurchasedToysCount", purchaseCount.ToString() );
+				eventParams.Add("ToyBox", selTB.name);
+				eventParams.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
+				FlurryAnalytics.Instance().LogEvent(eventName, eventParams, false);
 			}
 
 			// Prices and wait times on every card may change after a purchase, so all labels are
