@@ -89,10 +89,10 @@ public class EnergyBarsController : MonoBehaviour {
 		}
 	}
 
-	public void PlayLabelAnimation(int num, bool minus)
+	public void PlayLabelAnimation(int numBars, bool minus)
 	{
 		string text = minus ? "-" : "+";
-		text += num.ToString();
+		text += numBars.ToString();
 		
 		_minusOneLabel.PlayShiftRightAnim(text);
 	}

@@ -2051,40 +2051,40 @@ public class GlobalVars : MonoBehaviour
 		UpdateTBDelivery();
 	}
 	
-	public void AddBars(int num)
+	public void AddBars(int numBars)
 	{
-		// The request is all-or-nothing: if num is more than the space left, no bar is added. The
+		// The request is all-or-nothing: if numBars is more than the space left, no bar is added. The
 		// count is saved in either case.
-		if(num <= (Const.EnergyMaxBars-EnergyBarsCount))
+		if(numBars <= (Const.EnergyMaxBars-EnergyBarsCount))
 		{
-			for(int i = 0; i < num; i++)
+			for(int i = 0; i < numBars; i++)
 			{
 				AddEnergyBar();
 			}
 			
 			if(EnergyBarsController.Instance)
 			{
-				EnergyBarsController.Instance.PlayLabelAnimation(num, false);
+				EnergyBarsController.Instance.PlayLabelAnimation(numBars, false);
 			}
 		}
 		ObscuredPrefs.SetInt(Const.PlayerPrefs_EnergyBarsCount, EnergyBarsCount);
 		ObscuredPrefs.Save();
 	}
 	
-	public void RemoveBars(int num)
+	public void RemoveBars(int numBars)
 	{
-		// As with AddBars, no bar is removed when num exceeds the current count, and the count is
+		// As with AddBars, no bar is removed when numBars exceeds the current count, and the count is
 		// still saved.
-		if(EnergyBarsCount >= num)
+		if(EnergyBarsCount >= numBars)
 		{
-			for(int i = 0; i < num; i++)
+			for(int i = 0; i < numBars; i++)
 			{
 				RemoveEnergyBar();
 			}
 			
 			if(EnergyBarsController.Instance)
 			{
-				EnergyBarsController.Instance.PlayLabelAnimation(num, true);
+				EnergyBarsController.Instance.PlayLabelAnimation(numBars, true);
 			}
 		}
 		ObscuredPrefs.SetInt(Const.PlayerPrefs_EnergyBarsCount, EnergyBarsCount);
