@@ -2101,7 +2101,7 @@ public class GlobalVars : MonoBehaviour
 				// Whole refill periods that have passed become bars. For example, with a refill
 				// time of 300 s and 950 s elapsed, 3 bars are due, clamped to the number missing
 				// from the maximum.
-				int numBarsToRefill = (int)elapsedSecs.TotalSeconds / (int)((int)Const.EnergyBarRefillTime);
+				int numBarsToRefill = (int)elapsedSecs.TotalSeconds / (int)Const.EnergyBarRefillTime;
 				
 				int missingBars = (int)Const.EnergyMaxBars - EnergyBarsCount;
 				numBarsToRefill = Mathf.Clamp(numBarsToRefill, 0, missingBars);

@@ -49,7 +49,7 @@ public class UICraftingResult : MonoBehaviour
         var supplyOccurrances = new int[System.Enum.GetValues(typeof(Const.SupplyTypes)).Length];
         // get the ocurrances of each ingredient
         for (int i = 0; i < ingredients.Length; i++) {
-            var type = (ingredients[i].GetChild(0).GetComponent<UISupply>() as UISupply).SupplyType;
+            var type = ingredients[i].GetChild(0).GetComponent<UISupply>().SupplyType;
             supplyOccurrances[(int)type]++;
         }
 

@@ -39,7 +39,7 @@ public class UILabelCurrency : MonoBehaviour {
 			int diff = (newValue - currentValue);
 			// diff is split across timeToUpdate seconds worth of steps, but one step is applied
 			// per frame, not per second; e.g. diff 300 with 3 gives 100 per frame.
-			int diffPerSecond = (int)((int)diff / timeToUpdate);
+			int diffPerSecond = (int)(diff / timeToUpdate);
 
 			// Small gaps round to zero in integer division, so force a step of one toward the
 			// target to keep the counter moving.

@@ -54,7 +54,7 @@ public class WaitTimerLabel : MonoBehaviour {
             // If the refill time has already passed, time is negative and both parts come out
             // negative.
             sec = time % 60;
-            min = (int)time/60;
+            min = time/60;
 
             label.text = LocalizationMgr.Instance.GetTextValue("Button.Wait") + ": ";
             // Minutes are omitted when under one, so short waits show seconds only.
