@@ -1039,8 +1039,7 @@ public class GlobalVars : MonoBehaviour
 	public ToyBoxData GetTBDataByChampion(Const.Champion champion)
 	{
 		// This returns null when no ToyBoxData exists for the champion.
-		var tbData = TBDataList.Find(i => i.champion == champion);
-		return tbData;
+		return TBDataList.Find(i => i.champion == champion);
 	}
 
 	string GetPlayerPref_TBIsPurchased(Const.Champion champion)
@@ -2412,8 +2411,7 @@ public class GlobalVars : MonoBehaviour
 		}
 		
 		DateTime purchaseTime = GetTBPurchaseTime(tbData);
-		double mSecsElapsed = (CurrentTime-purchaseTime).TotalSeconds;
-		int secsElapsed = (int)mSecsElapsed;
+		int secsElapsed = (int)(CurrentTime-purchaseTime).TotalSeconds;
 		// For example, a 600 s delivery bought 200 s ago returns 400. The value goes negative once
 		// the delivery is overdue.
 		int timeToUnlock = tbData.deliveryTimeSecs-secsElapsed;
@@ -2502,8 +2500,7 @@ public class GlobalVars : MonoBehaviour
 		}
 		
 		DateTime purchaseTime = GetUpgradePartPurchaseTime(uData);
-		double mSecsElapsed = (CurrentTime-purchaseTime).TotalSeconds;
-		int secsElapsed = (int)mSecsElapsed;
+		int secsElapsed = (int)(CurrentTime-purchaseTime).TotalSeconds;
 		int equippedLvl = GetUpgradePartLvl(uData.champion, uData.upgradePart);
 		// Once the level reaches the end of the wait table, -1 is returned.
 		if(equippedLvl == Const.UpgradePartWaitTime.Length)
@@ -2779,8 +2776,7 @@ public class GlobalVars : MonoBehaviour
 		{
 			totalPR += GetOpponentStat((Const.AvatarStatType)i);
 		}
-		int pr = (int)totalPR;
-		return pr;
+		return (int)totalPR;
 	}
 	
 	public ObscuredFloat GetRewardCoinsMultiplier()
