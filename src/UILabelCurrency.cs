@@ -69,8 +69,7 @@ public class UILabelCurrency : MonoBehaviour {
 		// currentValue tracks what is shown, not the stored balance, which is what lets Refresh
 		// keep animating toward it.
 		currentValue = newValue;
-        string szFmtNumber = GlobalVars.Instance.GetFormattedNumber(currentValue);
-		label.text = szFmtNumber;
+		label.text = GlobalVars.Instance.GetFormattedNumber(currentValue);
 	}
 
 }

@@ -16,8 +16,7 @@ public class UISilhouetteFiller : MonoBehaviour
 	void Update()
 	{
 		//fill the silhouette with its corresponding percent owned
-		var fillValue = GlobalVars.Instance? GlobalVars.Instance.GetOwnedPercentage(champion) : 0.0f;
-		_uiTexture.fillAmount = fillValue;
+		_uiTexture.fillAmount = GlobalVars.Instance? GlobalVars.Instance.GetOwnedPercentage(champion) : 0.0f;
 	}
 
 }
