@@ -157,7 +157,7 @@ public class ToyStoreListener : MonoBehaviour {
 			MyToysTutorial.Instance.ShowTutorial();
 		}
 
-		if ((int)champion == (int)Const.Champion.Samurai) {
+		if (champion == Const.Champion.Samurai) {
 			if (GlobalVars.Instance != null && !DialogController.Instance.HasShownDialog(Const.DialogType.DXX_FreeSamurai)) {
 				DialogController.Instance.ShowDialog(Const.DialogType.DXX_FreeSamurai, Const.DialogStyle.AutoDetect);
 
