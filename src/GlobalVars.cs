@@ -1039,8 +1039,7 @@ public class GlobalVars : MonoBehaviour
 	public ToyBoxData GetTBDataByChampion(Const.Champion champion)
 	{
 		// This returns null when no ToyBoxData exists for the champion.
-		var tbData = TBDataList.Find(i => i.champion == champion);
-		return tbData;
+		return TBDataList.Find(i => i.champion == champion);
 	}
 
 	string GetPlayerPref_TBIsPurchased(Const.Champion champion)
@@ -2051,40 +2050,40 @@ public class GlobalVars : MonoBehaviour
 		UpdateTBDelivery();
 	}
 	
-	public void AddBars(int num)
+	public void AddBars(int numBars)
 	{
-		// The request is all-or-nothing: if num is more than the space left, no bar is added. The
+		// The request is all-or-nothing: if numBars is more than the space left, no bar is added. The
 		// count is saved in either case.
-		if(num <= (Const.EnergyMaxBars-EnergyBarsCount))
+		if(numBars <= (Const.EnergyMaxBars-EnergyBarsCount))
 		{
-			for(int i = 0; i < num; i++)
+			for(int i = 0; i < numBars; i++)
 			{
 				AddEnergyBar();
 			}
 			
 			if(EnergyBarsController.Instance)
 			{
-				EnergyBarsController.Instance.PlayLabelAnimation(num, false);
+				EnergyBarsController.Instance.PlayLabelAnimation(numBars, false);
 			}
 		}
 		ObscuredPrefs.SetInt(Const.PlayerPrefs_EnergyBarsCount, EnergyBarsCount);
 		ObscuredPrefs.Save();
 	}
 	
-	public void RemoveBars(int num)
+	public void RemoveBars(int numBars)
 	{
-		// As with AddBars, no bar is removed when num exceeds the current count, and the count is
+		// As with AddBars, no bar is removed when numBars exceeds the current count, and the count is
 		// still saved.
-		if(EnergyBarsCount >= num)
+		if(EnergyBarsCount >= numBars)
 		{
-			for(int i = 0; i < num; i++)
+			for(int i = 0; i < numBars; i++)
 			{
 				RemoveEnergyBar();
 			}
 			
 			if(EnergyBarsController.Instance)
 			{
-				EnergyBarsController.Instance.PlayLabelAnimation(num, true);
+				EnergyBarsController.Instance.PlayLabelAnimation(numBars, true);
 			}
 		}
 		ObscuredPrefs.SetInt(Const.PlayerPrefs_EnergyBarsCount, EnergyBarsCount);
@@ -2101,7 +2100,7 @@ public class GlobalVars : MonoBehaviour
 				// Whole refill periods that have passed become bars. For example, with a refill
 				// time of 300 s and 950 s elapsed, 3 bars are due, clamped to the number missing
 				// from the maximum.
-				int numBarsToRefill = (int)elapsedSecs.TotalSeconds / (int)((int)Const.EnergyBarRefillTime);
+				int numBarsToRefill = (int)elapsedSecs.TotalSeconds / (int)Const.EnergyBarRefillTime;
 				
 				int missingBars = (int)Const.EnergyMaxBars - EnergyBarsCount;
 				numBarsToRefill = Mathf.Clamp(numBarsToRefill, 0, missingBars);
@@ -2412,8 +2411,7 @@ public class GlobalVars : MonoBehaviour
 		}
 		
 		DateTime purchaseTime = GetTBPurchaseTime(tbData);
-		double mSecsElapsed = (CurrentTime-purchaseTime).TotalSeconds;
-		int secsElapsed = (int)mSecsElapsed;
+		int secsElapsed = (int)(CurrentTime-purchaseTime).TotalSeconds;
 		// For example, a 600 s delivery bought 200 s ago returns 400. The value goes negative once
 		// the delivery is overdue.
 		int timeToUnlock = tbData.deliveryTimeSecs-secsElapsed;
@@ -2502,8 +2500,7 @@ public class GlobalVars : MonoBehaviour
 		}
 		
 		DateTime purchaseTime = GetUpgradePartPurchaseTime(uData);
-		double mSecsElapsed = (CurrentTime-purchaseTime).TotalSeconds;
-		int secsElapsed = (int)mSecsElapsed;
+		int secsElapsed = (int)(CurrentTime-purchaseTime).TotalSeconds;
 		int equippedLvl = GetUpgradePartLvl(uData.champion, uData.upgradePart);
 		// Once the level reaches the end of the wait table, -1 is returned.
 		if(equippedLvl == Const.UpgradePartWaitTime.Length)
@@ -2779,8 +2776,7 @@ public class GlobalVars : MonoBehaviour
 		{
 			totalPR += GetOpponentStat((Const.AvatarStatType)i);
 		}
-		int pr = (int)totalPR;
-		return pr;
+		return (int)totalPR;
 	}
 	
 	public ObscuredFloat GetRewardCoinsMultiplier()
