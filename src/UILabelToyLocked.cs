@@ -65,7 +65,7 @@ public class UILabelToyLocked : MonoBehaviour {
 				iconDiamondsGO.SetActive(true);
 			}
 			
-			label.text = LocalizationMgr.Instance.GetTextValue("Common.BuyFor") + " " + price;;
+			label.text = LocalizationMgr.Instance.GetTextValue("Common.BuyFor") + " " + price;
 		}
 		else {
 			int deliveryTimeSecs = GlobalVars.Instance.GetTBTimeToUnlock( tbData );
