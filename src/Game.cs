@@ -490,20 +490,20 @@ public class Game : MonoBehaviour
         {
             float distance = GetDistBetweenAvatars();
 
-            // b1 compares elapsed fight time against nextMomentTime. If any other condition blocks
+            // bMomentDue compares elapsed fight time against nextMomentTime. If any other condition blocks
             // the prompt, nextMomentTime is not advanced, so the prompt fires on the first frame
             // that all conditions clear.
-            ObscuredBool b1 = (ObscuredBool)(Const.FightTime - countdownTimer >= nextMomentTime);
-            ObscuredBool b2 = (ObscuredBool)(distance <= KeepDistance.Instance.MaxDist);
-            ObscuredBool b3 = (ObscuredBool)(!Player.IsSpecialAttack());
-            ObscuredBool b4 = (ObscuredBool)(!Player.IsPerfectAttack());
-            ObscuredBool b5 = (ObscuredBool)(!Player.IsComboAttack());
-			ObscuredBool b6 = (ObscuredBool)(!TimingMechanicMgr.Instance.IsShowing);
-			ObscuredBool b7 = (ObscuredBool)(!IsShowingGesture);
+            ObscuredBool bMomentDue = (ObscuredBool)(Const.FightTime - countdownTimer >= nextMomentTime);
+            ObscuredBool bInRange = (ObscuredBool)(distance <= KeepDistance.Instance.MaxDist);
+            ObscuredBool bNotSpecialAttack = (ObscuredBool)(!Player.IsSpecialAttack());
+            ObscuredBool bNotPerfectAttack = (ObscuredBool)(!Player.IsPerfectAttack());
+            ObscuredBool bNotComboAttack = (ObscuredBool)(!Player.IsComboAttack());
+			ObscuredBool bNoTimingMechanic = (ObscuredBool)(!TimingMechanicMgr.Instance.IsShowing);
+			ObscuredBool bNoGesture = (ObscuredBool)(!IsShowingGesture);
 
             // A prompt is only offered while fighters are within KeepDistance range, the player is
             // not mid-attack, and no timing or gesture prompt is already up.
-            if (b1 && b2 && b3 && b4 && b5 && b6 && b7)
+            if (bMomentDue && bInRange && bNotSpecialAttack && bNotPerfectAttack && bNotComboAttack && bNoTimingMechanic && bNoGesture)
             {
                 // Advance before showing, so prompts stay spaced by AttackPatternInterval from the
                 // schedule rather than from when they fired.
