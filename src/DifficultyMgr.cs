@@ -52,7 +52,7 @@ public class DifficultyMgr : MonoBehaviour
 		}
 		else
 		{
-			ObscuredInt diffPR = (ObscuredInt)(GlobalVars.Instance.GetOpponentPR() - GlobalVars.Instance.GetPlayerPR());
+			ObscuredInt diffPR = GlobalVars.Instance.GetOpponentPR() - GlobalVars.Instance.GetPlayerPR();
 			// A gap of 1 to 20 gives 1 extra, 21 to 40 gives 2, over 40 gives 3; an equal or lower
 			// opponent PR gives 0.
 			if(diffPR <= 20)
@@ -69,7 +69,7 @@ public class DifficultyMgr : MonoBehaviour
 			}
 		}
 
-		ObscuredInt numComboAttacks = (ObscuredInt)(baseAttacksCount + attacksCountByPR);
+		ObscuredInt numComboAttacks = baseAttacksCount + attacksCountByPR;
 		return numComboAttacks;
 	}
 }

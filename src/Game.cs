@@ -493,13 +493,13 @@ public class Game : MonoBehaviour
             // bMomentDue compares elapsed fight time against nextMomentTime. If any other condition blocks
             // the prompt, nextMomentTime is not advanced, so the prompt fires on the first frame
             // that all conditions clear.
-            ObscuredBool bMomentDue = (ObscuredBool)(Const.FightTime - countdownTimer >= nextMomentTime);
-            ObscuredBool bInRange = (ObscuredBool)(distance <= KeepDistance.Instance.MaxDist);
-            ObscuredBool bNotSpecialAttack = (ObscuredBool)(!Player.IsSpecialAttack());
-            ObscuredBool bNotPerfectAttack = (ObscuredBool)(!Player.IsPerfectAttack());
-            ObscuredBool bNotComboAttack = (ObscuredBool)(!Player.IsComboAttack());
-			ObscuredBool bNoTimingMechanic = (ObscuredBool)(!TimingMechanicMgr.Instance.IsShowing);
-			ObscuredBool bNoGesture = (ObscuredBool)(!IsShowingGesture);
+            ObscuredBool bMomentDue = Const.FightTime - countdownTimer >= nextMomentTime;
+            ObscuredBool bInRange = distance <= KeepDistance.Instance.MaxDist;
+            ObscuredBool bNotSpecialAttack = !Player.IsSpecialAttack();
+            ObscuredBool bNotPerfectAttack = !Player.IsPerfectAttack();
+            ObscuredBool bNotComboAttack = !Player.IsComboAttack();
+			ObscuredBool bNoTimingMechanic = !TimingMechanicMgr.Instance.IsShowing;
+			ObscuredBool bNoGesture = !IsShowingGesture;
 
             // A prompt is only offered while fighters are within KeepDistance range, the player is
             // not mid-attack, and no timing or gesture prompt is already up.

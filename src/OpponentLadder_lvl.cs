@@ -31,18 +31,18 @@ public class OpponentLadder : MonoBehaviour
 	{
 		get
 		{
-			ObscuredFloat t = (ObscuredFloat)((int)GlobalVars.Instance.RoundId/(float)opponentsList.Length);
+			ObscuredFloat t = (int)GlobalVars.Instance.RoundId/(float)opponentsList.Length;
 			if(t < 0)
 			{
 				Debug.LogError("invalid interpolation t for opponents ladder (" + ((float)t) + ")");
 			}
 
-			t = (ObscuredFloat)Mathf.Clamp01(t);
+			t = Mathf.Clamp01(t);
 
-			ObscuredFloat pr_min = (ObscuredFloat)PR_Range.x;
+			ObscuredFloat pr_min = PR_Range.x;
 			if(GlobalVars.Instance.ProgressionSelectedRound >= pinchRoundInMap)
 			{
-				ObscuredInt diff = (ObscuredInt)(int)((float)pr_min * pinchDifIncrementFactor);
+				ObscuredInt diff = (int)((float)pr_min * pinchDifIncrementFactor);
 				if(diff < 0)
 				{
 					diff = 18;

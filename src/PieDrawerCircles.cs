@@ -22,7 +22,7 @@ using UnityEngine;
 
 		public override CodeStage.AntiCheat.ObscuredTypes.ObscuredInt GetNumVariations()
 		{
-			return CapNumVariations((CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)pieCircles.Length);
+			return CapNumVariations(pieCircles.Length);
 		}
 
 		public override void UpdatePieTextures()

@@ -32,7 +32,7 @@ using UnityEngine;
 
 		public override CodeStage.AntiCheat.ObscuredTypes.ObscuredInt GetNumVariations()
 		{
-			return CapNumVariations((CodeStage.AntiCheat.ObscuredTypes.ObscuredInt)barScales.Length);
+			return CapNumVariations(barScales.Length);
 		}
 
 		public override void UpdatePieTextures()

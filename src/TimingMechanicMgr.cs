@@ -84,7 +84,7 @@ public class TimingMechanicMgr : MonoBehaviour
         // not unlocked, or the roll is between 0.33 and 0.66, it tries the bar (index 2).
         // Otherwise it uses the default circle (index 0). For example, 0.8 with only the bar
         // unlocked gives 2.
-        ObscuredFloat circlesChance = (ObscuredFloat)UnityEngine.Random.Range(0.0f, 1.0f);
+        ObscuredFloat circlesChance = UnityEngine.Random.Range(0.0f, 1.0f);
 
         if ((float)circlesChance >= 0.66f && GlobalVars.Instance && GlobalVars.Instance.ProgressionReachedRound >= Const.ProgressionRound_Timing_Circles)
         {

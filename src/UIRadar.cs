@@ -110,7 +110,7 @@ public class UIRadar : MonoBehaviour
 		else if(_radarState >= 0)
 		{
 			// Line speed grows with round progress, 0.5 to 0.8 by default.
-			ObscuredFloat linesSpeed = (ObscuredFloat)Mathf.Lerp(linesSpeedRange.x, linesSpeedRange.y, GlobalVars.Instance.GetRoundsProgress());
+			ObscuredFloat linesSpeed = Mathf.Lerp(linesSpeedRange.x, linesSpeedRange.y, GlobalVars.Instance.GetRoundsProgress());
 			
 			ObscuredFloat speedMult = 1f;
 			
