@@ -117,7 +117,7 @@ public class DropSpawner : MonoBehaviour
 					// collider.
 					if(hits[i].collider.tag == "Drop")
 					{
-						tappedDrop = hits[i].transform.GetComponentInParent<Drop>() as Drop;
+						tappedDrop = hits[i].transform.GetComponentInParent<Drop>();
 						HudListener.Instance.ResetTapTimes();
 						return true;
 					}

@@ -972,7 +972,7 @@ public class Fighter : MonoBehaviour
 					GetComponent<CinematicCameras>().ActivateRandomCamera();
 				}
 
-				bool bFromeSpecialListener = SpecialAttackListener.Instance && ( (Component)SpecialAttackListener.Instance ).gameObject.activeInHierarchy;
+				bool bFromeSpecialListener = SpecialAttackListener.Instance && SpecialAttackListener.Instance.gameObject.activeInHierarchy;
 
 				bool skillsAreFree = !GlobalVars.Instance || GlobalVars.Instance.RoundId == Const.FreeSpecialAttacksRoundId;
 
