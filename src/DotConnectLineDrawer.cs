@@ -99,8 +99,7 @@ public class DotConnectLineDrawer : MonoBehaviour
 				// Width is divided by scale, so the scaled sprite spans the node distance.
 				// Example: 160 units at scale 0.8 gives width 200.
 				int width = (int) (distance/scale);
-				int height = spriteHeight;
-				sprite.SetDimensions(width, height);
+				sprite.SetDimensions(width, spriteHeight);
 
 				Vector3 diff = node2.transform.localPosition - node1.transform.localPosition;	
 				// Atan2 gives the angle of the node1-to-node2 direction, so a left-pivot sprite
@@ -120,8 +119,7 @@ public class DotConnectLineDrawer : MonoBehaviour
 				
 				float distance = Vector3.Distance(node1.transform.localPosition, node2.transform.localPosition);
 				int width = (int) (distance/scale);
-				int height = spriteHeight;
-				lineList[i].SetDimensions(width, height);
+				lineList[i].SetDimensions(width, spriteHeight);
 				
 				Vector3 diff = node2.transform.localPosition - node1.transform.localPosition;	
 				float rotation = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg;

@@ -34,8 +34,7 @@ public class FixedPosition : MonoBehaviour
 		
 		if(_posy != pos.y)
 		{
-			float tmpy = Mathf.Lerp(pos.y, _posy, Time.unscaledDeltaTime *speed);
-			pos.y = tmpy;
+			pos.y = Mathf.Lerp(pos.y, _posy, Time.unscaledDeltaTime *speed);
 		}
 
 		// Menu fighters are also pinned to x zero; z is always flattened so fighters stay on one

@@ -42,8 +42,7 @@ public class LineDrawer : MonoBehaviour {
 			// Width is divided by scale so the scaled sprite still spans the gap: 160 units at
 			// scale 0.8 gives width 200.
 			int sectionSize = (int)(theDistance / scale);
-			int halfHeight = spriteHeight;
-			row.SetDimensions(sectionSize, halfHeight);
+			row.SetDimensions(sectionSize, spriteHeight);
 			
 			// rotation + vector algebra
 			Vector3 diff = node2.transform.localPosition - node1.transform.localPosition;

@@ -140,8 +140,7 @@ public class MaterialChanger : MonoBehaviour
 		// Wraps back to the first skin after the last; an empty reskins array makes the modulo
 		// throw.
 		currentReskinId = (currentReskinId+1)%reskins.Length;
-		string str = UpdateMaterial();
-		return str;
+		return UpdateMaterial();
 	}
 
 	/// <summary>

@@ -52,8 +52,7 @@ public class MaterialChangerRunner : MonoBehaviour
     {
         // Wraps around, e.g. index 2 of 3 reskins goes back to 0.
         currentReskin = (currentReskin + 1) % reskins.Length;
-        string retVal = UpdateMaterial();
-        return retVal;
+        return UpdateMaterial();
     }
 
     /// <summary>
