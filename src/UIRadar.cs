@@ -225,9 +225,9 @@ public class UIRadar : MonoBehaviour
 	private void ResetVars()
 	{
 		// Slots 0 and 2 are the Left and Top edges, going by ScreenEdge order.
-		radarVerticalLineGO.transform.position = _edgesPos[0];
+		radarVerticalLineGO.transform.position = _edgesPos[(int) ScreenEdge.Left];
 
-		radarHorizontalLineGO.transform.position = _edgesPos[2]; 
+		radarHorizontalLineGO.transform.position = _edgesPos[(int) ScreenEdge.Top]; 
 
 		_interpolationFactor = 0;
 
