@@ -67,12 +67,12 @@ public class AvatarSwitcherUpgrade : MonoBehaviour {
     /// </summary>
     AvatarUpgrade NextAvatar(GameObject[] gameObjects, AvatarUpgrade activeAvatar) {
         Vector3 currentPos = activeAvatar.gameObject.transform.position;
-        int currentPla = GetPositionInArray(gameObjects, activeAvatar.gameObject);
-        gameObjects[currentPla].SetActive(false);
+        int currentPosInArray = GetPositionInArray(gameObjects, activeAvatar.gameObject);
+        gameObjects[currentPosInArray].SetActive(false);
 
         // Wraps the last index to 0, e.g. index 4 of 5 becomes 0.
-        currentPla = (currentPla + 1) % gameObjects.Length;
-        AvatarUpgrade newPlayer = gameObjects[currentPla].GetComponent<AvatarUpgrade>();
+        currentPosInArray = (currentPosInArray + 1) % gameObjects.Length;
+        AvatarUpgrade newPlayer = gameObjects[currentPosInArray].GetComponent<AvatarUpgrade>();
         ActivateCharacter(newPlayer);
         newPlayer.gameObject.transform.position = currentPos;
 
@@ -81,15 +81,15 @@ public class AvatarSwitcherUpgrade : MonoBehaviour {
 
     AvatarUpgrade PrevAvatar(GameObject[] gameObjects, AvatarUpgrade activeAvatar) {
         Vector3 currentPos = activeAvatar.gameObject.transform.position;
-        int currentPla = GetPositionInArray(gameObjects, activeAvatar.gameObject);
-        gameObjects[currentPla].SetActive(false);
+        int currentPosInArray = GetPositionInArray(gameObjects, activeAvatar.gameObject);
+        gameObjects[currentPosInArray].SetActive(false);
 
         // Wraps backwards, e.g. index 0 of 5 becomes 4.
-        currentPla--;
-        if (currentPla < 0) {
-            currentPla = gameObjects.Length - 1;
+        currentPosInArray--;
+        if (currentPosInArray < 0) {
+            currentPosInArray = gameObjects.Length - 1;
         }
-        AvatarUpgrade newPlayer = gameObjects[currentPla].GetComponent<AvatarUpgrade>();
+        AvatarUpgrade newPlayer = gameObjects[currentPosInArray].GetComponent<AvatarUpgrade>();
         ActivateCharacter(newPlayer);
         newPlayer.gameObject.transform.position = currentPos;
 
