@@ -73,24 +73,24 @@ public class AvatarSwitcherRunner : MonoBehaviour
     }
 
     /// <summary>
-    /// If no runner matches the champion, the first object is used because randomPos stays 0.
+    /// If no runner matches the champion, the first object is used because pos stays 0.
     /// </summary>
     Runner ActivateByChampion(GameObject[] gameObjects, Const.Champion champion)
     {
-        int randomPos = 0;
+        int pos = 0;
         int counter = 0;
 
         foreach (var item in gameObjects)
         {
             if (item.GetComponent<Runner>().champion == champion)
             {
-                randomPos = counter;
+                pos = counter;
                 break;
             }
             counter++;
         }
 
-        Runner activeRunner = gameObjects[randomPos].GetComponent<Runner>();
+        Runner activeRunner = gameObjects[pos].GetComponent<Runner>();
         return ActivateCharacter(activeRunner);
     }
 
