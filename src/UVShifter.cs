@@ -15,10 +15,10 @@ public class UVShifter : MonoBehaviour
 	
 	void LateUpdate ()
 	{
-		Rect rr = _uiTexture.uvRect;
+		Rect uvRect = _uiTexture.uvRect;
 		// The offset is in UV units per second. At speed 8 and 60 fps it moves about 0.133 per
 		// frame.
-		rr.x += speed * Time.smoothDeltaTime;
-		_uiTexture.uvRect = rr;
+		uvRect.x += speed * Time.smoothDeltaTime;
+		_uiTexture.uvRect = uvRect;
 	}
 }
