@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class AvatarBounds : MonoBehaviour
 {
-    private UnityEngine.Object[] rList;
+    private UnityEngine.Object[] renderers;
     private Vector3 center;
     private Bounds goBounds;
 
@@ -38,7 +38,7 @@ public class AvatarBounds : MonoBehaviour
     {
         // Renderers are captured once in Awake. Children added later are not included, and
         // destroyed ones leave null entries that make Encapsulate throw.
-        rList = GetComponentsInChildren(typeof(Renderer));
+        renderers = GetComponentsInChildren(typeof(Renderer));
     }
 
     private Bounds UpdateBounds()
@@ -50,9 +50,9 @@ public class AvatarBounds : MonoBehaviour
 
         
    
-        for (int i = 0; i < rList.Length; i++)
+        for (int i = 0; i < renderers.Length; i++)
         {
-            goBounds.Encapsulate((rList[i] as Renderer).bounds);
+            goBounds.Encapsulate((renderers[i] as Renderer).bounds);
         }
         
         return goBounds;
