@@ -47,7 +47,7 @@ public class Drop : MonoBehaviour
 		//spawn the fx that we want (can use pooling here)
 		Instantiate(destroyPrefab, transform.position, Quaternion.identity);
 		
-		string debugStr;
+		string pickupText;
 		
 		//take some kind of reward based on the drop type
 		switch(dropType)
@@ -55,7 +55,7 @@ public class Drop : MonoBehaviour
 
 		case DropType.Coinx50:
 
-			debugStr = "+50 " + LocalizationMgr.Instance.GetTextValue("Common.Coins");
+			pickupText = "+50 " + LocalizationMgr.Instance.GetTextValue("Common.Coins");
 			// Rewards are only credited when GlobalVars exists; the text still shows.
 			if(GlobalVars.Instance)
 			{
@@ -65,7 +65,7 @@ public class Drop : MonoBehaviour
 		    
 		case DropType.Diamondx1:
 
-			debugStr = "+1 " + LocalizationMgr.Instance.GetTextValue("Common.Diamond");
+			pickupText = "+1 " + LocalizationMgr.Instance.GetTextValue("Common.Diamond");
 			if(GlobalVars.Instance)
 			{
 				GlobalVars.Instance.CreditBalance(CurrencyType.Diamonds, 1);
@@ -73,7 +73,7 @@ public class Drop : MonoBehaviour
 			break;
 		case DropType.Energyx1:
 
-			debugStr = "+1 " + LocalizationMgr.Instance.GetTextValue("Common.Energy");
+			pickupText = "+1 " + LocalizationMgr.Instance.GetTextValue("Common.Energy");
 			if(GlobalVars.Instance)
 			{
 				GlobalVars.Instance.AddBars(1);
@@ -82,16 +82,16 @@ public class Drop : MonoBehaviour
 
 		default:
 
-			debugStr = "unkown";
+			pickupText = "unkown";
 			Debug.LogError("dropType " + dropType.ToString() + " not implemented");
 		    break;
 		}
 		// The text prefab must carry both UILabelSlideUp and UILabel.
-		GameObject pickupTextGmo = Instantiate(pickupTextPrefab) as GameObject;
+		GameObject pickupTextGO = Instantiate(pickupTextPrefab) as GameObject;
 		// Setting the position also enables the label, which was hidden in its OnEnable.
-		pickupTextGmo.GetComponent<UILabelSlideUp>().OverridenPos = transform.position;
-		pickupTextGmo.name = "pickupTextFx";
-		pickupTextGmo.GetComponent<UILabel>().text = debugStr;
+		pickupTextGO.GetComponent<UILabelSlideUp>().OverridenPos = transform.position;
+		pickupTextGO.name = "pickupTextFx";
+		pickupTextGO.GetComponent<UILabel>().text = pickupText;
 
 		
 		// destroy the drop from world
