@@ -71,30 +71,30 @@ public class LoadFighters : MonoBehaviour
 		//clone and set parents
 		for (int i = 0; i < loadedFightersGOList.Count; i++) 
 		{
-			GameObject obj = loadedFightersGOList[i];
+			GameObject fighterGO = loadedFightersGOList[i];
 			
 			if(duplicate) 
 			{
-				obj = Instantiate(loadedFightersGOList[i]) as GameObject;
-				obj.name = loadedFightersGOList[i].name;
-				loadedFightersGOList[i] = obj;
+				fighterGO = Instantiate(loadedFightersGOList[i]) as GameObject;
+				fighterGO.name = loadedFightersGOList[i].name;
+				loadedFightersGOList[i] = fighterGO;
 			}
 			
 			// Enemy side fighters get the Enemy tag and layer on every child.
 			if (isEnemy) 
 			{
-				obj.tag = "Enemy";
-				Utils.ChangeLayersRecursively(obj.transform, "Enemy");
+				fighterGO.tag = "Enemy";
+				Utils.ChangeLayersRecursively(fighterGO.transform, "Enemy");
 			}
 			
-			obj.SetActive(true);
-			obj.transform.parent = transform;
-			obj.transform.localPosition = Vector3.zero;
-			obj.transform.eulerAngles = angle;
+			fighterGO.SetActive(true);
+			fighterGO.transform.parent = transform;
+			fighterGO.transform.localPosition = Vector3.zero;
+			fighterGO.transform.eulerAngles = angle;
 			
 			//switch material
-			Fighter fighter = obj.GetComponent<Fighter>();
-			MaterialChanger mc = obj.GetComponent<MaterialChanger>();
+			Fighter fighter = fighterGO.GetComponent<Fighter>();
+			MaterialChanger mc = fighterGO.GetComponent<MaterialChanger>();
 			if(mc && MaterialDefinitionsLoader.Instance) 
 			{
 				// Reskin j takes the material of the definition with the same champion and id j; a
