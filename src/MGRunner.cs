@@ -134,11 +134,11 @@ public class MGRunner : MonoBehaviour
         if (MGRunner.Instance.IsPlaying)
         {
             float playerX = Player.transform.position.x;
-            foreach (GameObject obj in ObstacleSpawner.Instance.ObstacleList)
+            foreach (GameObject obstacle in ObstacleSpawner.Instance.ObstacleList)
             {
-                if (obj != null)
+                if (obstacle != null)
                 {
-                    float obsX = obj.transform.position.x;
+                    float obsX = obstacle.transform.position.x;
                     // Only obstacles still ahead of the player count; those passed are ignored.
                     if (obsX > playerX)
                     {
