@@ -62,9 +62,9 @@ public class MaterialChanger : MonoBehaviour
 	
 	void Awake()
 	{
-		List<SkinnedMeshRenderer> ls = GetComponentsInChildren<SkinnedMeshRenderer>().ToList();
+		List<SkinnedMeshRenderer> allRenderers = GetComponentsInChildren<SkinnedMeshRenderer>().ToList();
 		//for now, don't include shield
-		meshRenderers = ls.FindAll(i=>i.transform.tag != "Shield").ToArray();
+		meshRenderers = allRenderers.FindAll(i=>i.transform.tag != "Shield").ToArray();
 		
 		fighter = GetComponent<Fighter>();
 		for (int i = 0; i < reskins.Length; i++) 
