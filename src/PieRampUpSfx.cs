@@ -46,10 +46,10 @@ using UnityEngine;
 		{
 			if (bPlaying && Time.timeScale > float.Epsilon)
 			{
-				float totalDuration = 1f / duration;
+				float rampRate = 1f / duration;
 				// Dividing by timeScale keeps the ramp in real time; with duration 5 the pitch
 				// climbs from 1 to 5 over about five seconds.
-				t += (Time.deltaTime / Time.timeScale) * totalDuration;
+				t += (Time.deltaTime / Time.timeScale) * rampRate;
 
 				float pitch = Mathf.Lerp(pitchRange.x, pitchRange.y, t);
 
