@@ -56,11 +56,11 @@ public class ZoomController : MonoBehaviour {
 
 		DragMouseOrbit.Instance.OnZoomIn();
 
-		string name = "CharacterSelect-OnZoomIn";
-		var par = new System.Collections.Generic.Dictionary<string,string>();
-		par.Add("RoundId", GlobalVars.Instance.RoundId.ToString());
-		par.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
-		FlurryAnalytics.Instance().LogEvent(name, par, false);
+		string eventName = "CharacterSelect-OnZoomIn";
+		var parameters = new System.Collections.Generic.Dictionary<string,string>();
+		parameters.Add("RoundId", GlobalVars.Instance.RoundId.ToString());
+		parameters.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
+		FlurryAnalytics.Instance().LogEvent(eventName, parameters, false);
 	}
 
 	public void ZoomOut () {
@@ -71,11 +71,11 @@ public class ZoomController : MonoBehaviour {
 
 		DragMouseOrbit.Instance.OnZoomOut();
 
-		string name = "CharacterSelect-OnZoomOut";
-		var par = new System.Collections.Generic.Dictionary<string,string>();
-		par.Add("RoundId", GlobalVars.Instance.RoundId.ToString());
-		par.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
-		FlurryAnalytics.Instance().LogEvent(name, par, false);
+		string eventName = "CharacterSelect-OnZoomOut";
+		var parameters = new System.Collections.Generic.Dictionary<string,string>();
+		parameters.Add("RoundId", GlobalVars.Instance.RoundId.ToString());
+		parameters.Add("ReachedRoundId", GlobalVars.Instance.ReachedRoundId.ToString());
+		FlurryAnalytics.Instance().LogEvent(eventName, parameters, false);
 	}
 
 	public bool IsZoomedIn () {
