@@ -65,10 +65,10 @@ public class OpponentLadder : MonoBehaviour
 	{
 		get
 		{
-			UpgradeStat[] _stats = new UpgradeStat[4];
-			for(int i = 0; i < 4; i++)
+			UpgradeStat[] _stats = new UpgradeStat[GlobalVars.NumAvatarStatTypes];
+			for(int i = 0; i < GlobalVars.NumAvatarStatTypes; i++)
 			{
-				_stats[i] = new UpgradeStat((Const.AvatarStatType)i, PR/4);
+				_stats[i] = new UpgradeStat((Const.AvatarStatType)i, PR/GlobalVars.NumAvatarStatTypes);
 			}
 			return _stats;
 		}
