@@ -110,7 +110,7 @@ public class UIRadar : MonoBehaviour
 		else if(_radarState >= 0)
 		{
 			// Line speed grows with round progress, 0.5 to 0.8 by default.
-			ObscuredFloat linesSpeed = (ObscuredFloat)Mathf.Lerp(linesSpeedRange.x, linesSpeedRange.y, GlobalVars.Instance.GetRoundsProgress());
+			ObscuredFloat linesSpeed = Mathf.Lerp(linesSpeedRange.x, linesSpeedRange.y, GlobalVars.Instance.GetRoundsProgress());
 			
 			ObscuredFloat speedMult = 1f;
 			
@@ -225,9 +225,9 @@ public class UIRadar : MonoBehaviour
 	private void ResetVars()
 	{
 		// Slots 0 and 2 are the Left and Top edges, going by ScreenEdge order.
-		radarVerticalLineGO.transform.position = _edgesPos[0];
+		radarVerticalLineGO.transform.position = _edgesPos[(int) ScreenEdge.Left];
 
-		radarHorizontalLineGO.transform.position = _edgesPos[2]; 
+		radarHorizontalLineGO.transform.position = _edgesPos[(int) ScreenEdge.Top]; 
 
 		_interpolationFactor = 0;
 
