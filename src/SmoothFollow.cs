@@ -41,7 +41,7 @@ public class SmoothFollow : MonoBehaviour {
 
 		}
 
-		transform.position = Vector3.Lerp(transform.position, goalPos, Time.deltaTime * moveSpeed);;
+		transform.position = Vector3.Lerp(transform.position, goalPos, Time.deltaTime * moveSpeed);
 
 		if(updateRot == true){
 			transform.rotation = Quaternion.Lerp(transform.rotation, followTransform.rotation, Time.deltaTime * rotSpeed);
